@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty component that adds no behaviour.
+/// </summary>
+public class Button : MonoBehaviour
+{
+}

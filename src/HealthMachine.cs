@@ -1,0 +1,35 @@
+using System.Collections;
+using UnityEngine;
+
+public class HealthMachine : Spells
+{
+	public override void Start()
+	{
+		base.Start();
+		StopCoroutine("HealthIncrease");
+		StartCoroutine("HealthIncrease");
+	}
+
+	public override void PackUp()
+	{
+		base.PackUp();
+	}
+
+	// Coroutine
+	private IEnumerator HealthIncrease()
+	{
+		Vector3 position = transform.position;
+		position.y--;
+
+		if(Game.Instance != null) {
+			while(true)
+			{
+				yield return new WaitForSeconds(0.2f);
+				if(Game.Instance.m_PlayerVehicle != null)
+				{
+					Game.Instance.m_PlayerVehicle.AddHealth(10);
+				}
+			}
+		}
+	}
+}
