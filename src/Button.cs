@@ -4,6 +4,6 @@ using UnityEngine.UI;
 /// <summary>
 /// Empty component that adds no behaviour.
 /// </summary>
-public class Button : MonoBehaviour
+public class Button : UnityEngine.UI.Button
 {
 }

@@ -196,7 +196,7 @@ public class PauseMenu : Screens {
 		{
 			m_LevelText[level].gameObject.SetActive(level == (int)Game.Instance.m_Level - 1);
 		}
-		m_LevelText[(int)LocalisationManager.Instance.m_CurrentLanguage].OnEnable();
+		m_LevelText[(int)Game.Instance.m_Level - 1].OnEnable();
 
 		// The red glow is moved only once per menu instance, because the reparenting below is not
 		// undone.

@@ -138,13 +138,13 @@ public class Vehicle : MonoBehaviour
     {
         // Cancelling first keeps calls still queued by StartAnimationAuto from running a second
         // time later.
-        CancelInvoke("SamAnimateLoop");
+        CancelInvoke("SamAnimationLoop");
         CancelInvoke("AutoAnimateLoop");
         CancelInvoke("BackSmoke");
         CancelInvoke("ResumeBGMotion");
         CancelInvoke("StartAutoMovement");
 
-        Invoke("SamAnimateLoop", 0.0f);
+        Invoke("SamAnimationLoop", 0.0f);
         Invoke("AutoAnimateLoop", 0.0f);
         Invoke("BackSmoke", 0.0f);
         Invoke("ResumeBGMotion", 0.0f);

@@ -1,0 +1,30 @@
+// Stand-in for Unity's UnityEvent: runtime listeners invoked in order (not copied by Instantiate, as in Unity).
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        private UnityAction m_Calls;
+
+        public void AddListener(UnityAction call)
+        {
+            m_Calls += call;
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            m_Calls -= call;
+        }
+
+        public void RemoveAllListeners()
+        {
+            m_Calls = null;
+        }
+
+        public void Invoke()
+        {
+            m_Calls?.Invoke();
+        }
+    }
+}
