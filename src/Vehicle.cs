@@ -111,15 +111,15 @@ public class Vehicle : MonoBehaviour
         print("Start Animation Auto");
         m_Sam.Invoke("SamStarterAnimate", 0.0f);
         Invoke("AnimateAutoNonLoop", 0.0f);
-        Invoke("StartSmoke", 0.4f);
+        Invoke("IdleSmokeOn", 0.4f);
 
         m_Sam.Invoke("SamStarterAnimate", 1.0f);
         Invoke("AnimateAutoNonLoop", 1.0f);
-        Invoke("StartSmoke", 1.4f);
+        Invoke("IdleSmokeOn", 1.4f);
 
         Invoke("SamAnimationLoop", 1.5f);
         Invoke("AutoAnimateLoop", 1.5f);
-        Invoke("BackSmoke", 1.5f);
+        Invoke("RunningSmokeOn", 1.5f);
         Invoke("ResumeBGMotion", 1.6f);
         Invoke("StartAutoMovement", 1.6f);
     }
@@ -140,13 +140,13 @@ public class Vehicle : MonoBehaviour
         // time later.
         CancelInvoke("SamAnimationLoop");
         CancelInvoke("AutoAnimateLoop");
-        CancelInvoke("BackSmoke");
+        CancelInvoke("RunningSmokeOn");
         CancelInvoke("ResumeBGMotion");
         CancelInvoke("StartAutoMovement");
 
         Invoke("SamAnimationLoop", 0.0f);
         Invoke("AutoAnimateLoop", 0.0f);
-        Invoke("BackSmoke", 0.0f);
+        Invoke("RunningSmokeOn", 0.0f);
         Invoke("ResumeBGMotion", 0.0f);
         Invoke("StartAutoMovement", 0.0f);
     }

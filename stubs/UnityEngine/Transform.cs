@@ -17,6 +17,13 @@ public class Transform : Component
 
     public void SetParent(Transform p, bool worldPositionStays = true)
     {
+        for (Transform a = p; a != null; a = a.m_Parent)
+        {
+            if (a == this)
+            {
+                return;
+            }
+        }
         if (p == m_Parent)
         {
             return;
