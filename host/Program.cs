@@ -5,7 +5,9 @@ using System.IO;
 using UnityEngine;
 
 // Does Unity's part: loads scene 0, runs frames, and feeds the timed input lines of a file
-// ("1.5 click PlayButton", "2 down 640 200", "2.1 move 640 320", "2.4 up", "3 key Escape").
+// ("1.5 click PlayButton", "2 down 640 200", "2.1 move 640 320", "2.4 up", "3 key Escape", "4 state",
+// "0 pref KEY 1" sets a saved int, "5 show Name..." prints those objects' button/image/audio state,
+// "2.2 hover Slot1" points at that object, as a scene EventTrigger's PointerEnter would report).
 // Usage: dotnet run --project host -- [seconds=60] [input file]
 public static class Program
 {
@@ -35,6 +37,7 @@ public static class Program
         }
 
         Scenes.RegisterAll();
+        Enemy.OnEnemyDead += () => s_Kills++;
         Application.LoadLevel("Main Menu");
 
         int next = 0;
@@ -63,28 +66,47 @@ public static class Program
             + " x=" + (v != null ? v.transform.position.x.ToString("0.0") : "-")
             + " progress=" + (g != null ? g.GetLevelProgress().ToString("0.00") : "-")
             + " gears=" + PlayerPrefs.GetInt("GEARS", 0)
-            + " lives=" + LivesManager.GetLives());
+            + " lives=" + LivesManager.GetLives()
+            + " kills=" + s_Kills + " streak=" + (KillStreak.Instance != null ? KillStreak.Instance.iKillStreak + "/" + KillStreak.Instance.m_KillStreakBadge.m_XText.text : "-")
+            + " boss=" + (PlayerPrefs.HasKey("BOSS_HEALTH") ? PlayerPrefs.GetFloat("BOSS_HEALTH").ToString("0.00") : "-"));
         if (prefs != null)
         {
             File.Delete(prefs);
         }
     }
 
+    static int s_Kills;
+
     static void Apply(string[] e, ref KeyCode? release)
     {
         switch (e[1])
         {
             case "click":
-                foreach (UnityEngine.UI.Button b in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>())
+                foreach (UnityEngine.UI.Selectable b in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Selectable>())
                 {
                     if (b.name == e[2] && b.gameObject.activeInHierarchy && b.interactable)
                     {
                         Debug.Log("[host] click " + e[2]);
-                        b.onClick.Invoke();
+                        if (b is UnityEngine.UI.Toggle t)
+                        {
+                            t.isOn = !t.isOn;
+                            return;
+                        }
+                        ((UnityEngine.UI.Button)b).onClick.Invoke();
                         return;
                     }
                 }
                 Debug.Log("[host] no active button " + e[2]);
+                break;
+            case "hover":
+                foreach (PointerEnter p in UnityEngine.Object.FindObjectsOfType<PointerEnter>())
+                {
+                    if (p.name == e[2] && p.gameObject.activeInHierarchy)
+                    {
+                        Debug.Log("[host] hover " + e[2]);
+                        p.m_OnEnter.Invoke();
+                    }
+                }
                 break;
             case "down":
             case "move":
@@ -96,6 +118,27 @@ public static class Program
                 break;
             case "up":
                 Input.SetMouseButton(0, false);
+                break;
+            case "state":
+                Debug.Log("[host] state screen=" + (ScreenTransitionController.Instance != null ? ScreenTransitionController.Instance.m_CurrentScreen.ToString() : "-")
+                    + " timeScale=" + Time.timeScale + " lives=" + LivesManager.GetLives() + " gears=" + PlayerPrefs.GetInt("GEARS", 0));
+                break;
+            case "pref":
+                PlayerPrefs.SetInt(e[2], int.Parse(e[3]));
+                break;
+            case "show":
+                foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+                {
+                    if (Array.IndexOf(e, t.name, 2) >= 0)
+                    {
+                        UnityEngine.UI.Selectable s = t.GetComponent<UnityEngine.UI.Selectable>();
+                        UnityEngine.UI.Image i = t.GetComponent<UnityEngine.UI.Image>();
+                        AudioSource a = t.GetComponent<AudioSource>();
+                        Debug.Log("[host] show " + t.name + (s != null ? " interactable=" + s.interactable : "")
+                            + (i != null ? " color=" + i.color + " sprite=" + (i.sprite != null ? i.sprite.name : "-") : "")
+                            + (a != null ? " clip=" + (a.clip != null ? a.clip.name : "-") + " volume=" + a.volume.ToString("0.00") : ""));
+                    }
+                }
                 break;
             case "key":
                 KeyCode k = (KeyCode)Enum.Parse(typeof(KeyCode), e[2]);

@@ -4,16 +4,18 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The project's scenes, layers and prefabs, built in code as Unity would load them from its scene
-// and prefab files. Art is one blank sprite.
+// and prefab files. Art is one blank sprite, and one named "Tamil" for the Tamil language's text.
 public static class Scenes
 {
     public static readonly string[] Worlds = { "Town", "Ocean", "Forest", "City", "Sky" };
     public const int AutoLayer = 8, EnemyLayer = 9, EnemyBulletLayer = 10, ObstaclesLayer = 11;
 
     static List<GameObject> s_Roots = new List<GameObject>();
-    static Sprite s_Blank;
+    static Sprite s_Blank, s_Tamil;
     static GameObject s_Spawner, s_Bullet, s_PlantBullet, s_AutoImage;
     static GameObject[] s_Templates, s_Explosions;
+    static DecorationSpawnTrigger s_DecorationTrigger;
+    static GameObject s_ScoreText, s_Banana, s_BossBomb;
 
     public static void RegisterAll()
     {
@@ -22,6 +24,9 @@ public static class Scenes
         LayerMask.Define(EnemyBulletLayer, "EnemyBullet");
         LayerMask.Define(ObstaclesLayer, "Obstacles");
         s_Blank = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+        s_Tamil = Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f));
+        s_Blank.name = "Blank";
+        s_Tamil.name = "Tamil";
         Prefabs();
         Application.RegisterScene("Main Menu", MainMenu);
         Application.RegisterScene("Loading", Loading);
@@ -139,7 +144,7 @@ public static class Scenes
     {
         LanguageChanger l = Add<LanguageChanger>(name, parent, typeof(Image));
         LanguageChanger.MatterItemsCollection items = new LanguageChanger.MatterItemsCollection { m_MatterItem = s_Blank, m_MatterItems = Sprites(10) };
-        l.m_MatterItemsCollection = new[] { items, items };
+        l.m_MatterItemsCollection = new[] { items, new LanguageChanger.MatterItemsCollection { m_MatterItem = s_Tamil, m_MatterItems = Array.ConvertAll(new int[10], i => s_Tamil) } };
         return l;
     }
 
@@ -164,9 +169,12 @@ public static class Scenes
         return ps;
     }
 
+    // On its own kinematic body, so that while a spell parents the camera to the auto
+    // (CameraEffectsSpell) the camera's triggers do not become part of the auto's body.
     static void Trigger(string name, string tag, Transform parent, Vector3 local, Vector2 size)
     {
-        BoxCollider2D box = Add<BoxCollider2D>(name, parent);
+        BoxCollider2D box = Add<BoxCollider2D>(name, parent, typeof(Rigidbody2D));
+        box.GetComponent<Rigidbody2D>().isKinematic = true;
         box.isTrigger = true;
         box.size = size;
         box.gameObject.tag = tag;
@@ -207,6 +215,10 @@ public static class Scenes
         s_PlantBullet.GetComponent<PlantBullet>().m_Delete = false;
         Particles("Smoke", s_PlantBullet.transform, false);
 
+        s_DecorationTrigger = Prefab("DecorationSpawnTrigger", typeof(BoxCollider2D), typeof(DecorationSpawnTrigger)).GetComponent<DecorationSpawnTrigger>();
+        s_DecorationTrigger.GetComponent<BoxCollider2D>().isTrigger = true;
+        s_DecorationTrigger.GetComponent<BoxCollider2D>().size = new Vector2(1f, 30f);
+
         s_Explosions = new GameObject[2];
         for (int i = 0; i < 2; i++)
         {
@@ -214,7 +226,7 @@ public static class Scenes
             Particles("Burst", s_Explosions[i].transform, false);
         }
 
-        // The map objects the maps place (DynamicLoader.eObjectName 0..3).
+        // The map objects the maps place (DynamicLoader.eObjectName 0..3, 8, 17).
         GameObject plant = Template("Plant", DynamicLoader.eObjectName.O_PLANT, "Enemy", EnemyLayer, typeof(Rigidbody2D), typeof(Plant), typeof(ClipEvent));
         plant.GetComponent<Plant>().m_BulletSpawnPosition = Make("BulletSpawn", plant.transform).transform;
         plant.GetComponent<Plant>().m_ExplosionEffect = ExplosionEffect.eExplosionEffect.EFFECT_PLANT_BULLET_EXPLOSION;
@@ -231,8 +243,46 @@ public static class Scenes
 
         GameObject blockade = Template("WoodBlockade", DynamicLoader.eObjectName.O_WOOD_BLOCKADE, "Obstacles", ObstaclesLayer, typeof(Obstacle));
         blockade.GetComponent<Obstacle>().m_Damage = 20;
+        // Pure obstacles start destroyed: free in the pool until DynamicLoader respawns them.
+        blockade.GetComponent<Obstacle>().m_Destroyed = true;
 
-        s_Templates = new[] { plant, rat, crate, blockade };
+        // The enum names no dustbin or gas pipe: they stand under the Clapper and Fire Machine ids.
+        GameObject dustbin = Template("Dustbin", DynamicLoader.eObjectName.O_CLAPPER, "Obstacles", ObstaclesLayer, typeof(Rigidbody2D), typeof(Dustbin));
+        Dustbin bin = dustbin.GetComponent<Dustbin>();
+        bin.m_Destroyed = true;
+        bin.m_FronWheel = Make("FrontWheel", dustbin.transform, typeof(SpriteRenderer));
+        bin.m_BackWheel = Make("BackWheel", dustbin.transform, typeof(SpriteRenderer));
+        bin.m_Cap = Make("Cap", dustbin.transform, typeof(SpriteRenderer), typeof(Rigidbody2D));
+        bin.m_Binset = new[] { Add<Rigidbody2D>("Bin", dustbin.transform, typeof(SpriteRenderer)), bin.m_Cap.GetComponent<Rigidbody2D>() };
+        Array.ForEach(bin.m_Binset, p => p.isKinematic = true);
+
+        GameObject pipe = Template("GasPipe", DynamicLoader.eObjectName.O_FIRE_MACHINE, "Obstacles", ObstaclesLayer, typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(Pipe));
+        pipe.GetComponent<Pipe>().m_Destroyed = true;
+        pipe.GetComponent<Pipe>().m_Damage0 = pipe.GetComponent<Pipe>().m_Damage1 = s_Blank;
+
+        s_Templates = new[] { plant, rat, crate, blockade, dustbin, pipe };
+        foreach (GameObject go in new[] { dustbin, pipe })
+        {
+            go.GetComponent<Rigidbody2D>().isKinematic = true;
+        }
+        s_ScoreText = Prefab("ScoreText", typeof(TextMesh), typeof(ScoreText));
+
+        // City's boss throws the bananas of City's tiny monkeys, and bombs from its machine.
+        s_Banana = Prefab("Banana", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(TinyMonkeyBullet));
+        s_Banana.layer = EnemyBulletLayer;
+        s_Banana.GetComponent<BoxCollider2D>().isTrigger = true;
+        s_Banana.GetComponent<TinyMonkeyBullet>().m_Delete = false;
+        s_Banana.GetComponent<TinyMonkeyBullet>().m_Owner = DynamicLoader.eObjectName.O_BOSS_MONKEY;
+        s_BossBomb = Prefab("BossBomb", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(BossBomb));
+        s_BossBomb.tag = "Obstacles";
+        s_BossBomb.layer = ObstaclesLayer;
+        BossBomb bomb = s_BossBomb.GetComponent<BossBomb>();
+        bomb.m_RigidBody = s_BossBomb.GetComponent<Rigidbody2D>();
+        bomb.m_BoxCollider = s_BossBomb.GetComponent<BoxCollider2D>();
+        bomb.m_BoxCollider.isTrigger = true;
+        bomb.m_SpriteRenderer = s_BossBomb.GetComponent<SpriteRenderer>();
+        bomb.m_EffectSpawnPosition = s_BossBomb.transform;
+        bomb.m_ImpactEffect = ExplosionEffect.eExplosionEffect.EFFECT_PLANT_BULLET_EXPLOSION;
         foreach (GameObject go in new[] { plant, rat })
         {
             go.GetComponent<Rigidbody2D>().isKinematic = true;
@@ -240,13 +290,7 @@ public static class Scenes
         }
 
         // Spell prefabs SpellManager.GetSpell loads by name, e.g. "Spells/TRIPLE FIRE".
-        for (SpellManager.eSpells s = 0; s < SpellManager.eSpells.SPELL_TOTAL; s++)
-        {
-            GameObject spell = Prefab("Spell " + s, typeof(Spells));
-            spell.GetComponent<Spells>().m_SpellType = s;
-            spell.GetComponent<Spells>().m_Order = new Spells.SpellsDefine[0];
-            Resources.Register("Spells/" + s.ToString().Remove(0, 6).Replace('_', ' '), spell);
-        }
+        SpellParts.Register(s_Bullet.GetComponent<Bullet>());
     }
 
     static GameObject Template(string name, DynamicLoader.eObjectName id, string tag, int layer, params Type[] comps)
@@ -270,6 +314,16 @@ public static class Scenes
     {
         Begin();
         Cam();
+        if (UnityEngine.Object.FindObjectOfType<BGM>() == null)
+        {
+            BGM bgm = Add<BGM>("BGM", null, typeof(AudioSource));
+            bgm.m_AudioSource = bgm.GetComponent<AudioSource>();
+            bgm.m_BGMS = Array.ConvertAll(Worlds, w => AudioClip.Create(w + "Theme", 44100 * 60, 2, 44100, false));
+            bgm.m_AudioSource.clip = bgm.m_BGMS[0];
+            bgm.m_AudioSource.loop = true;
+            bgm.m_AudioSource.volume = 0.7f;
+            bgm.m_AudioSource.Play();
+        }
         MainMenuController menu = Add<MainMenuController>("MainMenuController", null);
         ScreenTransitionController stc = Add<ScreenTransitionController>("Canvas", null, typeof(RectTransform));
         Screens main = Scr<Screens>("MainMenuScreen", stc.transform);
@@ -283,6 +337,8 @@ public static class Scenes
         Credits credits = Scr<Credits>("CreditsScreen", stc.transform);
         Btn("CloseButton", credits.transform, credits.CloseClicked);
         Btn("FacebookButton", credits.transform, credits.FacebookClicked);
+        Btn("TwitterButton", credits.transform, credits.TwitterClicked);
+        Btn("SiteButton", credits.transform, credits.SiteLinkClicked);
         stc.m_Screens = new[]
         {
             Def(ScreenTransitionController.eScreen.MAIN_MENU, main),
@@ -308,9 +364,15 @@ public static class Scenes
             map.m_BossActive = map.m_BossInactive = s_Blank;
             map.m_BossImage = Add<Image>("Boss", map.transform);
             map.m_BossTextImage = Add<Image>("BossText", map.transform);
-            map.m_Glow = Add<Image>("Glow", map.transform);
+            map.m_Glow = Add<Image>(Worlds[w] + "Glow", map.transform);
             map.m_LevelIndicatorParent = map.transform;
             map.m_LevelSelectFlag = Add<LevelSelectFlag>("Flag", map.transform, typeof(Image));
+            // The world's badge: its emblem shows once the world is complete.
+            LevelButton badge = Add<LevelButton>(Worlds[w] + "Badge", map.transform);
+            badge.m_LevelName = map.m_Level;
+            badge.m_LevelBigGraphic = Add<ColorBlender>(Worlds[w] + "Picture", badge.transform, typeof(Image));
+            badge.m_Text = Add<ColorBlender>(Worlds[w] + "Title", badge.transform, typeof(Image));
+            badge.m_Emblem = Add<ColorBlender>(Worlds[w] + "Emblem", badge.transform, typeof(Image));
             map.m_ConnectionDefines = new LevelBase.ConnectionDefine[8];
             for (int i = 0; i < 8; i++)
             {
@@ -337,6 +399,7 @@ public static class Scenes
         lab.m_TitleText = Add<Image>("Title", t);
         lab.m_CloseButton = Btn("CloseButton", t, lab.ClickedCancel);
         lab.m_DebugUnlockAllSpellsToggle = Add<Toggle>("UnlockAllToggle", t);
+        lab.m_DebugUnlockAllSpellsToggle.onValueChanged.AddListener(lab.Debug_UnlockAllSpells);
         lab.m_PickedRedGlow = Add<Image>("PickedRedGlow", t).rectTransform;
         lab.m_PickedRedGlow.gameObject.SetActive(false);
         lab.m_SpellSlotParent = Make("SpellList", t).transform;
@@ -359,6 +422,8 @@ public static class Scenes
             lab.m_Slots[i] = b.gameObject.AddComponent<WorkshopSpellSlot>();
             lab.m_Slots[i].m_Highlight = Add<Image>("Highlight", b.transform);
             b.onClick.AddListener(lab.m_Slots[i].Clicked);
+            int slot = i;
+            b.gameObject.AddComponent<PointerEnter>().m_OnEnter.AddListener(() => lab.SelectSlot(slot));
         }
         return lab;
     }
@@ -392,6 +457,9 @@ public static class Scenes
         Screens settings = Scr<Screens>("SettingsScreen", canvas);
         Btn("EnglishButton", settings.transform, () => LocalisationManager.Instance.SetLanguage(0));
         Btn("TamilButton", settings.transform, () => LocalisationManager.Instance.SetLanguage(1));
+        Lang("SettingsTitle", settings.transform);
+        // The persistent music player (made by the main menu) fades to another track.
+        Btn("MusicButton", settings.transform, () => UnityEngine.Object.FindObjectOfType<BGM>().ChangeBGM());
         Btn("SettingsBackButton", settings.transform, stc.ShowPreviousScreen);
         return settings;
     }
@@ -459,8 +527,15 @@ public static class Scenes
         ground.GetComponent<Ground>().m_Paths = new GameObject[0];
 
         Vehicle auto = Auto(world);
+        auto.gameObject.AddComponent<EffectLog>();
         game.m_PlayerVehicle = auto;
         LevelCamera(auto);
+        Scenery();
+        Streak();
+        if (world == LevelSelect.eLevels.LEVEL_CITY)
+        {
+            BossMonkey();
+        }
 
         ScreenTransitionController stc = Add<ScreenTransitionController>("Canvas", null, typeof(RectTransform));
         SpellManager spells = Add<SpellManager>("SpellManager", null);
@@ -495,13 +570,14 @@ public static class Scenes
         v.m_AutoBottom = Make("AutoBottom", t, typeof(SpriteRenderer));
         v.m_LeftWheel = Make("LeftWheel", v.m_AutoBottom.transform, typeof(SpriteRenderer));
         v.m_RightWheel = Make("RightWheel", v.m_AutoBottom.transform, typeof(SpriteRenderer));
-        v.m_AutoTop = Make("AutoTop", t, typeof(SpriteRenderer));
+        v.m_AutoTop = Make("AutoTop", t, typeof(SpriteRenderer), typeof(PositionResetter));
         v.m_AutoTop.transform.localPosition = new Vector3(0.04f, 0.79f, 0f);
         v.m_String = Make("String", v.m_AutoTop.transform, typeof(SpriteRenderer));
         v.m_Exhaust = Make("Exhaust", t, typeof(SpriteRenderer));
         v.m_Sam = Add<Sam>("Sam", v.m_AutoTop.transform, typeof(SpriteRenderer));
         v.m_Sam.m_Hand = Make("Hand", v.m_Sam.transform, typeof(SpriteRenderer)).transform;
         v.m_BackGlow = Add<SpriteRenderer>("BackGlow", t);
+        Add<HealthGlow>("HealthGlow", t, typeof(SpriteRenderer)).m_GlowSprite = v.m_BackGlow;
         v.m_ChickenSlot = Make("ChickenSlot", t).transform;
         v.m_IdleSmoke = Particles("IdleSmoke", t, true);
         v.m_RunningSmoke = Particles("RunningSmoke", t, true);
@@ -528,6 +604,62 @@ public static class Scenes
         return v;
     }
 
+    // Stage 0's scenery (the vehicle drives from x 90): props as (name, x, y, components), then
+    // the ones that need wiring. Decorations of one kind reuse their main instance (at x < 0).
+    static readonly (string, float, float, Type[])[] s_Scenery =
+    {
+        ("Cloud", 100f, 7f, new[] { typeof(SpriteRenderer), typeof(DirectionMover) }),
+        ("Plane", 150f, 8f, new[] { typeof(SpriteRenderer), typeof(PlaneFlight) }),
+        ("Castle", 180f, 3f, new[] { typeof(SpriteRenderer), typeof(Castle) }),
+        ("Bell", 115f, 4f, new[] { typeof(SpriteRenderer), typeof(Bell) }),
+        ("GiantWheel", 160f, 4f, new[] { typeof(SpriteRenderer), typeof(GiantWheel) }),
+        ("Boat", 110f, -1.5f, new[] { typeof(Rigidbody2D), typeof(Anchor) }),
+        ("Leaf", 105f, 5f, new[] { typeof(Rigidbody2D), typeof(Leaf) }),
+        ("Arrow", 130f, 2f, new[] { typeof(SpriteRenderer), typeof(ArrowColorer) }),
+        ("Waterfall", 145f, 0f, new[] { typeof(SpriteRenderer), typeof(AnimatedTextureExtendedUV) }),
+        ("Sign", 125f, 1f, new[] { typeof(SpriteRenderer), typeof(BillboardScript) }),
+        ("Cart", 135f, -1.5f, new[] { typeof(SpriteRenderer), typeof(ObjectMover) }),
+        ("Banner", 120f, 6f, new[] { typeof(SpriteRenderer), typeof(XScaleModifayer) }),
+        ("Sun", 0f, 0f, new[] { typeof(SpriteRenderer), typeof(Positioner) }),
+        ("Lamp", 122f, 2f, new[] { typeof(SpriteRenderer), typeof(GlowSpots) }),
+        ("Decorations", 0f, 0f, new[] { typeof(Decorations) }),
+        ("Cat", -50f, 0f, new[] { typeof(DecorationID) }),
+        ("Fence", -60f, 0f, new[] { typeof(DecorationID) }),
+        ("CatSpot", 125f, 0f, new[] { typeof(DecorationID) }),
+        ("FenceSpot", 150f, 0f, new[] { typeof(DecorationID) }),
+        ("LampTrigger", 120f, 0f, new[] { typeof(BoxCollider2D), typeof(FunctionCallTrigger) }),
+    };
+
+    static void Scenery()
+    {
+        Dictionary<string, GameObject> p = new Dictionary<string, GameObject>();
+        foreach ((string name, float x, float y, Type[] comps) in s_Scenery)
+        {
+            p[name] = Make(name, null, comps);
+            p[name].transform.position = new Vector3(x, y, 0f);
+        }
+        // The sun keeps its place on the screen: it rides on the camera.
+        p["Sun"].transform.SetParent(s_Roots.Find(go => go.CompareTag("MainCamera")).transform, false);
+        p["Sun"].transform.localPosition = new Vector3(0f, 0f, 10f);
+        p["Sun"].GetComponent<Positioner>().m_xPosition = p["Sun"].GetComponent<Positioner>().m_yPosition = 0.9f;
+        p["Lamp"].GetComponent<GlowSpots>().m_Image = p["Lamp"].GetComponent<SpriteRenderer>();
+        p["Plane"].GetComponent<PlaneFlight>().m_DestinationX = 100f;
+        p["Plane"].transform.localScale = new Vector3(-1f, 1f, 1f);
+        Decorations d = p["Decorations"].GetComponent<Decorations>();
+        d.m_DecorationSpawnerPrefab = s_DecorationTrigger;
+        d.m_ActiveDecorations = new[]
+        {
+            new Decorations.DecorationsCollection { m_Decoration = DecorationID.eDecorations.DEC_CAT, m_DecorationInstance = p["Cat"] },
+            new Decorations.DecorationsCollection { m_Decoration = DecorationID.eDecorations.DEC_FENCE, m_DecorationInstance = p["Fence"] },
+        };
+        p["Cat"].GetComponent<DecorationID>().m_Main = p["Fence"].GetComponent<DecorationID>().m_Main = true;
+        p["Fence"].GetComponent<DecorationID>().m_CurrentDecoration = p["FenceSpot"].GetComponent<DecorationID>().m_CurrentDecoration = DecorationID.eDecorations.DEC_FENCE;
+        p["LampTrigger"].GetComponent<BoxCollider2D>().isTrigger = true;
+        p["LampTrigger"].GetComponent<BoxCollider2D>().size = new Vector2(1f, 30f);
+        p["LampTrigger"].GetComponent<FunctionCallTrigger>().m_TargetObject = p["Lamp"].GetComponent<GlowSpots>();
+        p["LampTrigger"].GetComponent<FunctionCallTrigger>().m_FunctionName = "Glow";
+    }
+
     static void LevelCamera(Vehicle auto)
     {
         Camera cam = Cam();
@@ -538,6 +670,7 @@ public static class Scenes
         follow.m_Target = auto.transform;
         follow.m_Offset = new Vector3(8f, 2f, -10f);
         t.position = auto.transform.position + follow.m_Offset;
+        Add<CameraScopeMove>("Scope", t, typeof(SpriteRenderer)).m_MainCamera = cam;
         // Edges of the view the map objects react to (StartAction, EndAction, left/right Bounds).
         Trigger("StartAction", "StartAction", t, new Vector3(15f, -1f, 10f), new Vector2(1f, 30f));
         Trigger("EndAction", "EndAction", t, new Vector3(-20f, -1f, 10f), new Vector2(1f, 30f));
@@ -545,7 +678,8 @@ public static class Scenes
         Trigger("BoundsRight", "Bounds", t, new Vector3(24f, -1f, 10f), new Vector2(1f, 30f));
 
         // The swipe area the player drags up and down to aim and fire, over the whole view.
-        GunJoyStick stick = Add<GunJoyStick>("GunJoyStick", t, typeof(BoxCollider2D));
+        GunJoyStick stick = Add<GunJoyStick>("GunJoyStick", t, typeof(BoxCollider2D), typeof(Rigidbody2D));
+        stick.GetComponent<Rigidbody2D>().isKinematic = true;
         stick.transform.localPosition = new Vector3(0f, 0f, 1f);
         stick.GetComponent<BoxCollider2D>().isTrigger = true;
         stick.GetComponent<BoxCollider2D>().size = new Vector2(36f, 20f);
@@ -555,6 +689,58 @@ public static class Scenes
         stick.m_UpDownText = Add<ColorBlender>("UpDownText", stick.transform, typeof(SpriteRenderer));
         stick.m_UpArrow = Make("UpArrow", stick.transform, typeof(SpriteRenderer));
         stick.m_DownArrow = Make("DownArrow", stick.transform, typeof(SpriteRenderer));
+    }
+
+    static void Streak()
+    {
+        KillStreak streak = Add<KillStreak>("KillStreak", null);
+        KillStreakMuththirai badge = Add<KillStreakMuththirai>("Badge", streak.transform, typeof(SpriteRenderer));
+        badge.m_Badge = badge.GetComponent<SpriteRenderer>();
+        badge.m_Glow = Add<SpriteRenderer>("Glow", badge.transform);
+        badge.m_Spinner = Add<SpriteRenderer>("Spinner", badge.transform);
+        badge.m_XText = Add<TextMesh>("XText", badge.transform);
+        streak.m_KillStreakBadge = badge;
+        streak.m_ScoreTextPrefab = s_ScoreText.GetComponent<ScoreText>();
+    }
+
+    // The boss stage's trigger at x 200 (stage 7 only, BossActivator checks) and the Monkey waiting
+    // inactive under it; the vehicle stops 30 before the spawn point at x 255.
+    static void BossMonkey()
+    {
+        BossActivator activator = Add<BossActivator>("BossActivator", null, typeof(BoxCollider2D));
+        activator.transform.position = new Vector3(200f, -1f, 0f);
+        activator.GetComponent<BoxCollider2D>().isTrigger = true;
+        activator.GetComponent<BoxCollider2D>().size = new Vector2(1f, 30f);
+        activator.m_SpawnPosition = Make("BossSpawn", activator.transform).transform;
+        activator.m_SpawnPosition.position = new Vector3(255f, 0f, 0f);
+
+        Monkey monkey = Add<Monkey>("Monkey", activator.transform, typeof(BoxCollider2D), typeof(ObjectIDCard));
+        monkey.gameObject.SetActive(false);
+        monkey.gameObject.tag = "Boss";
+        monkey.m_Health = 900;
+        monkey.GetComponent<BoxCollider2D>().isTrigger = true;
+        monkey.GetComponent<BoxCollider2D>().size = new Vector2(6f, 6f);
+        monkey.GetComponent<ObjectIDCard>().m_ObjectID = DynamicLoader.eObjectName.O_BOSS_MONKEY;
+        activator.m_Boss = monkey;
+        Transform t = monkey.transform;
+        monkey.m_BananaPrefab = s_Banana.GetComponent<TinyMonkeyBullet>();
+        monkey.m_BananaBulletPosition = Make("BananaSpawn", t).transform;
+        monkey.m_BananaBulletPosition.localPosition = new Vector3(-3f, 1f, 0f);
+        monkey.m_BananaBulletPosition.localRotation = Quaternion.Euler(0f, 0f, -40f);
+        monkey.m_MuzzleFire = Add<MuzzleFire>("Muzzle", monkey.m_BananaBulletPosition, typeof(SpriteRenderer));
+        monkey.m_HealthDots = new SpriteRenderer[3];
+        for (int i = 0; i < 3; i++)
+        {
+            monkey.m_HealthDots[i] = Add<SpriteRenderer>("HealthDot" + i, t);
+        }
+        BossBombMachine machine = Add<BossBombMachine>("BombMachine", t);
+        machine.transform.localPosition = new Vector3(-2f, -1f, 0f);
+        machine.m_BombSpawnPosition = machine.transform;
+        machine.m_MachinePart = Make("MachinePart", machine.transform, typeof(SpriteRenderer));
+        machine.m_BossBombPrefab = s_BossBomb.GetComponent<BossBomb>();
+        machine.m_Force = new Vector2(-4f, 6f);
+        machine.m_BossIDCard = monkey.GetComponent<ObjectIDCard>();
+        monkey.m_BossBombMachine = machine;
     }
 
     static void Hud(Transform canvas, SpellManager spells)

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Crane : LockReleaseObject
 {
-    private TinyMonkeyBullet m_Box;
+    private EnemyBullet m_Box;
     private Vector3 m_LocalPosition = new Vector3(-0.5f, -0.3577f, 0.0f);
     public bool m_Fired = false;
 
@@ -20,7 +20,7 @@ public class Crane : LockReleaseObject
         iTween.Stop(gameObject);
         // The box comes from the shared bullet pool and is parked kinematic at m_BoxPosition until
         // fired.
-        m_Box = (TinyMonkeyBullet)BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_CRANE_BOX);
+        m_Box = BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_CRANE_BOX);
         m_Box.Respawn();
         
         m_Box.gameObject.SetActive(true);

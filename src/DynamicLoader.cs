@@ -171,6 +171,7 @@ public class DynamicLoader : MonoBehaviour
 			if (m_ObjectPrefab == null)	return null;
 			
 			GameObject instance = Instantiate( m_ObjectPrefab ) as GameObject;
+			instance.SendMessage("InitObstacle", SendMessageOptions.DontRequireReceiver);
 			instance.transform.position = m_InitialSpawnPosition;
 			instance.SetActive( false );
 			m_ObjectInstances.Add( instance );
@@ -517,8 +518,8 @@ public class DynamicLoader : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A pooled instance is free when its component reports inactive or broken. One with none of
-	/// these components is never reused.
+	/// A pooled instance is free when its component reports inactive, broken or destroyed. One
+	/// with none of these components is never reused.
 	/// </summary>
 	public bool CheckObject(GameObject currentObject)
 	{
@@ -536,6 +537,10 @@ public class DynamicLoader : MonoBehaviour
 		
 		Boss comp4 = currentObject.GetComponent<Boss>();
 		if (comp4 != null && !comp4.m_Active)
+			return true;
+		
+		Obstacle comp5 = currentObject.GetComponent<Obstacle>();
+		if (comp5 != null && comp5.m_Destroyed)
 			return true;
 		
 		return false;
@@ -669,6 +674,10 @@ public class DynamicLoader : MonoBehaviour
 			comp4.enabled = true;
 			comp4.Activate();
 		}
+		
+		Obstacle comp5 = spawnInstance.GetComponent<Obstacle>();
+		if (comp5 != null)
+			comp5.Respawn();
 	}
 
 	public void NoSpawn()

@@ -73,6 +73,7 @@ public class GunJoyStick : MonoBehaviour
 		m_CurrentAngle = Mathf.Clamp(m_CurrentAngle, m_MinAngle, m_MaxAngle);
 		if (m_GunConnector != null)
 		{
+			m_GunConnector.m_CurrentProgressAngle = m_CurrentAngle;
 			m_GunConnector.Fire();
 		}
 	}
@@ -81,6 +82,10 @@ public class GunJoyStick : MonoBehaviour
 	{
 		m_CurrentAngle *= m_RestingDamping;
 		m_TargetAngle = m_CurrentAngle;
+		if (m_GunConnector != null)
+		{
+			m_GunConnector.m_CurrentProgressAngle = m_CurrentAngle;
+		}
 	}
 
 	private void OnMouseDrag()

@@ -82,7 +82,7 @@ public class IAPManager : MonoBehaviour
     {
 		int numOfLivesAfterPurchase = 0;
 
-		if(!isIDPresent(e.PurchasedItem.Id))
+		if(!isIDPresent(e.Receipt))
 		{
 
 			PlayerPrefs.SetInt("DISABLED_ADS", 1);

@@ -97,6 +97,7 @@ public class KillStreak : MonoBehaviour
             score.transform.parent = transform;
             string killText = "Kills!";
             killText = (m_CurrentKillStreak + 1) * 5 + "  " + killText;
+            score.SetText(killText);
             // The badge reads level + 2, so level 0 shows "2x" and level 2 shows "3x"... wait,
             // level 2 shows "4x".
             m_KillStreakBadge.SetText((m_CurrentKillStreak + 2).ToString() + "x");

@@ -216,9 +216,9 @@ public class LevelCompletionScreen : Screens
 			} else {
 				m_LevelIndexImages [i].color = Color.gray;
 			}
-			if (i == m_CurrentLevelIndex) {
+			if (i == m_CurrentLevelIndex && m_LevelIndexImages [i].transform.parent != m_RedGlow.transform) {
 				// The glow is moved under the stage icon to take its position, then made the
-				// icon's parent so the icon draws above the glow.
+				// icon's parent so the icon draws above the glow; once only, as in PauseMenu.
 				m_RedGlow.transform.SetParent (m_LevelIndexImages [i].transform);
 				m_RedGlow.transform.localPosition = Vector3.zero;
 				m_RedGlow.transform.SetParent (m_LevelIndexImages [i].transform.parent);

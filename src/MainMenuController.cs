@@ -9,7 +9,8 @@ public class MainMenuController : MonoBehaviour
     public delegate void KaakaMuttai();
 
     /// <summary>
-    /// Raised when the menu has opened its first screen, so screens can set themselves up.
+    /// Raised when the menu has opened its first screen, and when it opens the workshop (which
+    /// listens only while shown), so screens can set themselves up.
     /// </summary>
     public static event KaakaMuttai OnKaakaMuttai;
 
@@ -53,6 +54,8 @@ public class MainMenuController : MonoBehaviour
     public void WorkshopClicked()
     {
         ShowScreen(ScreenTransitionController.eScreen.WORK_SHOP);
+        if (OnKaakaMuttai != null)
+            OnKaakaMuttai();
     }
 
     public void StoreClicked()

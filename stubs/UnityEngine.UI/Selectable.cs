@@ -1,4 +1,4 @@
-// Stand-in for Unity UI's Selectable, Button and Toggle: interactable state, the target image and the click event.
+// Stand-in for Unity UI's Selectable, Button and Toggle: interactable state, the target image, the click and value-changed events.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
@@ -26,6 +26,20 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn;
+        public UnityEvent onValueChanged = new UnityEvent();
+        bool m_IsOn;
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                if (m_IsOn != value)
+                {
+                    m_IsOn = value;
+                    onValueChanged.Invoke();
+                }
+            }
+        }
     }
 }
