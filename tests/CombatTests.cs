@@ -3,34 +3,11 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using Xunit;
 
-public class CombatTests : Fresh
+public class CombatTests : Played
 {
     public CombatTests()
     {
-        Scenes.RegisterAll();
         Analytics.Events.Clear();
-    }
-
-    static Game Open(LevelSelect.eLevels world, int stage)
-    {
-        PlayerPrefs.SetInt("LevelLoad", (int)world);
-        PlayerPrefs.SetInt("LevelIndex", stage);
-        Application.LoadLevel(Scenes.Worlds[(int)world - 1]);
-        Engine.Step(2);
-        return Game.Instance;
-    }
-
-    static void Run(float seconds)
-    {
-        Engine.FrameTime = 0.05f;
-        try
-        {
-            Engine.Run(seconds);
-        }
-        finally
-        {
-            Engine.FrameTime = 1f / 60f;
-        }
     }
 
     // Holds the gun area (the whole view) at that screen point; moving it up aims the gun up.

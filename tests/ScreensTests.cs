@@ -7,23 +7,13 @@ using UnityEngine.Analytics;
 using Xunit;
 using Screen = ScreenTransitionController.eScreen;
 
-public class ScreensTests : Fresh
+public class ScreensTests : Played
 {
     public ScreensTests()
     {
         Advertisement.Ready = false;
         Advertisement.NextResult = ShowResult.Failed;
         Analytics.Events.Clear();
-        Scenes.RegisterAll();
-    }
-
-    static Game Stage(int index, LevelSelect.eLevels world = LevelSelect.eLevels.LEVEL_TOWN)
-    {
-        PlayerPrefs.SetInt("LevelLoad", (int)world);
-        PlayerPrefs.SetInt("LevelIndex", index);
-        Application.LoadLevel(Scenes.Worlds[(int)world - 1]);
-        Engine.Step(2);
-        return Game.Instance;
     }
 
     static void Click(string name)
@@ -61,7 +51,7 @@ public class ScreensTests : Fresh
     [Fact]
     public void PauseStopsTheStageAndHomeCostsALife()
     {
-        Game game = Stage(1);
+        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 1);
         Click("PauseButton");
         Assert.True(game.m_Paused);
         Assert.Equal(0f, Time.timeScale);
@@ -100,7 +90,7 @@ public class ScreensTests : Fresh
     public void YesWithNoLivesOpensTheStoreUnlessChargeIsUnlimited()
     {
         PlayerPrefs.SetInt("LIVES", 0);
-        Stage(1);
+        Open(LevelSelect.eLevels.LEVEL_TOWN, 1);
         Click("PauseButton");
         Click("RetryButton");
         Click("YesButton");
@@ -122,7 +112,7 @@ public class ScreensTests : Fresh
     [Fact]
     public void AWreckedVehicleShowsTheFailedScreenAndRetryPlaysTheStageAgain()
     {
-        Game game = Stage(1);
+        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 1);
         Wreck(game);
         LevelFailedScreen failed = (LevelFailedScreen)ScreenTransitionController.Instance.GetScreen(Screen.LEVEL_FAILED);
         Assert.Equal(DynamicLoader.eObjectName.O_PLANT, game.m_PlayerVehicle.m_LastDamager);
@@ -143,7 +133,7 @@ public class ScreensTests : Fresh
     public void WithNoLivesRetryOpensTheStoreAndHomeGoesToTheLevelSelect()
     {
         PlayerPrefs.SetInt("LIVES", 1);
-        Game game = Stage(1);
+        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 1);
         Wreck(game);
         Assert.Equal(0, LivesManager.GetLives());
         Click("RetryButton");
@@ -162,7 +152,7 @@ public class ScreensTests : Fresh
     [Fact]
     public void TheBossStageFailedScreenShowsTheBossHealth()
     {
-        Game game = Stage(7);
+        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 7);
         Boss boss = new GameObject("Boss").AddComponent<Boss>();
         boss.Activate();
         boss.TakeDamage(boss.m_Health / 4);
@@ -177,7 +167,7 @@ public class ScreensTests : Fresh
     [Fact]
     public void CompletingAStageUnlocksItsSpellAddsItsLivesAndNextOpensTheNextStage()
     {
-        Game game = Stage(0);
+        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 0);
         LevelCompletionScreen done = (LevelCompletionScreen)ScreenTransitionController.Instance.GetScreen(Screen.LEVEL_COMPLETE);
         done.m_LevelIndexImages[0].transform.localPosition = new Vector3(-300f, 0f, 0f);
         Complete(game);
@@ -209,7 +199,7 @@ public class ScreensTests : Fresh
     public void TheLivesBonusIsGrantedOnceAndReplayReloadsTheStage()
     {
         PlayerPrefs.SetInt("level_town_0_Lives_Added", 1);
-        Complete(Stage(0));
+        Complete(Open(LevelSelect.eLevels.LEVEL_TOWN, 0));
         Assert.Equal(LivesManager.START_LIVES, LivesManager.GetLives());
 
         Click("RetryButton");
@@ -221,7 +211,7 @@ public class ScreensTests : Fresh
     [Fact]
     public void NextAfterABossOpensTheNextWorldAndTheLastBossLeavesOnlyHome()
     {
-        Game game = Stage(7);
+        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 7);
         Boss boss = new GameObject("Boss").AddComponent<Boss>();
         boss.Activate();
         boss.TakeDamage(boss.m_Health);
@@ -231,7 +221,7 @@ public class ScreensTests : Fresh
         Assert.Equal(0, PlayerPrefs.GetInt("LevelIndex"));
         Assert.Equal(1, PlayerPrefs.GetInt("LEVEL_TOWN_Complete"));
 
-        Stage(7, LevelSelect.eLevels.LEVEL_SKY);
+        Open(LevelSelect.eLevels.LEVEL_SKY, 7);
         boss = new GameObject("Boss").AddComponent<Boss>();
         boss.Activate();
         boss.TakeDamage(boss.m_Health);
@@ -316,7 +306,7 @@ public class ScreensTests : Fresh
     public void SpellAndLanguageEventsComeFromTheirButtons()
     {
         PlayerPrefs.SetInt("SLOT_0", 0);
-        Stage(1);
+        Open(LevelSelect.eLevels.LEVEL_TOWN, 1);
         Click("SpellButton1");
         Assert.Equal(((SpellManager.eSpells)0).ToString(), (string)Analytics.Events.Last(e => e.Key == "Spell Used").Value["Spell Name"]);
         Click("PauseButton");

@@ -5,14 +5,13 @@ using UnityEngine.UI;
 using Xunit;
 using Spell = SpellManager.eSpells;
 
-public class SpellTests : Fresh, System.IDisposable
+public class SpellTests : Played, System.IDisposable
 {
     int m_Kills;
 
     public SpellTests()
     {
         CraftingLab.m_UnlockAllSpells = false;
-        Scenes.RegisterAll();
         Enemy.OnEnemyDead += Killed;
     }
 
@@ -65,28 +64,6 @@ public class SpellTests : Fresh, System.IDisposable
             Find<PointerEnter>(slot).m_OnEnter.Invoke();
         }
         Touch(640f, 340f, false);
-    }
-
-    static Game Stage(int stage)
-    {
-        PlayerPrefs.SetInt("LevelLoad", (int)LevelSelect.eLevels.LEVEL_TOWN);
-        PlayerPrefs.SetInt("LevelIndex", stage);
-        Application.LoadLevel("Town");
-        Engine.Step(2);
-        return Game.Instance;
-    }
-
-    static void Run(float seconds)
-    {
-        Engine.FrameTime = 0.05f;
-        try
-        {
-            Engine.Run(seconds);
-        }
-        finally
-        {
-            Engine.FrameTime = 1f / 60f;
-        }
     }
 
     [Fact]
@@ -175,7 +152,7 @@ public class SpellTests : Fresh, System.IDisposable
     [Fact]
     public void SpellWonAtLevelCompletionRunsTheStageWorkshopsUnlockSequenceOnce()
     {
-        Stage(0).MoveComplete();
+        Open(LevelSelect.eLevels.LEVEL_TOWN, 0).MoveComplete();
         Run(2.5f);
         Assert.Equal(1, PlayerPrefs.GetInt("SPELL_WAVE_UNLOCKED"));
         Assert.Equal(Spell.SPELL_TOTAL, LevelCompletionScreen.Instance.CheckNewUnlocks(LevelSelect.eLevels.LEVEL_TOWN, 0));
@@ -203,7 +180,7 @@ public class SpellTests : Fresh, System.IDisposable
     {
         PlayerPrefs.SetInt("SLOT_0", (int)Spell.SPELL_CHAKRA);
         PlayerPrefs.SetInt("SLOT_2", (int)Spell.SPELL_SHIELD);
-        Game game = Stage(0);
+        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 0);
         SpellManager manager = SpellManager.Instance;
         Assert.True(Find<SpellButton>("SpellButton1").m_Base.gameObject.activeSelf);
         Assert.Equal(Spell.SPELL_CHAKRA, manager.m_SpellButtons[0].m_Spell);
@@ -247,7 +224,7 @@ public class SpellTests : Fresh, System.IDisposable
     public void AttackSpellsKillWhatComesAheadWhileOn(Spell spell, bool kills)
     {
         PlayerPrefs.SetInt("SLOT_0", (int)spell);
-        Stage(0);
+        Open(LevelSelect.eLevels.LEVEL_TOWN, 0);
         Run(0.5f);
         Click("SpellButton1");
         Run(5f);
@@ -263,7 +240,7 @@ public class SpellTests : Fresh, System.IDisposable
         {
             PlayerPrefs.SetInt("SLOT_" + ((int)s % 3), (int)s);
         }
-        Vehicle auto = Stage(1).m_PlayerVehicle;
+        Vehicle auto = Open(LevelSelect.eLevels.LEVEL_TOWN, 1).m_PlayerVehicle;
         SpellManager manager = SpellManager.Instance;
         Engine.Step();
 

@@ -3,36 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class StartTests : Fresh
+public class StartTests : Played
 {
-    public StartTests()
-    {
-        Scenes.RegisterAll();
-    }
-
-    static Game Open(LevelSelect.eLevels world, int stage)
-    {
-        PlayerPrefs.SetInt("LevelLoad", (int)world);
-        PlayerPrefs.SetInt("LevelIndex", stage);
-        Application.LoadLevel(Scenes.Worlds[(int)world - 1]);
-        Engine.Step(2);
-        return Game.Instance;
-    }
-
-    // Frames of 50 ms keep the long runs short.
-    static void Run(float seconds)
-    {
-        Engine.FrameTime = 0.05f;
-        try
-        {
-            Engine.Run(seconds);
-        }
-        finally
-        {
-            Engine.FrameTime = 1f / 60f;
-        }
-    }
-
     static void Click(string name)
     {
         Object.FindObjectsOfType<Button>().First(b => b.name == name && b.gameObject.activeInHierarchy && b.interactable).onClick.Invoke();
