@@ -58,9 +58,11 @@ public class Boss : MonoBehaviour
             m_Health = 0;
         SaveHealth();
 
+        // Dies once the subclass's own TakeDamage has run, so Deactivate also stops what that
+        // started.
         if (m_Health == 0)
         {
-            Die();
+            Invoke("Die", 0f);
         }
     }
 

@@ -48,13 +48,13 @@ public class Osa : Boss
         m_FiredAlien = false;
         CancelInvoke("FireMissile");
         CancelInvoke("FireAlien");
-        OnDestroy();
+        ResetParts();
     }
 
     /// <summary>
-    /// Also called from Deactivate to reset the alien ship and the missile machine.
+    /// Called from Deactivate to reset the alien ship and the missile machine.
     /// </summary>
-    private void OnDestroy()
+    private void ResetParts()
     { 
         CancelInvoke("Fire");
 		m_BossAlienShip.Reset();

@@ -1,0 +1,139 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Id = DynamicLoader.eObjectName;
+using Shot = EnemyBullet.eBulletType;
+
+// The Ocean and Forest enemies and hazards the maps place, as their prefabs would be: the type's class
+// on a pooled root (ID card, 2x2 box, kinematic body), a child part for each transform, sprite or
+// object field its file declares (named after the field), and the shots they take from BulletsCollector.
+public static class EnemiesA
+{
+    // (name, map id, class). The enum names no fox: it stands under the forest creature's id.
+    static readonly (string, Id, Type)[] s_Enemies =
+    {
+        ("Pig", Id.O_PIG, typeof(Pig)),
+        ("Eel", Id.O_EEL, typeof(Eel)),
+        ("JellyFish", Id.O_JELLYFISH, typeof(JellyFish)),
+        ("Piranha", Id.O_PIRANHA, typeof(Piranha)),
+        ("Fox", Id.O_FOREST_CREATURE, typeof(Fox)),
+        ("Hippo", Id.O_HIPPO, typeof(Hippo)),
+        ("ForestSpikeTrap", Id.O_FOREST_SPIKE_TRAP, typeof(ForestSpikeTrap)),
+    };
+
+    // (pool type, owner the hit is put down to, class, box size).
+    static readonly (Shot, Id, Type, float)[] s_Shots =
+    {
+        (Shot.BULLET_PIRANHA_EGG, Id.O_PIRANHA, typeof(PiranaEgg), 3f),
+        (Shot.BULLET_BABY_PIRANHA, Id.O_PIRANHA, typeof(BabyPirana), 1f),
+        (Shot.BULLET_PUMPKIN, Id.O_HIPPO, typeof(Pumpkin), 2f),
+    };
+
+    static EnemyBullet[] s_Bullets;
+
+    public static GameObject[] Templates()
+    {
+        s_Bullets = Array.ConvertAll(s_Shots, s =>
+        {
+            EnemyBullet b = (EnemyBullet)Body(Engine.CreatePrefab(s.Item3.Name, s.Item3), s.Item4).GetComponent(s.Item3);
+            b.gameObject.layer = Scenes.EnemyBulletLayer;
+            b.m_Owner = s.Item2;
+            b.m_Delete = false;
+            return b;
+        });
+        ((PiranaEgg)s_Bullets[0]).m_BabyPiranaPrefab = (BabyPirana)s_Bullets[1];
+
+        GameObject[] t = Array.ConvertAll(s_Enemies, e =>
+        {
+            GameObject go = Body(Engine.CreatePrefab(e.Item1, typeof(ObjectIDCard), e.Item3), 2f);
+            go.GetComponent<ObjectIDCard>().m_ObjectID = e.Item2;
+            if (go.GetComponent(e.Item3) is Enemy enemy)
+            {
+                go.tag = "Enemy";
+                go.layer = Scenes.EnemyLayer;
+                enemy.m_MovePatterns = new Enemy.MovePattern[0];
+            }
+            return go;
+        });
+        Piranha piranha = t[3].GetComponent<Piranha>();
+        piranha.m_PiranaEgg = s_Bullets[0].gameObject;
+        // Its swim clip's events glow the piranha dark and back.
+        ClipValueEvent glow = piranha.gameObject.AddComponent<ClipValueEvent>();
+        glow.m_Function = "Glow";
+        for (int i = 0; i < t.Length; i++)
+        {
+            Fill(t[i].GetComponent(s_Enemies[i].Item3));
+        }
+
+        // A trigger 8 before the pig, on its own body, starts it afresh as the auto drives in (ActivateEnemy).
+        ActivateEnemy wake = Scenes.Add<ActivateEnemy>("Activator", t[0].transform);
+        Body(wake.gameObject, 1f).GetComponent<BoxCollider2D>().size = new Vector2(1f, 30f);
+        wake.transform.localPosition = new Vector3(-8f, 0f, 0f);
+        wake.m_Enemy = t[0].GetComponent<Enemy>();
+
+        // The trap blocks shots as an obstacle; its two spikes hang over the road and hurt (Damager).
+        ForestSpikeTrap trap = t[6].GetComponent<ForestSpikeTrap>();
+        trap.tag = "Obstacles";
+        trap.gameObject.layer = Scenes.ObstaclesLayer;
+        foreach (GameObject spike in new[] { trap.m_Spike1, trap.m_Spike2 })
+        {
+            BoxCollider2D box = spike.AddComponent<BoxCollider2D>();
+            box.isTrigger = true;
+            box.size = new Vector2(0.8f, 2f);
+            spike.AddComponent<Damager>();
+            spike.transform.localPosition = new Vector3(spike == trap.m_Spike1 ? -0.5f : 0.5f, -1f, 0f);
+        }
+        t[5].GetComponent<Hippo>().m_SpawnPosition.localPosition = new Vector3(0f, -1f, 0f);
+        return t;
+    }
+
+    // A level's pools of these shots (BulletsCollector fills them on Start).
+    public static BulletsCollector.BulletCollection[] Bullets()
+    {
+        return Array.ConvertAll(s_Bullets, b => new BulletsCollector.BulletCollection { m_BulletType = s_Shots[Array.IndexOf(s_Bullets, b)].Item1, m_BulletPrefab = b });
+    }
+
+    static GameObject Body(GameObject go, float size)
+    {
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(size, size);
+        Rigidbody2D body = go.AddComponent<Rigidbody2D>();
+        body.isKinematic = true;
+        body.gravityScale = 0f;
+        return go;
+    }
+
+    static void Fill(Component c)
+    {
+        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+        {
+            if (f.GetValue(c) == null && (f.FieldType == typeof(Transform) || f.FieldType == typeof(GameObject) || f.FieldType == typeof(SpriteRenderer)))
+            {
+                GameObject part = Scenes.Make(f.Name.Substring(2), c.transform, f.FieldType == typeof(Transform) ? new Type[0] : new[] { typeof(SpriteRenderer) });
+                f.SetValue(c, f.FieldType == typeof(Transform) ? part.transform : f.FieldType == typeof(GameObject) ? part : (object)part.GetComponent<SpriteRenderer>());
+            }
+        }
+    }
+}
+
+// Stands in for a clip's events that pass a value: every m_Time seconds while active it calls
+// m_Function with the next of m_Values in turn.
+public class ClipValueEvent : MonoBehaviour
+{
+    public string m_Function;
+    public float m_Time = 0.5f;
+    public float[] m_Values = { 1f, 0f };
+    float m_Clock;
+    int m_Next;
+
+    void Update()
+    {
+        m_Clock += Time.deltaTime;
+        if (m_Clock >= m_Time)
+        {
+            m_Clock -= m_Time;
+            SendMessage(m_Function, m_Values[m_Next++ % m_Values.Length], SendMessageOptions.DontRequireReceiver);
+        }
+    }
+}
