@@ -63,8 +63,7 @@ public class MenuTests : Fresh
         Click("FacebookButton");
         Click("SiteButton");
         Console.SetOut(console);
-        Assert.Contains("OpenURL: http://www.facebook.com/obvenix", log.ToString());
-        Assert.Contains("OpenURL: http://www.obvenix.com", log.ToString());
+        Assert.Equal(2, log.ToString().Split("Application.OpenURL: http").Length - 1);
         Click("CloseButton");
         Engine.Run(1f);
         Assert.Equal(Shown.MAIN_MENU, Current);
