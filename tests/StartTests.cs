@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -177,5 +178,25 @@ public class StartTests : Played
         Assert.Equal(new[] { 100.5f, 250f }, spawners.Select(s => s.m_Position.x));
         Assert.All(spawners, s => Assert.Equal(DynamicLoader.eObjectName.O_PLANT, s.m_Object));
         Assert.All(spawners, s => Assert.Equal(2f, s.transform.position.y));
+    }
+
+    [Fact]
+    public void TheStarterAndTheStandingLoopsInvokeTheVehiclesOwnMethods()
+    {
+        StringWriter log = new StringWriter();
+        TextWriter console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            Vehicle auto = Open(LevelSelect.eLevels.LEVEL_TOWN, 0).m_PlayerVehicle;
+            Run(2f);
+            auto.StaticAnimationAuto();
+            Run(0.5f);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.DoesNotContain("couldn't be called", log.ToString());
     }
 }
