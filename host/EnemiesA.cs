@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Id = DynamicLoader.eObjectName;
 using Shot = EnemyBullet.eBulletType;
@@ -35,7 +34,7 @@ public static class EnemiesA
     {
         s_Bullets = Array.ConvertAll(s_Shots, s =>
         {
-            EnemyBullet b = (EnemyBullet)Body(Engine.CreatePrefab(s.Item3.Name, s.Item3), s.Item4).GetComponent(s.Item3);
+            EnemyBullet b = (EnemyBullet)Scenes.Area(Engine.CreatePrefab(s.Item3.Name, s.Item3), s.Item4, s.Item4, Vector3.zero).GetComponent(s.Item3);
             b.gameObject.layer = Scenes.EnemyBulletLayer;
             b.m_Owner = s.Item2;
             b.m_Delete = false;
@@ -45,7 +44,7 @@ public static class EnemiesA
 
         GameObject[] t = Array.ConvertAll(s_Enemies, e =>
         {
-            GameObject go = Body(Engine.CreatePrefab(e.Item1, typeof(ObjectIDCard), e.Item3), 2f);
+            GameObject go = Scenes.Area(Engine.CreatePrefab(e.Item1, typeof(ObjectIDCard), e.Item3), 2f, 2f, Vector3.zero);
             go.GetComponent<ObjectIDCard>().m_ObjectID = e.Item2;
             if (go.GetComponent(e.Item3) is Enemy enemy)
             {
@@ -58,17 +57,17 @@ public static class EnemiesA
         Piranha piranha = t[3].GetComponent<Piranha>();
         piranha.m_PiranaEgg = s_Bullets[0].gameObject;
         // Its swim clip's events glow the piranha dark and back.
-        ClipValueEvent glow = piranha.gameObject.AddComponent<ClipValueEvent>();
+        ClipEvent glow = piranha.gameObject.AddComponent<ClipEvent>();
         glow.m_Function = "Glow";
+        glow.m_Time = 0.5f;
         for (int i = 0; i < t.Length; i++)
         {
-            Fill(t[i].GetComponent(s_Enemies[i].Item3));
+            Scenes.Fill(t[i].GetComponent(s_Enemies[i].Item3), null);
         }
 
         // A trigger 8 before the pig, on its own body, starts it afresh as the auto drives in (ActivateEnemy).
         ActivateEnemy wake = Scenes.Add<ActivateEnemy>("Activator", t[0].transform);
-        Body(wake.gameObject, 1f).GetComponent<BoxCollider2D>().size = new Vector2(1f, 30f);
-        wake.transform.localPosition = new Vector3(-8f, 0f, 0f);
+        Scenes.Area(wake.gameObject, 1f, 30f, new Vector3(-8f, 0f, 0f));
         wake.m_Enemy = t[0].GetComponent<Enemy>();
 
         // The trap blocks shots as an obstacle; its two spikes hang over the road and hurt (Damager).
@@ -91,49 +90,5 @@ public static class EnemiesA
     public static BulletsCollector.BulletCollection[] Bullets()
     {
         return Array.ConvertAll(s_Bullets, b => new BulletsCollector.BulletCollection { m_BulletType = s_Shots[Array.IndexOf(s_Bullets, b)].Item1, m_BulletPrefab = b });
-    }
-
-    static GameObject Body(GameObject go, float size)
-    {
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = new Vector2(size, size);
-        Rigidbody2D body = go.AddComponent<Rigidbody2D>();
-        body.isKinematic = true;
-        body.gravityScale = 0f;
-        return go;
-    }
-
-    static void Fill(Component c)
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-        {
-            if (f.GetValue(c) == null && (f.FieldType == typeof(Transform) || f.FieldType == typeof(GameObject) || f.FieldType == typeof(SpriteRenderer)))
-            {
-                GameObject part = Scenes.Make(f.Name.Substring(2), c.transform, f.FieldType == typeof(Transform) ? new Type[0] : new[] { typeof(SpriteRenderer) });
-                f.SetValue(c, f.FieldType == typeof(Transform) ? part.transform : f.FieldType == typeof(GameObject) ? part : (object)part.GetComponent<SpriteRenderer>());
-            }
-        }
-    }
-}
-
-// Stands in for a clip's events that pass a value: every m_Time seconds while active it calls
-// m_Function with the next of m_Values in turn.
-public class ClipValueEvent : MonoBehaviour
-{
-    public string m_Function;
-    public float m_Time = 0.5f;
-    public float[] m_Values = { 1f, 0f };
-    float m_Clock;
-    int m_Next;
-
-    void Update()
-    {
-        m_Clock += Time.deltaTime;
-        if (m_Clock >= m_Time)
-        {
-            m_Clock -= m_Time;
-            SendMessage(m_Function, m_Values[m_Next++ % m_Values.Length], SendMessageOptions.DontRequireReceiver);
-        }
     }
 }

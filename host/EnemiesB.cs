@@ -117,18 +117,7 @@ public static class EnemiesB
 
         // Osa waits inactive under a BossActivator at x 200 (as City's Monkey) for the spawn at (255, 2). Gun 1
         // shoots along its muzzle's right at the halted auto (225, -1); the laser hangs within its 20-unit ray.
-        BossActivator activator = Add<BossActivator>("BossActivator", null, typeof(BoxCollider2D));
-        activator.transform.position = new Vector3(200f, -1f, 0f);
-        activator.GetComponent<BoxCollider2D>().isTrigger = true;
-        activator.GetComponent<BoxCollider2D>().size = new Vector2(1f, 30f);
-        activator.m_SpawnPosition = Point("BossSpawn", activator.transform, 55f, 3f, 0f);
-        Osa osa = Add<Osa>("Osa", activator.transform, typeof(BoxCollider2D), typeof(ObjectIDCard), typeof(SpriteRenderer));
-        osa.gameObject.SetActive(false);
-        osa.tag = "Boss";
-        osa.GetComponent<BoxCollider2D>().isTrigger = true;
-        osa.GetComponent<BoxCollider2D>().size = new Vector2(6f, 6f);
-        osa.GetComponent<ObjectIDCard>().m_ObjectID = Id.O_BOSS_OSA;
-        activator.m_Boss = osa;
+        Osa osa = BossStage<Osa>(Id.O_BOSS_OSA, 2f, typeof(SpriteRenderer));
         Transform t = osa.transform;
         osa.m_Gun1 = Gun("Gun1", t, -3f, -1.5f, 183f, Shot.BULLET_OSA_GUN_1);
         osa.m_Gun2 = Gun("Gun2", t, -10f, -3f, 90f, Shot.BULLET_OSA_GUN_2);

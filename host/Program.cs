@@ -2,12 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
 using UnityEngine;
 
 // Does Unity's part: loads scene 0, runs frames, and feeds the timed input lines of a file
 // ("1.5 click PlayButton", "2 down 640 200", "2.1 move 640 320", "2.4 up", "3 key Escape", "4 state",
 // "0 pref KEY 1" sets a saved int, "5 show Name..." prints those objects' button/image/audio state,
-// "2.2 hover Slot1" points at that object, as a scene EventTrigger's PointerEnter would report).
+// "2.2 hover Slot1" points at that object, as a scene EventTrigger's PointerEnter would report,
+// "12 menu DynamicLoader Load Scene" runs that context-menu item on the active component of that type).
 // Usage: dotnet run --project host -- [seconds=60] [input file]
 public static class Program
 {
@@ -36,6 +40,8 @@ public static class Program
             }
         }
 
+        // The maps a run saves (the "menu DynamicLoader Save Scene" line) are put back at its end.
+        Dictionary<string, byte[]> maps = Directory.GetFiles(Resources.Root).ToDictionary(f => f, File.ReadAllBytes);
         Scenes.RegisterAll();
         Enemy.OnEnemyDead += () => s_Kills++;
         Application.LoadLevel("Main Menu");
@@ -73,9 +79,19 @@ public static class Program
         {
             File.Delete(prefs);
         }
+        foreach (KeyValuePair<string, byte[]> m in maps)
+        {
+            File.WriteAllBytes(m.Key, m.Value);
+        }
     }
 
     static int s_Kills;
+
+    // Runs the context-menu item of that name ([ContextMenu]) on c, as the inspector does.
+    public static void Menu(Component c, string item)
+    {
+        Array.Find(c.GetType().GetMethods(), m => m.GetCustomAttribute<ContextMenu>()?.menuItem == item).Invoke(c, null);
+    }
 
     static void Apply(string[] e, ref KeyCode? release)
     {
@@ -124,7 +140,28 @@ public static class Program
                     + " timeScale=" + Time.timeScale + " lives=" + LivesManager.GetLives() + " gears=" + PlayerPrefs.GetInt("GEARS", 0));
                 break;
             case "pref":
+                if (e[2] == "CHARGE_UNLIMITED" || e[2] == "DISABLED_ADS" || e[2] == "RECIPT_ID")
+                {
+                    Debug.Log("[host] pref " + e[2] + " refused: only a completed purchase writes it");
+                    break;
+                }
                 PlayerPrefs.SetInt(e[2], int.Parse(e[3]));
+                break;
+            case "menu":
+                string item = string.Join(" ", e.Skip(3));
+                MonoBehaviour c = Array.Find(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>(), b => b.GetType().Name == e[2] && b.enabled);
+                if (c == null)
+                {
+                    Debug.Log("[host] no active " + e[2]);
+                    break;
+                }
+                Dictionary<string, DateTime> written = Directory.GetFiles(Resources.Root).ToDictionary(f => f, f => File.GetLastWriteTimeUtc(f));
+                Menu(c, item);
+                Debug.Log("[host] menu " + e[2] + " " + item + ", under it:" + string.Concat(c.GetComponentsInChildren<ObjectIDCard>().Select(o => " " + o.m_ObjectID + o.transform.localPosition)));
+                foreach (string f in Directory.GetFiles(Resources.Root).Where(f => written.GetValueOrDefault(f) != File.GetLastWriteTimeUtc(f)))
+                {
+                    Debug.Log("[host] wrote Resources/" + Path.GetFileName(f) + ": " + string.Join(" ", XElement.Load(f).Elements().Select(o => (DynamicLoader.eObjectName)int.Parse(o.Element("ID").Value) + o.Element("position").Value)));
+                }
                 break;
             case "show":
                 foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -84,15 +85,7 @@ public static class Scenes
         return b;
     }
 
-    static GameObject Prefab(string name, params Type[] comps)
-    {
-        GameObject go = Engine.CreatePrefab(name);
-        foreach (Type t in comps)
-        {
-            go.AddComponent(t);
-        }
-        return go;
-    }
+    static GameObject Prefab(string name, params Type[] comps) => Engine.CreatePrefab(name, comps);
 
     static void Begin()
     {
@@ -133,10 +126,11 @@ public static class Scenes
         return images;
     }
 
-    static T Scr<T>(string name, Transform parent) where T : Screens
+    static T Scr<T>(string name, Transform parent, out Transform t) where T : Screens
     {
         T screen = Add<T>(name, parent);
         screen.gameObject.SetActive(false);
+        t = screen.transform;
         return screen;
     }
 
@@ -169,16 +163,52 @@ public static class Scenes
         return ps;
     }
 
-    // On its own kinematic body, so that while a spell parents the camera to the auto
-    // (CameraEffectsSpell) the camera's triggers do not become part of the auto's body.
-    static void Trigger(string name, string tag, Transform parent, Vector3 local, Vector2 size)
+    // A trigger area on its own kinematic body, so what it touches is reported to it, not to a body it
+    // rides on (the auto, or the camera while a spell parents it to the auto).
+    public static GameObject Area(GameObject go, float w, float h, Vector3 local)
     {
-        BoxCollider2D box = Add<BoxCollider2D>(name, parent, typeof(Rigidbody2D));
-        box.GetComponent<Rigidbody2D>().isKinematic = true;
+        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
         box.isTrigger = true;
-        box.size = size;
-        box.gameObject.tag = tag;
-        box.transform.localPosition = local;
+        box.size = new Vector2(w, h);
+        Rigidbody2D body = go.GetComponent<Rigidbody2D>() ?? go.AddComponent<Rigidbody2D>();
+        body.isKinematic = true;
+        body.gravityScale = 0f;
+        go.transform.localPosition = local;
+        return go;
+    }
+
+    // A child for each unset GameObject/Transform/component field declared by c's class (one for an
+    // array), filled the same way; bullet fields get the given bullet, fields named ...Prefab are left.
+    public static void Fill(Component c, Bullet bullet)
+    {
+        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+        {
+            Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+            if (f.GetValue(c) != null || f.DeclaringType == typeof(Spells) || f.Name.EndsWith("Prefab") && t == typeof(GameObject)
+                || (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)))
+            {
+                continue;
+            }
+            if (typeof(Bullet).IsAssignableFrom(t))
+            {
+                f.SetValue(c, f.FieldType.IsArray ? null : bullet);
+                continue;
+            }
+            GameObject part = Make(f.Name.Substring(2), c.transform, t == typeof(GameObject) ? new[] { typeof(SpriteRenderer) } : new Type[0]);
+            Component comp = t == typeof(GameObject) ? null : part.GetComponent(t) ?? part.AddComponent(t);
+            object value = comp == null ? part : comp;
+            if (f.FieldType.IsArray)
+            {
+                Array one = Array.CreateInstance(t, 1);
+                one.SetValue(value, 0);
+                value = one;
+            }
+            f.SetValue(c, value);
+            if (comp != null && comp.GetType().Assembly == typeof(Spells).Assembly)
+            {
+                Fill(comp, bullet);
+            }
+        }
     }
 
     static ScreenTransitionController.ScreenDefine Def(ScreenTransitionController.eScreen screen, Screens obj)
@@ -328,7 +358,7 @@ public static class Scenes
         }
         MainMenuController menu = Add<MainMenuController>("MainMenuController", null);
         ScreenTransitionController stc = Add<ScreenTransitionController>("Canvas", null, typeof(RectTransform));
-        Screens main = Scr<Screens>("MainMenuScreen", stc.transform);
+        Screens main = Scr<Screens>("MainMenuScreen", stc.transform, out _);
         Btn("PlayButton", main.transform, menu.PlayClicked);
         Btn("WorkshopButton", main.transform, menu.WorkshopClicked);
         Btn("StoreButton", main.transform, menu.StoreClicked);
@@ -336,7 +366,7 @@ public static class Scenes
         Btn("CreditsButton", main.transform, menu.CreditsClicked);
         LevelSelect select = LevelSelectScreen(stc.transform);
         Btn("BackButton", select.transform, menu.BackClicked);
-        Credits credits = Scr<Credits>("CreditsScreen", stc.transform);
+        Credits credits = Scr<Credits>("CreditsScreen", stc.transform, out _);
         Btn("CloseButton", credits.transform, credits.CloseClicked);
         Btn("FacebookButton", credits.transform, credits.FacebookClicked);
         Btn("TwitterButton", credits.transform, credits.TwitterClicked);
@@ -355,7 +385,7 @@ public static class Scenes
 
     static LevelSelect LevelSelectScreen(Transform canvas)
     {
-        LevelSelect select = Scr<LevelSelect>("LevelSelectScreen", canvas);
+        LevelSelect select = Scr<LevelSelect>("LevelSelectScreen", canvas, out _);
         select.m_ScrollContent = Make("ScrollContent", select.transform).transform;
         select.m_Levels = new LevelBase[Worlds.Length];
         for (int w = 0; w < Worlds.Length; w++)
@@ -396,8 +426,7 @@ public static class Scenes
     // The workshop: one StoreItem per spell ("SPELL_WAVE"...) and the three loadout slots ("Slot1"...).
     static CraftingLab Workshop(Transform canvas)
     {
-        CraftingLab lab = Scr<CraftingLab>("WorkshopScreen", canvas);
-        Transform t = lab.transform;
+        CraftingLab lab = Scr<CraftingLab>("WorkshopScreen", canvas, out Transform t);
         lab.m_TitleText = Add<Image>("Title", t);
         lab.m_CloseButton = Btn("CloseButton", t, lab.ClickedCancel);
         lab.m_DebugUnlockAllSpellsToggle = Add<Toggle>("UnlockAllToggle", t);
@@ -433,8 +462,7 @@ public static class Scenes
     // The store: gear packs and the charge (lives) purchases of the persistent IAPManager.
     static GearsPack Store(Transform canvas)
     {
-        GearsPack store = Scr<GearsPack>("StoreScreen", canvas);
-        Transform t = store.transform;
+        GearsPack store = Scr<GearsPack>("StoreScreen", canvas, out Transform t);
         store.m_GearPackText = Add<Text>("GearPackText", t);
         store.m_GearPackBoughtNotification = Add<Image>("GearPackBought", t).gameObject;
         store.m_ParentItems = Make("Items", t).transform;
@@ -456,7 +484,7 @@ public static class Scenes
 
     static Screens Settings(Transform canvas, ScreenTransitionController stc)
     {
-        Screens settings = Scr<Screens>("SettingsScreen", canvas);
+        Screens settings = Scr<Screens>("SettingsScreen", canvas, out _);
         Btn("EnglishButton", settings.transform, () => LocalisationManager.Instance.SetLanguage(0));
         Btn("TamilButton", settings.transform, () => LocalisationManager.Instance.SetLanguage(1));
         Lang("SettingsTitle", settings.transform);
@@ -676,17 +704,13 @@ public static class Scenes
         t.position = auto.transform.position + follow.m_Offset;
         Add<CameraScopeMove>("Scope", t, typeof(SpriteRenderer)).m_MainCamera = cam;
         // Edges of the view the map objects react to (StartAction, EndAction, left/right Bounds).
-        Trigger("StartAction", "StartAction", t, new Vector3(15f, -1f, 10f), new Vector2(1f, 30f));
-        Trigger("EndAction", "EndAction", t, new Vector3(-20f, -1f, 10f), new Vector2(1f, 30f));
-        Trigger("BoundsLeft", "Bounds", t, new Vector3(-22f, -1f, 10f), new Vector2(1f, 30f));
-        Trigger("BoundsRight", "Bounds", t, new Vector3(24f, -1f, 10f), new Vector2(1f, 30f));
+        Area(Make("StartAction", t), 1f, 30f, new Vector3(15f, -1f, 10f)).tag = "StartAction";
+        Area(Make("EndAction", t), 1f, 30f, new Vector3(-20f, -1f, 10f)).tag = "EndAction";
+        Area(Make("BoundsLeft", t), 1f, 30f, new Vector3(-22f, -1f, 10f)).tag = "Bounds";
+        Area(Make("BoundsRight", t), 1f, 30f, new Vector3(24f, -1f, 10f)).tag = "Bounds";
 
         // The swipe area the player drags up and down to aim and fire, over the whole view.
-        GunJoyStick stick = Add<GunJoyStick>("GunJoyStick", t, typeof(BoxCollider2D), typeof(Rigidbody2D));
-        stick.GetComponent<Rigidbody2D>().isKinematic = true;
-        stick.transform.localPosition = new Vector3(0f, 0f, 1f);
-        stick.GetComponent<BoxCollider2D>().isTrigger = true;
-        stick.GetComponent<BoxCollider2D>().size = new Vector2(36f, 20f);
+        GunJoyStick stick = Area(Make("GunJoyStick", t, typeof(GunJoyStick)), 36f, 20f, new Vector3(0f, 0f, 1f)).GetComponent<GunJoyStick>();
         stick.m_GUICamera = cam;
         stick.m_ColorBlender = Add<ColorBlender>("Knob", stick.transform, typeof(SpriteRenderer));
         stick.m_SwipeText = Add<ColorBlender>("SwipeText", stick.transform, typeof(SpriteRenderer));
@@ -707,25 +731,31 @@ public static class Scenes
         streak.m_ScoreTextPrefab = s_ScoreText.GetComponent<ScoreText>();
     }
 
-    // The boss stage's trigger at x 200 (stage 7 only, BossActivator checks) and the Monkey waiting
+    // The boss stage's trigger at x 200 (stage 7 only, BossActivator checks) and the boss waiting
     // inactive under it; the vehicle stops 30 before the spawn point at x 255.
-    static void BossMonkey()
+    public static T BossStage<T>(DynamicLoader.eObjectName id, float spawnY, params Type[] more) where T : Boss
     {
         BossActivator activator = Add<BossActivator>("BossActivator", null, typeof(BoxCollider2D));
         activator.transform.position = new Vector3(200f, -1f, 0f);
         activator.GetComponent<BoxCollider2D>().isTrigger = true;
         activator.GetComponent<BoxCollider2D>().size = new Vector2(1f, 30f);
         activator.m_SpawnPosition = Make("BossSpawn", activator.transform).transform;
-        activator.m_SpawnPosition.position = new Vector3(255f, 0f, 0f);
+        activator.m_SpawnPosition.position = new Vector3(255f, spawnY, 0f);
 
-        Monkey monkey = Add<Monkey>("Monkey", activator.transform, typeof(BoxCollider2D), typeof(ObjectIDCard));
-        monkey.gameObject.SetActive(false);
-        monkey.gameObject.tag = "Boss";
+        T boss = Add<T>(typeof(T).Name, activator.transform, [typeof(BoxCollider2D), typeof(ObjectIDCard), .. more]);
+        boss.gameObject.SetActive(false);
+        boss.tag = "Boss";
+        boss.GetComponent<BoxCollider2D>().isTrigger = true;
+        boss.GetComponent<BoxCollider2D>().size = new Vector2(6f, 6f);
+        boss.GetComponent<ObjectIDCard>().m_ObjectID = id;
+        activator.m_Boss = boss;
+        return boss;
+    }
+
+    static void BossMonkey()
+    {
+        Monkey monkey = BossStage<Monkey>(DynamicLoader.eObjectName.O_BOSS_MONKEY, 0f);
         monkey.m_Health = 900;
-        monkey.GetComponent<BoxCollider2D>().isTrigger = true;
-        monkey.GetComponent<BoxCollider2D>().size = new Vector2(6f, 6f);
-        monkey.GetComponent<ObjectIDCard>().m_ObjectID = DynamicLoader.eObjectName.O_BOSS_MONKEY;
-        activator.m_Boss = monkey;
         Transform t = monkey.transform;
         monkey.m_BananaPrefab = s_Banana.GetComponent<TinyMonkeyBullet>();
         monkey.m_BananaBulletPosition = Make("BananaSpawn", t).transform;
@@ -804,8 +834,7 @@ public static class Scenes
 
     static PauseMenu Pause(Transform canvas)
     {
-        PauseMenu pause = Scr<PauseMenu>("PauseMenu", canvas);
-        Transform t = pause.transform;
+        PauseMenu pause = Scr<PauseMenu>("PauseMenu", canvas, out Transform t);
         pause.m_RedGlow = Add<Image>("RedGlow", t).gameObject;
         pause.m_LevelIndexImages = Imgs("Stage", t, 8);
         pause.m_LevelText = Texts(t);
@@ -830,8 +859,7 @@ public static class Scenes
 
     static LevelCompletionScreen Complete(Transform canvas)
     {
-        LevelCompletionScreen done = Scr<LevelCompletionScreen>("LevelCompleteScreen", canvas);
-        Transform t = done.transform;
+        LevelCompletionScreen done = Scr<LevelCompletionScreen>("LevelCompleteScreen", canvas, out Transform t);
         done.m_BossIcon = Add<Image>("BossIcon", t);
         done.m_BossIconSprites = Sprites(5);
         done.m_RedGlow = Add<Image>("RedGlow", t).gameObject;
@@ -852,8 +880,7 @@ public static class Scenes
 
     static LevelFailedScreen Failed(Transform canvas)
     {
-        LevelFailedScreen failed = Scr<LevelFailedScreen>("LevelFailedScreen", canvas);
-        Transform t = failed.transform;
+        LevelFailedScreen failed = Scr<LevelFailedScreen>("LevelFailedScreen", canvas, out Transform t);
         failed.m_BossIcon = Add<Image>("BossIcon", t);
         failed.m_LevelText = Texts(t);
         failed.m_PreviewWindow = Add<Image>("PreviewWindow", t);
@@ -875,12 +902,15 @@ public static class Scenes
 }
 
 // Stands in for an animation clip's event: while the object is active it calls m_Function every
-// m_Time seconds, as the looping clip on the object's Animator would.
+// m_Time seconds, as the looping clip on the object's Animator would, passing the next of m_Values
+// in turn to a function that takes one.
 public class ClipEvent : MonoBehaviour
 {
     public string m_Function;
     public float m_Time = 2f;
+    public float[] m_Values = { 1f, 0f };
     float m_Clock;
+    int m_Next;
 
     void OnEnable()
     {
@@ -893,7 +923,7 @@ public class ClipEvent : MonoBehaviour
         if (m_Clock >= m_Time)
         {
             m_Clock -= m_Time;
-            SendMessage(m_Function, SendMessageOptions.DontRequireReceiver);
+            SendMessage(m_Function, m_Values[m_Next++ % m_Values.Length], SendMessageOptions.DontRequireReceiver);
         }
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
+using static Scenes;
 
 // The spell prefabs the project's Resources hold ("Spells/TRIPLE FIRE"...): the spell's class on a
 // root, a child part for each object field its file declares (named after the field), a body that
@@ -23,8 +23,8 @@ public static class SpellParts
             SpellManager.eSpells type = (SpellManager.eSpells)i;
             Spells spell = (Spells)Engine.CreatePrefab(type.ToString(), s_Classes[i]).GetComponent(s_Classes[i]);
             spell.m_SpellType = type;
-            Scenes.Add<SpellEffect>("SpellEffect", spell.transform, typeof(ParticleSystem));
-            GameObject body = Scenes.Make("Body", spell.transform, typeof(SpriteRenderer), typeof(SpriteScaler));
+            Add<SpellEffect>("SpellEffect", spell.transform, typeof(ParticleSystem));
+            GameObject body = Make("Body", spell.transform, typeof(SpriteRenderer), typeof(SpriteScaler));
             spell.m_Order = new[] { new Spells.SpellsDefine { m_Item = body, m_Time = 0.3f, m_Delay = 0f } };
             Fill(spell, bullet);
             switch (spell)
@@ -58,59 +58,12 @@ public static class SpellParts
                     DespicableBullet shot = Engine.CreatePrefab("DespicableBullet", typeof(Rigidbody2D), typeof(DespicableBullet)).GetComponent<DespicableBullet>();
                     Area(shot.gameObject, 1f, 1f, Vector3.zero).GetComponent<Rigidbody2D>().mass = 0.05f;
                     shot.m_ExplosionEffectsInfo = new Bullet.ExplosionEffectsExtended[0];
-                    shot.m_ParticleTrail = Scenes.Add<ParticleSystem>("Trail", shot.transform);
+                    shot.m_ParticleTrail = Add<ParticleSystem>("Trail", shot.transform);
                     shot.m_PoofEffect = Engine.CreatePrefab("Poof", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
                     d.m_DespicableBullet = shot;
                     break;
             }
             Resources.Register("Spells/" + type.ToString().Remove(0, 6).Replace('_', ' '), spell.gameObject);
-        }
-    }
-
-    // A trigger area on its own kinematic body, so what it touches is reported to it, not to the auto.
-    static GameObject Area(GameObject go, float w, float h, Vector3 local)
-    {
-        BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-        box.isTrigger = true;
-        box.size = new Vector2(w, h);
-        Rigidbody2D body = go.GetComponent<Rigidbody2D>() ?? go.AddComponent<Rigidbody2D>();
-        body.isKinematic = true;
-        body.gravityScale = 0f;
-        go.transform.localPosition = local;
-        return go;
-    }
-
-    // A child for each unset GameObject/Transform/component field declared by c's class (one for an
-    // array), filled the same way; bullet fields get the player's bullet prefab, other prefab fields the table's.
-    static void Fill(Component c, Bullet bullet)
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-        {
-            Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-            if (f.GetValue(c) != null || f.DeclaringType == typeof(Spells) || f.Name.EndsWith("Prefab") && t == typeof(GameObject)
-                || (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)))
-            {
-                continue;
-            }
-            if (typeof(Bullet).IsAssignableFrom(t))
-            {
-                f.SetValue(c, f.FieldType.IsArray ? null : bullet);
-                continue;
-            }
-            GameObject part = Scenes.Make(f.Name.Substring(2), c.transform, t == typeof(GameObject) ? new[] { typeof(SpriteRenderer) } : new Type[0]);
-            Component comp = t == typeof(GameObject) ? null : part.GetComponent(t) ?? part.AddComponent(t);
-            object value = comp == null ? part : comp;
-            if (f.FieldType.IsArray)
-            {
-                Array one = Array.CreateInstance(t, 1);
-                one.SetValue(value, 0);
-                value = one;
-            }
-            f.SetValue(c, value);
-            if (comp != null && comp.GetType().Assembly == typeof(Spells).Assembly)
-            {
-                Fill(comp, bullet);
-            }
         }
     }
 }

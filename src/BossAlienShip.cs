@@ -32,7 +32,7 @@ public class BossAlienShip : MonoBehaviour
 		cpos.y += 10;
 		transform.localPosition = cpos;
 		ResetCreature();
-        m_In = false;
+		m_In = false;
     }
 
     public void ResetCreature()

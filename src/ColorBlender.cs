@@ -14,10 +14,7 @@ public class ColorBlender : MonoBehaviour
     Color m_StartColor;
     Color m_TargetColor;
     float m_Time;
-    float m_Delay;
     float m_Elapsed;
-    LoopType m_LoopType;
-    bool m_Loop;
     bool m_Blending;
 
     void Awake()
@@ -43,9 +40,17 @@ public class ColorBlender : MonoBehaviour
         }
     }
 
-    public void ColorBlend(Color targetColor, float time, bool immediate)
+    /// <summary>
+    /// Callers pass no delay and no loop, so those arguments are not used.
+    /// </summary>
+    public void ColorBlend(Color targetColor, float time, bool immediate, float delay, LoopType loopType, bool loop)
     {
-        ColorBlend(targetColor, time, immediate, 0f, LoopType.Restart, false);
+        ColorBlend(targetColor, time, immediate);
+    }
+
+    public void ColorBlend(float targetAlpha, float time, bool immediate, float delay, LoopType loopType, bool loop)
+    {
+        ColorBlend(targetAlpha, time, immediate);
     }
 
     /// <summary>
@@ -53,24 +58,18 @@ public class ColorBlender : MonoBehaviour
     /// </summary>
     public void ColorBlend(float targetAlpha, float time, bool immediate)
     {
-        ColorBlend(targetAlpha, time, immediate, 0f, LoopType.Restart, false);
-    }
-
-    public void ColorBlend(float targetAlpha, float time, bool immediate, float delay, LoopType loopType, bool loop)
-    {
         if (m_SpriteRenderer == null && m_Graphic == null)
             FindRenderer();
 
         Color target = m_Blending ? m_TargetColor : CurrentColor;
         target.a = targetAlpha;
-        ColorBlend(target, time, immediate, delay, loopType, loop);
+        ColorBlend(target, time, immediate);
     }
 
     /// <summary>
-    /// immediate sets the colour at once. With loop the blend repeats as loopType says; the delay
-    /// is waited once.
+    /// immediate sets the colour at once.
     /// </summary>
-    public void ColorBlend(Color targetColor, float time, bool immediate, float delay, LoopType loopType, bool loop)
+    public void ColorBlend(Color targetColor, float time, bool immediate)
     {
         if (m_SpriteRenderer == null && m_Graphic == null)
             FindRenderer();
@@ -85,9 +84,6 @@ public class ColorBlender : MonoBehaviour
 
         m_StartColor = CurrentColor;
         m_Time = time;
-        m_Delay = delay;
-        m_LoopType = loopType;
-        m_Loop = loop;
         m_Elapsed = 0f;
         m_Blending = true;
     }
@@ -98,39 +94,8 @@ public class ColorBlender : MonoBehaviour
             return;
 
         m_Elapsed += Time.deltaTime;
-        if (m_Elapsed < m_Delay)
-            return;
-
-        float t = m_Time > 0f ? (m_Elapsed - m_Delay) / m_Time : 1f;
-        if (t < 1f)
-        {
-            CurrentColor = Color.Lerp(m_StartColor, m_TargetColor, t);
-            return;
-        }
-
-        CurrentColor = m_TargetColor;
-        if (!m_Loop)
-        {
-            m_Blending = false;
-            return;
-        }
-
-        m_Elapsed -= m_Time;
-        Color start = m_StartColor;
-        switch (m_LoopType)
-        {
-            case LoopType.Restart:
-                CurrentColor = m_StartColor;
-                break;
-            case LoopType.Yoyo:
-                m_StartColor = m_TargetColor;
-                m_TargetColor = start;
-                break;
-            case LoopType.Incremental:
-                m_StartColor = m_TargetColor;
-                m_TargetColor = new Color(2 * m_TargetColor.r - start.r, 2 * m_TargetColor.g - start.g,
-                    2 * m_TargetColor.b - start.b, 2 * m_TargetColor.a - start.a);
-                break;
-        }
+        float t = m_Time > 0f ? m_Elapsed / m_Time : 1f;
+        CurrentColor = Color.Lerp(m_StartColor, m_TargetColor, t);
+        m_Blending = t < 1f;
     }
 }

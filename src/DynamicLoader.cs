@@ -218,6 +218,7 @@ public class DynamicLoader : MonoBehaviour
 			Instance = this;
 	}
 
+	[ContextMenu("Load Scene")]
 	public void LoadScene()
 	{
 		// Cleared first because ObjectHit spawns nothing while m_NoSpawn is set, and it starts
@@ -236,6 +237,7 @@ public class DynamicLoader : MonoBehaviour
 		return name;
 	}
 	
+	[ContextMenu("Save Scene")]
 	public void SaveScene()
 	{
 		m_XmlDocument = new XmlDocument();
@@ -258,6 +260,7 @@ public class DynamicLoader : MonoBehaviour
 		}
 	}
 	
+	[ContextMenu("Destroy All")]
 	public void DestroyAll()
 	{
 		int i, size = m_ObjectDirectory.Length;
@@ -267,6 +270,7 @@ public class DynamicLoader : MonoBehaviour
 		}
 	}
 	
+	[ContextMenu("Delete All")]
 	public void DeleteAll()
 	{
 		
@@ -518,8 +522,8 @@ public class DynamicLoader : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A pooled instance is free when its component reports inactive, broken or destroyed. One
-	/// with none of these components is never reused.
+	/// A pooled instance is free when its component reports inactive, broken, or destroyed and
+	/// hidden by Die. One with none of these components is never reused.
 	/// </summary>
 	public bool CheckObject(GameObject currentObject)
 	{
@@ -540,7 +544,7 @@ public class DynamicLoader : MonoBehaviour
 			return true;
 		
 		Obstacle comp5 = currentObject.GetComponent<Obstacle>();
-		if (comp5 != null && comp5.m_Destroyed)
+		if (comp5 != null && comp5.m_Destroyed && !comp5.m_Active)
 			return true;
 		
 		return false;

@@ -5,9 +5,20 @@ using System.Collections.Generic;
 /// Trigger area that collects the enemies (tag "Enemy") inside it. The owner reads m_Objects and
 /// empties it with ClearObjects; stay callbacks fill it again each physics step.
 /// </summary>
-public class EnemyDetector : MonoBehaviour
+public class EnemyDetector : Detector<GameObject>
 {
-    public List<GameObject> m_Objects = new List<GameObject>();
+    protected override GameObject Find(Collider2D other)
+    {
+        return other.CompareTag("Enemy") ? other.gameObject : null;
+    }
+}
+
+/// <summary>
+/// Collects in m_Objects what Find returns for each collider inside the trigger.
+/// </summary>
+public abstract class Detector<T> : MonoBehaviour where T : Object
+{
+    public List<T> m_Objects = new List<T>();
 
     public void ClearObjects()
     {
@@ -24,11 +35,14 @@ public class EnemyDetector : MonoBehaviour
         Add(other);
     }
 
+    protected abstract T Find(Collider2D other);
+
     void Add(Collider2D other)
     {
-        if (other.CompareTag("Enemy") && !m_Objects.Contains(other.gameObject))
+        T found = Find(other);
+        if (found != null && !m_Objects.Contains(found))
         {
-            m_Objects.Add(other.gameObject);
+            m_Objects.Add(found);
         }
     }
 }

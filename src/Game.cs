@@ -39,7 +39,7 @@ public class Game : MonoBehaviour
     private float m_VehicleStartX = 0f;
     private float m_TimeScaleBeforePause = 1f;
 
-    private static readonly string[] s_LevelNames = { "Town", "Ocean", "Forest", "City", "Sky" };
+    private static readonly string[] m_LevelNames = { "Town", "Ocean", "Forest", "City", "Sky" };
 
     /// <summary>
     /// Enemies can be hurt only while the stage is being played.
@@ -116,6 +116,12 @@ public class Game : MonoBehaviour
             Controller.Instance.m_InputEnabled = true;
     }
 
+    void Update()
+    {
+        if (!m_GameOver)
+            m_PlayerVehicle.Glow();
+    }
+
     void SpellTutorial()
     {
         GUIController.Instance.TutorialCheck(Tutorial.eTutorial.USE_SPELL);
@@ -126,7 +132,7 @@ public class Game : MonoBehaviour
     /// </summary>
     public string GetLevelName()
     {
-        return s_LevelNames[(int)m_Level - 1];
+        return m_LevelNames[(int)m_Level - 1];
     }
 
     /// <summary>

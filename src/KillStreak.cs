@@ -88,7 +88,7 @@ public class KillStreak : MonoBehaviour
             // Stopping earlier tweens first keeps overlapping scale animations from fighting.
             iTween.Stop(m_KillStreakBadge.gameObject);
             iTween.ScaleTo(m_KillStreakBadge.gameObject, iTween.Hash(
-                "scale", startScale,
+                "scale", Vector3.one,
                 "time", 1.0f,
                 "easetype", iTween.EaseType.easeOutBounce,
                 "islocal", true));

@@ -192,6 +192,7 @@ public class LevelCompletionScreen : Screens
 
 			int value = Config.Instance.GetIntValue (levelHash, "lives");
 			LivesManager.AddLives (value);
+			m_LivesWidget.SetLives ();
 			PlayerPrefs.SetInt (levelHash + "_Lives_Added", 1);
 			PlayerPrefs.Save ();
 		}

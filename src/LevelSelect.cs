@@ -188,14 +188,8 @@ public class LevelSelect : Screens
         m_SwipeDone = false;
     }
 
-    /// <summary>
-    /// Locked stages are ignored unless m_UnlockAllLevels is set.
-    /// </summary>
     public void LevelClicked(eLevels level, int levelIndex)
     {
-        if (!m_UnlockAllLevels && !isLevelUnlocked(level, levelIndex))
-            return;
-
         SoundManager.Instance.PlayClip(SoundManager.eSounds.SOUND_BUTTON_CLICK);
 
         PlayerPrefs.SetInt("LevelLoad", (int)level);

@@ -23,7 +23,7 @@ public static class LivesManager
         if (isChargeUnlimited())
             return;
 
-        SetLives(System.Math.Max(GetLives() - 1, 0));
+        SetLives(Mathf.Max(GetLives() - 1, 0));
     }
 
     public static bool isChargeUnlimited()

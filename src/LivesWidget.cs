@@ -9,11 +9,6 @@ public class LivesWidget : MonoBehaviour
 {
     public Text m_LivesText;
 
-    void OnDestroy()
-    {
-        transform.DOKill();
-    }
-
     /// <summary>
     /// With unlimited charge the count reads as infinity.
     /// </summary>

@@ -85,10 +85,4 @@ public class MainMenuController : MonoBehaviour
         SoundManager.Instance.PlayClip(SoundManager.eSounds.SOUND_BUTTON_CLICK);
         ScreenTransitionController.Instance.InScreen(screen);
     }
-
-    void Update()
-    {
-        if (Input.GetKeyUp(KeyCode.Escape))
-            BackClicked();
-    }
 }

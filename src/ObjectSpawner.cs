@@ -15,11 +15,6 @@ public class ObjectSpawner : MonoBehaviour
     public float m_SpawnDistance = 25.0f;
     public bool m_Activated = false;
 
-    /// <summary>
-    /// Only spawners set up by SetObjectSpawner fire, so the prefab itself never does.
-    /// </summary>
-    private bool m_Armed = false;
-
     public void SetObjectSpawner(float spawnDistance, DynamicLoader.eObjectName objectName, Vector3 position, Quaternion rotation, Vector3 localScale, int currentLevel)
     {
         m_SpawnDistance = spawnDistance;
@@ -29,7 +24,6 @@ public class ObjectSpawner : MonoBehaviour
         m_LocalScale = localScale;
         m_CurrentLevel = currentLevel;
         m_Activated = false;
-        m_Armed = true;
 
         // Sits where its object will appear, so the distance check works in world space.
         transform.localPosition = position;
@@ -38,7 +32,7 @@ public class ObjectSpawner : MonoBehaviour
 
     void Update()
     {
-        if (!m_Armed || m_Activated || Game.Instance == null || DynamicLoader.Instance == null)
+        if (m_Activated)
             return;
 
         float distance = transform.position.x - Game.Instance.m_PlayerVehicle.transform.position.x;

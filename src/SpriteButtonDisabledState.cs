@@ -13,11 +13,9 @@ public class SpriteButtonDisabledState : MonoBehaviour
 
     public Sprite m_NormalSprite;
     public Sprite m_DisabledSprite;
-    public eButtonState m_State = eButtonState.STATE_NORMAL;
 
     public void SetState(eButtonState state)
     {
-        m_State = state;
         GetComponent<SpriteRenderer>().sprite = state == eButtonState.STATE_NORMAL ? m_NormalSprite : m_DisabledSprite;
         GetComponent<Collider2D>().enabled = state == eButtonState.STATE_NORMAL;
     }

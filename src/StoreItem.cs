@@ -28,12 +28,6 @@ public class StoreItem : MonoBehaviour
         m_IconLocalPosition = m_SpellIcon.localPosition;
     }
 
-    void OnDestroy()
-    {
-        m_SpellIcon.DOKill();
-        m_Lock.transform.DOKill();
-    }
-
     /// <summary>
     /// Unlocked once a level has granted the spell ("<SPELL>_UNLOCKED"). A spell granted since the
     /// last visit still shows locked and runs the lab's unlock sequence, which records it as
@@ -58,11 +52,13 @@ public class StoreItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Button action (touch down): offers this spell to the lab for dragging.
+    /// Button action (touch down): offers this spell to the lab for dragging, unless it sits in a
+    /// slot.
     /// </summary>
     public void Clicked()
     {
-        CraftingLab.Instance.Clicked(m_SpellType);
+        if (!m_Picked)
+            CraftingLab.Instance.Clicked(m_SpellType);
     }
 
     public void Pick()

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Thrown enemy bullet (Monkey's bananas, the crane's box): it hangs kinematic until Fire, then
+/// Monkey's banana: an enemy bullet that hangs kinematic until Fire, then
 /// flies under gravity from one impulse along dir, spinning.
 /// </summary>
 public class TinyMonkeyBullet : EnemyBullet

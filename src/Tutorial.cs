@@ -20,7 +20,6 @@ public class Tutorial : MonoBehaviour
     };
 
     public GameObject[] m_Tutorials;
-    public eTutorial m_CurrentTutorial = eTutorial.TUTORIAL_TOTAL;
     public bool m_TutorialRunning = false;
 
     /// <summary>
@@ -44,7 +43,6 @@ public class Tutorial : MonoBehaviour
             PlayerPrefs.Save();
         }
 
-        m_CurrentTutorial = tutorial;
         m_TutorialRunning = true;
     }
 
@@ -58,7 +56,6 @@ public class Tutorial : MonoBehaviour
             m_Tutorials[i].SetActive(false);
         }
 
-        m_CurrentTutorial = eTutorial.TUTORIAL_TOTAL;
         m_TutorialRunning = false;
         gameObject.SetActive(false);
 

@@ -14,11 +14,6 @@ public class WorkshopSpellSlot : MonoBehaviour
 
     Transform m_Icon;
 
-    void OnDestroy()
-    {
-        m_Highlight.DOKill();
-    }
-
     int SlotIndex()
     {
         return System.Array.IndexOf(CraftingLab.Instance.m_Slots, this);

@@ -10,13 +10,6 @@ public class CombatTests : Played
         Analytics.Events.Clear();
     }
 
-    // Holds the gun area (the whole view) at that screen point; moving it up aims the gun up.
-    static void Hold(float y)
-    {
-        Input.SetMousePosition(new Vector3(900f, y, 0f));
-        Input.SetMouseButton(0, true);
-    }
-
     static ScreenTransitionController.eScreen Screen()
     {
         return ScreenTransitionController.Instance.m_CurrentScreen;

@@ -6,22 +6,6 @@ using Id = DynamicLoader.eObjectName;
 
 public class EnemyTests : Played
 {
-    // Plays stage 2 of the world unshot to its end and notes what hurt the vehicle, hit by hit.
-    static List<Id> Hits(LevelSelect.eLevels world)
-    {
-        Vehicle auto = Open(world, 1).m_PlayerVehicle;
-        List<Id> hits = new List<Id>();
-        for (int health = auto.m_Health; !Game.Instance.m_GameOver; health = auto.m_Health)
-        {
-            Run(0.05f);
-            if (auto.m_Health != health)
-            {
-                hits.Add(auto.m_LastDamager);
-            }
-        }
-        return hits;
-    }
-
     static T Spawn<T>(Id id, Vector3 offset) where T : Component
     {
         DynamicLoader loader = DynamicLoader.Instance;
@@ -32,11 +16,12 @@ public class EnemyTests : Played
     [Fact]
     public void OceanAndForestEnemiesActAndHurtTheVehicle()
     {
-        Assert.Subset(Hits(LevelSelect.eLevels.LEVEL_OCEAN).ToHashSet(), new HashSet<Id> { Id.O_EEL, Id.O_JELLYFISH, Id.O_PIRANHA });
-        Assert.False(Game.Instance.m_GameFailed);
+        // Stage 2 of each world, played unshot to its end.
+        Assert.Subset(Hits(Open(LevelSelect.eLevels.LEVEL_OCEAN, 1).m_PlayerVehicle, 100f).Select(h => h.id).ToHashSet(), new HashSet<Id> { Id.O_EEL, Id.O_JELLYFISH, Id.O_PIRANHA });
+        Assert.True(Game.Instance.m_GameOver && !Game.Instance.m_GameFailed);
 
         // Forest: the pig behind its trigger, the diving fox, the hippo's pumpkins and, last, the spike trap wreck it.
-        List<Id> forest = Hits(LevelSelect.eLevels.LEVEL_FOREST);
+        List<Id> forest = Hits(Open(LevelSelect.eLevels.LEVEL_FOREST, 1).m_PlayerVehicle, 100f).ConvertAll(h => h.id);
         Assert.Subset(forest.ToHashSet(), new HashSet<Id> { Id.O_PIG, Id.O_FOREST_CREATURE, Id.O_HIPPO, Id.O_FOREST_SPIKE_TRAP });
         Assert.True(Game.Instance.m_GameFailed && Game.Instance.m_PlayerVehicle.m_Destroyed);
         Assert.Equal(Id.O_FOREST_SPIKE_TRAP, forest.Last());

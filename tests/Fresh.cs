@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using Id = DynamicLoader.eObjectName;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -19,6 +21,13 @@ public abstract class Fresh : IDisposable
     public void Dispose()
     {
         Engine.Reset();
+    }
+
+    // Runs the onClick of the active button of that name, then a frame.
+    protected static void Click(string name)
+    {
+        Array.Find(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>(), b => b.name == name && b.interactable).onClick.Invoke();
+        Engine.Step();
     }
 }
 
@@ -53,5 +62,28 @@ public abstract class Played : Fresh
         {
             Engine.FrameTime = 1f / 60f;
         }
+    }
+
+    // Holds the gun area (the whole view) at that screen point; moving it up aims the gun up.
+    protected static void Hold(float y)
+    {
+        Input.SetMousePosition(new Vector3(900f, y, 0f));
+        Input.SetMouseButton(0, true);
+    }
+
+    // What hurt the vehicle over that time or until the stage is over, and by how much, one entry per frame with hits.
+    protected static List<(Id id, int damage)> Hits(Vehicle auto, float seconds)
+    {
+        List<(Id, int)> hits = new List<(Id, int)>();
+        for (float t = 0f; t < seconds && !Game.Instance.m_GameOver; t += 0.05f)
+        {
+            int health = auto.m_Health;
+            Run(0.05f);
+            if (auto.m_Health < health)
+            {
+                hits.Add((auto.m_LastDamager, health - auto.m_Health));
+            }
+        }
+        return hits;
     }
 }

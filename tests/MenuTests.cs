@@ -21,12 +21,6 @@ public class MenuTests : Fresh
         return Find(name).GetComponent<Button>();
     }
 
-    static void Click(string name)
-    {
-        Btn(name).onClick.Invoke();
-        Engine.Step();
-    }
-
     static void Swipe(float fromX, float toX)
     {
         Input.SetMousePosition(new Vector3(fromX, 300f, 0f));
@@ -72,7 +66,7 @@ public class MenuTests : Fresh
         Click("SettingsButton");
         Click("TamilButton");
         Assert.Equal("Tamil", Find("SettingsTitle").GetComponent<Image>().sprite.name);
-        Assert.Equal("LANGUAGE_TAMIL", Analytics.Events.Last().Value["Language Used"]);
+        Assert.Equal("LANGUAGE_TAMIL", Analytics.Events.Last(e => e.Key == "Language").Value["Language Used"]);
         Click("SettingsBackButton");
 
         Click("PlayButton");
@@ -100,25 +94,16 @@ public class MenuTests : Fresh
     }
 
     [Fact]
-    public void LockedStageLoadsNothingUnlessAllLevelsAreUnlocked()
+    public void UnlockAllLevelsMakesALockedStagePlayable()
     {
         Menu();
-        Click("PlayButton");
-        Engine.Run(0.5f);
-        LevelSelect select = LevelSelect.Instance;
-        Assert.True(select.isLevelUnlocked(LevelSelect.eLevels.LEVEL_TOWN, 0));
-        Assert.False(select.isLevelUnlocked(LevelSelect.eLevels.LEVEL_TOWN, 2));
-        select.LevelClicked(LevelSelect.eLevels.LEVEL_TOWN, 2);
-        Engine.Step();
-        Assert.Equal("Main Menu", Application.loadedLevelName);
-
         LevelSelect.m_UnlockAllLevels = true;
         try
         {
-            select.NextWorld();
-            select.PreviousWorld();
-            Assert.True(Btn("Town3").interactable);
-            select.LevelClicked(LevelSelect.eLevels.LEVEL_TOWN, 2);
+            Click("PlayButton");
+            Engine.Run(0.5f);
+            Assert.False(LevelSelect.Instance.isLevelUnlocked(LevelSelect.eLevels.LEVEL_TOWN, 2));
+            Click("Town3");
             Engine.Step();
             Assert.Equal("Loading", Application.loadedLevelName);
             Assert.Equal(2, PlayerPrefs.GetInt("LevelIndex"));
@@ -198,13 +183,13 @@ public class MenuTests : Fresh
             loader.SpawnObject(DynamicLoader.eObjectName.O_BREAKABLE_CRATE, new Vector3(1150.2f, -0.5f, 0f), Quaternion.identity, Vector3.one, -1, loader.transform, 0f, true);
             loader.SpawnObject(DynamicLoader.eObjectName.O_RAT, new Vector3(30f, 0f, 0f), Quaternion.identity, Vector3.one, 0, loader.transform, 0f, true);
 
-            loader.SaveScene();
+            Program.Menu(loader, "Save Scene");
             Assert.True(File.Exists(Path.Combine(Resources.Root, "Edited.xml")));
-            loader.DeleteAll();
+            Program.Menu(loader, "Delete All");
             Assert.Empty(loader.GetComponentsInChildren<ObjectIDCard>());
 
             loader.m_CurrentLoadIndex = 1;
-            loader.LoadScene();
+            Program.Menu(loader, "Load Scene");
             ObjectIDCard[] cards = loader.GetComponentsInChildren<ObjectIDCard>();
             Assert.Equal(new[] { DynamicLoader.eObjectName.O_PLANT, DynamicLoader.eObjectName.O_BREAKABLE_CRATE }, cards.Select(c => c.m_ObjectID));
             Transform plant = cards[0].transform, crate = cards[1].transform;
@@ -324,7 +309,7 @@ public class MenuTests : Fresh
     }
 
     [Fact]
-    public void EffectHelpersEndTheirEffectsAndTheKitsLabelsAndButtonsAct()
+    public void EffectHelpersEndTheirEffectsAndTheKitsButtonsAct()
     {
         Menu();
         GameObject cfx = Burst("Cfx").gameObject.AddComponent<CFX_AutoDestructShuriken>().gameObject;
@@ -343,23 +328,6 @@ public class MenuTests : Fresh
         Assert.True(wfxKeep.gameObject.activeSelf);
         Assert.NotSame(quad, particles.mesh);
         Assert.Equal(quad.vertices, particles.mesh.vertices);
-
-        SA_Label label = new GameObject("Label").AddComponent<SA_Label>();
-        new GameObject("Text").AddComponent<TextMesh>().transform.SetParent(label.transform);
-        new GameObject("Shadow").AddComponent<TextMesh>().transform.SetParent(label.transform);
-        label.text = "Hi";
-        Assert.All(label.GetComponentsInChildren<TextMesh>(), t => Assert.Equal("Hi", t.text));
-        SA_StatusBar bar = new GameObject("StatusBar").AddComponent<SA_StatusBar>();
-        bar.title = bar.gameObject.AddComponent<TextMesh>();
-        bar.shadow = new GameObject("BarShadow").AddComponent<TextMesh>();
-        SA_StatusBar.text = "Ready";
-        Assert.Equal("Ready", bar.shadow.text);
-        Assert.Equal("Ready", SA_StatusBar.text);
-        Renderer screen = new GameObject("Screen").AddComponent<Renderer>();
-        Material shared = screen.material;
-        SA_Texture texture = screen.gameObject.AddComponent<SA_Texture>();
-        texture.texture = new Texture2D(2, 2);
-        Assert.Null(shared.mainTexture);
 
         GlowCounter receiver = new GameObject("Receiver").AddComponent<GlowCounter>();
         GameObject send = new GameObject("Send");

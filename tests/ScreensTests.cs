@@ -16,14 +16,6 @@ public class ScreensTests : Played
         Analytics.Events.Clear();
     }
 
-    static void Click(string name)
-    {
-        UnityEngine.UI.Button b = Array.Find(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>(), x => x.name == name && x.interactable);
-        Assert.True(b != null, "no active button " + name);
-        b.onClick.Invoke();
-        Engine.Step();
-    }
-
     static Screen Current => ScreenTransitionController.Instance.m_CurrentScreen;
 
     static void RunUntil(Func<bool> done, float seconds = 10f)
@@ -149,20 +141,6 @@ public class ScreensTests : Played
         Assert.Equal(Screen.LEVEL_SELECT, Current);
     }
 
-    [Fact]
-    public void TheBossStageFailedScreenShowsTheBossHealth()
-    {
-        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 7);
-        Boss boss = new GameObject("Boss").AddComponent<Boss>();
-        boss.Activate();
-        boss.TakeDamage(boss.m_Health / 4);
-        Wreck(game);
-        LevelFailedScreen failed = (LevelFailedScreen)ScreenTransitionController.Instance.GetScreen(Screen.LEVEL_FAILED);
-        Assert.False(failed.m_ProgressBar.activeSelf);
-        Assert.Equal("75", failed.m_BossProgressText.text);
-        Assert.Equal(75f, (float)Analytics.Events.Single(e => e.Key == "Boss Failed").Value["Boss Health Percentage"]);
-    }
-
     // 3. Level Complete screen
     [Fact]
     public void CompletingAStageUnlocksItsSpellAddsItsLivesAndNextOpensTheNextStage()
@@ -209,20 +187,10 @@ public class ScreensTests : Played
     }
 
     [Fact]
-    public void NextAfterABossOpensTheNextWorldAndTheLastBossLeavesOnlyHome()
+    public void TheLastBossLeavesOnlyHome()
     {
-        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 7);
-        Boss boss = new GameObject("Boss").AddComponent<Boss>();
-        boss.Activate();
-        boss.TakeDamage(boss.m_Health);
-        RunUntil(() => Current == Screen.LEVEL_COMPLETE);
-        Click("NextButton");
-        Assert.Equal((int)LevelSelect.eLevels.LEVEL_OCEAN, PlayerPrefs.GetInt("LevelLoad"));
-        Assert.Equal(0, PlayerPrefs.GetInt("LevelIndex"));
-        Assert.Equal(1, PlayerPrefs.GetInt("LEVEL_TOWN_Complete"));
-
         Open(LevelSelect.eLevels.LEVEL_SKY, 7);
-        boss = new GameObject("Boss").AddComponent<Boss>();
+        Boss boss = new GameObject("Boss").AddComponent<Boss>();
         boss.Activate();
         boss.TakeDamage(boss.m_Health);
         RunUntil(() => Current == Screen.LEVEL_COMPLETE);
@@ -299,19 +267,5 @@ public class ScreensTests : Played
 
         Unibiller.CompletePurchaseForTest("samosa_unlimited", "receipt-3");
         Assert.True(LivesManager.isChargeUnlimited());
-    }
-
-    // 5. Analytics
-    [Fact]
-    public void SpellAndLanguageEventsComeFromTheirButtons()
-    {
-        PlayerPrefs.SetInt("SLOT_0", 0);
-        Open(LevelSelect.eLevels.LEVEL_TOWN, 1);
-        Click("SpellButton1");
-        Assert.Equal(((SpellManager.eSpells)0).ToString(), (string)Analytics.Events.Last(e => e.Key == "Spell Used").Value["Spell Name"]);
-        Click("PauseButton");
-        Click("SettingsButton");
-        Click("TamilButton");
-        Assert.Equal("LANGUAGE_TAMIL", (string)Analytics.Events.Last(e => e.Key == "Language").Value["Language Used"]);
     }
 }

@@ -14,22 +14,6 @@ public class SkyTests : Played
         return auto;
     }
 
-    // What hurt the auto over that time and by how much, one entry per frame with hits.
-    static List<(Id id, int damage)> Hits(Vehicle auto, float seconds)
-    {
-        List<(Id, int)> hits = new List<(Id, int)>();
-        for (float t = 0f; t < seconds; t += 0.05f)
-        {
-            int health = auto.m_Health;
-            Run(0.05f);
-            if (auto.m_Health < health)
-            {
-                hits.Add((auto.m_LastDamager, health - auto.m_Health));
-            }
-        }
-        return hits;
-    }
-
     [Fact]
     public void CityAndSkyEnemiesAndHazardsActAndHurtTheVehicle()
     {
@@ -58,13 +42,6 @@ public class SkyTests : Played
         {
             Enemy.OnEnemyDead -= count;
         }
-    }
-
-    // Holds the gun area (the whole view) at that screen point.
-    static void Hold(float y)
-    {
-        Input.SetMousePosition(new Vector3(900f, y, 0f));
-        Input.SetMouseButton(0, true);
     }
 
     static int Flying(string name)

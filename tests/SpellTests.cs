@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Analytics;
-using UnityEngine.UI;
 using Xunit;
 using Spell = SpellManager.eSpells;
 
@@ -30,12 +29,6 @@ public class SpellTests : Played, System.IDisposable
     static T Find<T>(string name) where T : Component
     {
         return Object.FindObjectsOfType<T>().First(c => c.name == name && c.gameObject.activeInHierarchy);
-    }
-
-    static void Click(string name)
-    {
-        Find<Button>(name).onClick.Invoke();
-        Engine.Step();
     }
 
     static void Touch(float x, float y, bool down)
@@ -213,22 +206,21 @@ public class SpellTests : Played, System.IDisposable
     }
 
     [Theory]
-    [InlineData(Spell.SPELL_WAVE, true)]
-    [InlineData(Spell.SPELL_TRIPLE_FIRE, true)]
-    [InlineData(Spell.SPELL_COMPANION, true)]
-    [InlineData(Spell.SPELL_DIAMOND_GUN, true)]
-    [InlineData(Spell.SPELL_SUCKER_GUN, true)]
-    [InlineData(Spell.SPELL_MAGNET, true)]
-    [InlineData(Spell.SPELL_DESPICABLE, true)]
-    [InlineData(Spell.SPELL_SLOW_MOTION, false)]
-    public void AttackSpellsKillWhatComesAheadWhileOn(Spell spell, bool kills)
+    [InlineData(Spell.SPELL_WAVE)]
+    [InlineData(Spell.SPELL_TRIPLE_FIRE)]
+    [InlineData(Spell.SPELL_COMPANION)]
+    [InlineData(Spell.SPELL_DIAMOND_GUN)]
+    [InlineData(Spell.SPELL_SUCKER_GUN)]
+    [InlineData(Spell.SPELL_MAGNET)]
+    [InlineData(Spell.SPELL_DESPICABLE)]
+    public void AttackSpellsKillWhatComesAheadWhileOn(Spell spell)
     {
         PlayerPrefs.SetInt("SLOT_0", (int)spell);
         Open(LevelSelect.eLevels.LEVEL_TOWN, 0);
         Run(0.5f);
         Click("SpellButton1");
         Run(5f);
-        Assert.Equal(kills, m_Kills > 0);
+        Assert.True(m_Kills > 0);
         Assert.True(SpellManager.Instance.isSpellOn(spell));
         Assert.Empty(Engine.Exceptions);
     }

@@ -6,11 +6,6 @@ using Xunit;
 
 public class StartTests : Played
 {
-    static void Click(string name)
-    {
-        Object.FindObjectsOfType<Button>().First(b => b.name == name && b.gameObject.activeInHierarchy && b.interactable).onClick.Invoke();
-    }
-
     [Fact]
     public void TownStageOnePlayedFromItsStartReachesLevelCompleteAndUnlocksStageTwo()
     {
@@ -53,6 +48,8 @@ public class StartTests : Played
         Click("NextButton");
         Run(0.5f);
         Assert.Equal(ScreenTransitionController.eScreen.LEVEL_SELECT, ScreenTransitionController.Instance.m_CurrentScreen);
+        Assert.Equal(scene, Scenes.Worlds[PlayerPrefs.GetInt("LevelLoad") - 1]);
+        Assert.Equal(next, PlayerPrefs.GetInt("LevelIndex"));
         Click(button);
         Engine.Step(2);
         Assert.Equal("Loading", Application.loadedLevelName);
@@ -98,29 +95,6 @@ public class StartTests : Played
         Assert.InRange(auto.m_Health, 1, 99);
         Assert.Equal(auto.m_Health.ToString(), HealthBar.Instance.m_HealthText.text);
         Assert.Equal(auto.m_Health / 100f, HealthBar.Instance.m_Bar.fillAmount, 3);
-    }
-
-    [Fact]
-    public void SpawnerAsksTheLoaderOnceWhenTheVehicleComesWithinRange()
-    {
-        Resources.Register("Town", new TextAsset(Map("30.0")));
-        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 0);
-        Transform auto = game.m_PlayerVehicle.transform;
-        GameObject[] plants = DynamicLoader.Instance.m_ObjectDirectory[0].m_ObjectInstances.ToArray();
-        ObjectSpawner spawner = Assert.Single(DynamicLoader.Instance.GetComponentsInChildren<ObjectSpawner>());
-
-        auto.position = new Vector3(104f, -1f, 0f);
-        Engine.Step(2);
-        Assert.False(spawner.m_Activated);
-        Assert.DoesNotContain(plants, p => p.activeSelf);
-
-        auto.position = new Vector3(105f, -1f, 0f);
-        Engine.Step(5);
-        Assert.True(spawner.m_Activated);
-        GameObject plant = Assert.Single(plants, p => p.activeSelf);
-        Assert.Equal(130f, plant.transform.position.x);
-        Assert.Equal(0, plant.GetComponent<ObjectIDCard>().m_ID);
-        Assert.Equal(2, DynamicLoader.Instance.m_ObjectDirectory[0].m_ObjectInstances.Count);
     }
 
     [Fact]

@@ -12,7 +12,6 @@ namespace DG.Tweening
         public int loops = 1;
         public LoopType loopType;
         public PathType pathType;
-        public PathMode pathMode = PathMode.Full3D;
         public int pathResolution = 10;
         public bool isLocal;
         public bool relative;

@@ -10,12 +10,7 @@ namespace Ini
 
         public IniFile(string text)
         {
-            IniDataParser parser = new IniDataParser();
-            parser.Configuration.AllowDuplicateKeys = true;
-            parser.Configuration.OverrideDuplicateKeys = true;
-            parser.Configuration.AllowDuplicateSections = true;
-            parser.Configuration.SkipInvalidLines = true;
-            m_Data = parser.Parse(text ?? string.Empty);
+            m_Data = new IniDataParser().Parse(text);
         }
 
         public bool TryGetValue(string section, string key, out string value)

@@ -78,11 +78,6 @@ namespace Unibill
             onPurchaseFailed?.Invoke(new PurchaseFailedEvent(item, "stand-in: billing unavailable"));
         }
 
-        public static void initiatePurchase(string purchasableId, string developerPayload = "")
-        {
-            initiatePurchase(Find(purchasableId), developerPayload);
-        }
-
         public static void restoreTransactions()
         {
             onTransactionsRestored?.Invoke(true);
@@ -103,6 +98,15 @@ namespace Unibill
         {
             s_Counts[id] = GetPurchaseCount(id) + 1;
             onPurchaseCompleteEvent?.Invoke(new PurchaseEvent(Find(id), receipt));
+        }
+
+        internal static void Reset()
+        {
+            onBillerReady = null;
+            onTransactionsRestored = null;
+            onPurchaseFailed = null;
+            onPurchaseCompleteEvent = null;
+            onPurchaseDeferred = null;
         }
 
         private static PurchasableItem Find(string id)

@@ -12,16 +12,6 @@ namespace UnityEngine.Events
             m_Calls += call;
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            m_Calls -= call;
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Calls = null;
-        }
-
         public void Invoke()
         {
             m_Calls?.Invoke();

@@ -50,8 +50,6 @@ public static class Application
 
     public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
 
-    public static void Quit() => Debug.Log("Application.Quit");
-
     internal static void EndOfFrame()
     {
         if (s_Async != null && s_AsyncScene >= 0 && (s_Async.progress < 0.9f || !s_Async.allowSceneActivation))

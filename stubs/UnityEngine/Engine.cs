@@ -137,5 +137,8 @@ public static class Engine
         Resources.s_Registered.Clear();
         Application.ResetScenes();
         PlayerPrefs.s_Data = null;
+        Advertisements.Advertisement.Ready = false;
+        Advertisements.Advertisement.NextResult = Advertisements.ShowResult.Failed;
+        Unibill.Unibiller.Reset();
     }
 }

@@ -20,7 +20,6 @@ public static class Input
     static HashSet<KeyCode> s_Now = new HashSet<KeyCode>(), s_Prev = new HashSet<KeyCode>();
 
     public static Vector3 mousePosition { get; private set; }
-    public static int touchCount => 0;
 
     public static void SetMousePosition(Vector3 p) => mousePosition = p;
     public static void SetMouseButton(int button, bool down) => SetKey(KeyCode.Mouse0 + button, down);

@@ -31,21 +31,5 @@ namespace UnityEngine
             }
             return -1;
         }
-
-        public static string LayerToName(int layer) => s_Names.TryGetValue(layer, out string name) ? name : "";
-
-        public static int GetMask(params string[] names)
-        {
-            int mask = 0;
-            foreach (string name in names)
-            {
-                int layer = NameToLayer(name);
-                if (layer >= 0)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Material (no shaders): named colours and texture offsets/scales held as values.
+// Stand-in for Unity's Material (no shaders): texture offsets/scales held as values; colours are not kept.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Material : Object
     {
         private const string MainTex = "_MainTex";
-        private readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
         private readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
         private readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
@@ -20,7 +19,6 @@ namespace UnityEngine
         {
             name = source.name;
             mainTexture = source.mainTexture;
-            m_Colors = new Dictionary<string, Color>(source.m_Colors);
             m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
             m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
         }
@@ -39,13 +37,6 @@ namespace UnityEngine
 
         public void SetColor(string propertyName, Color value)
         {
-            m_Colors[propertyName] = value;
-        }
-
-        public Color GetColor(string propertyName)
-        {
-            Color c;
-            return m_Colors.TryGetValue(propertyName, out c) ? c : Color.white;
         }
 
         public void SetTextureOffset(string propertyName, Vector2 value)

@@ -33,12 +33,6 @@ public static class PlayerPrefs
     public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
     public static bool HasKey(string key) => Data.ContainsKey(key);
 
-    public static void DeleteKey(string key)
-    {
-        Data.Remove(key);
-        Save();
-    }
-
     public static void DeleteAll()
     {
         Data.Clear();

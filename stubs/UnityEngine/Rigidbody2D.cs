@@ -67,8 +67,6 @@ namespace UnityEngine
             m_Sleeping = false;
         }
 
-        public bool IsSleeping() => m_Sleeping;
-
         internal void Step(float dt)
         {
             if (m_Sleeping)
