@@ -82,6 +82,11 @@ public static class EnemiesA
             spike.AddComponent<Damager>();
             spike.transform.localPosition = new Vector3(spike == trap.m_Spike1 ? -0.5f : 0.5f, -1f, 0f);
         }
+        // The third and sixth shots crack the trap's frame and the tenth breaks it (DamageStateObject).
+        DamageStateObject frame = trap.gameObject.AddComponent<DamageStateObject>();
+        Scenes.Fill(frame, null);
+        frame.m_DamageStateSprites = Array.ConvertAll(new[] { "TrapWhole", "TrapCracked", "TrapBroken" }, n => new Sprite { name = n });
+        frame.m_Image.sprite = frame.m_DamageStateSprites[0];
         t[5].GetComponent<Hippo>().m_SpawnPosition.localPosition = new Vector3(0f, -1f, 0f);
         return t;
     }

@@ -40,6 +40,8 @@ public static class EnemiesB
         beam.m_Time = 0.6f;
 
         Mosquito mosquito = Foe<Mosquito>("Mosquito", Id.O_CITY_MOSQUITO);
+        // It rides a wave path from where it appears; the dragon's and drones' own moves set their whole position.
+        mosquito.m_MovePatterns = new[] { new Enemy.MovePattern { m_MoveCurve = Curves.eCurves.CURVE_WAVE, m_MoveSpeed = 1f } };
         // The mouth's up is the head's back axis, the one the dragon turns to the auto.
         Dragon dragon = Foe<Dragon>("Dragon", Id.O_SKY_DRAGON);
         dragon.m_FireEffect = Add<ParticleSystem>("Fire", dragon.transform);

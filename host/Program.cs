@@ -42,6 +42,11 @@ public static class Program
 
         // The maps a run saves (the "menu DynamicLoader Save Scene" line) are put back at its end.
         Dictionary<string, byte[]> maps = Directory.GetFiles(Resources.Root).ToDictionary(f => f, File.ReadAllBytes);
+        if (Array.Exists(s_PurchaseKeys, PlayerPrefs.HasKey))
+        {
+            Console.WriteLine("[host] saves refused: a purchase key is in them, and only a completed purchase writes it");
+            return;
+        }
         Scenes.RegisterAll();
         Enemy.OnEnemyDead += () => s_Kills++;
         Application.LoadLevel("Main Menu");
@@ -86,6 +91,8 @@ public static class Program
     }
 
     static int s_Kills;
+    // Only a completed purchase writes these saves.
+    static readonly string[] s_PurchaseKeys = { "CHARGE_UNLIMITED", "DISABLED_ADS", "RECIPT_ID" };
 
     // Runs the context-menu item of that name ([ContextMenu]) on c, as the inspector does.
     public static void Menu(Component c, string item)
@@ -140,7 +147,7 @@ public static class Program
                     + " timeScale=" + Time.timeScale + " lives=" + LivesManager.GetLives() + " gears=" + PlayerPrefs.GetInt("GEARS", 0));
                 break;
             case "pref":
-                if (e[2] == "CHARGE_UNLIMITED" || e[2] == "DISABLED_ADS" || e[2] == "RECIPT_ID")
+                if (Array.IndexOf(s_PurchaseKeys, e[2]) >= 0)
                 {
                     Debug.Log("[host] pref " + e[2] + " refused: only a completed purchase writes it");
                     break;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -305,6 +306,7 @@ public static class Scenes
         s_Banana.GetComponent<BoxCollider2D>().isTrigger = true;
         s_Banana.GetComponent<TinyMonkeyBullet>().m_Delete = false;
         s_Banana.GetComponent<TinyMonkeyBullet>().m_Owner = DynamicLoader.eObjectName.O_BOSS_MONKEY;
+        s_Banana.GetComponent<TinyMonkeyBullet>().m_Damage = 10;
         s_BossBomb = Prefab("BossBomb", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(BossBomb));
         s_BossBomb.tag = "Obstacles";
         s_BossBomb.layer = ObstaclesLayer;
@@ -563,6 +565,7 @@ public static class Scenes
         game.m_PlayerVehicle = auto;
         LevelCamera(auto);
         Scenery();
+        Paths();
         Streak();
         if (world == LevelSelect.eLevels.LEVEL_CITY)
         {
@@ -719,6 +722,38 @@ public static class Scenes
         stick.m_DownArrow = Make("DownArrow", stick.transform, typeof(SpriteRenderer));
     }
 
+    // The paths an enemy with a move pattern rides (Enemy.SetMovementLevel), one per Curves.eCurves in its
+    // order: waypoints every 3 units to the left of where the enemy is, at these heights, over 3 s.
+    static readonly float[][] s_Curves =
+    {
+        new[] { 0f, 0f, 0f, 0f },
+        new[] { 2f, 0f, -2f, 0f },
+        new[] { 1.5f, 0f, 1.5f, 0f },
+        new[] { -1.5f, 0f, -1.5f, 0f },
+        new[] { 3f, -1f, 3f, -1f },
+    };
+
+    static void Paths()
+    {
+        Curves curves = Add<Curves>("Curves", null);
+        curves.m_CurveDefinitions = new CurveDefinition[s_Curves.Length];
+        for (int i = 0; i < s_Curves.Length; i++)
+        {
+            // Inactive, as SetMovementLevel expects: only the copy it makes for an enemy plays.
+            CurveDefinition c = Add<CurveDefinition>(((Curves.eCurves)i).ToString(), curves.transform, typeof(DOTweenPath));
+            c.gameObject.SetActive(false);
+            c.m_CurveType = (Curves.eCurves)i;
+            c.m_Path = c.GetComponent<DOTweenPath>();
+            c.m_Path.relative = true;
+            c.m_Path.duration = 3f;
+            for (int k = 0; k < s_Curves[i].Length; k++)
+            {
+                c.m_Path.wps.Add(new Vector3(-3f * (k + 1), s_Curves[i][k], 0f));
+            }
+            curves.m_CurveDefinitions[i] = c;
+        }
+    }
+
     static void Streak()
     {
         KillStreak streak = Add<KillStreak>("KillStreak", null);
@@ -772,7 +807,7 @@ public static class Scenes
         machine.m_BombSpawnPosition = machine.transform;
         machine.m_MachinePart = Make("MachinePart", machine.transform, typeof(SpriteRenderer));
         machine.m_BossBombPrefab = s_BossBomb.GetComponent<BossBomb>();
-        machine.m_Force = new Vector2(-4f, 6f);
+        machine.m_Force = new Vector2(-20f, 6f);
         machine.m_BossIDCard = monkey.GetComponent<ObjectIDCard>();
         monkey.m_BossBombMachine = machine;
     }
@@ -809,6 +844,10 @@ public static class Scenes
         gui.m_Tutorial = Add<Tutorial>("Tutorial", gui.transform);
         gui.m_Tutorial.m_Tutorials = Array.ConvertAll(Imgs("Tutorial", gui.m_Tutorial.transform, 6), i => i.gameObject);
         gui.m_Tutorial.gameObject.SetActive(false);
+        // The wreck effect over the HUD: its parts fly in and its red gradient shows when the stage is lost.
+        AutoExplosionEffect wreck = Add<AutoExplosionEffect>("AutoExplosionEffect", canvas);
+        Fill(wreck, null);
+        wreck.m_RedGradient.gameObject.SetActive(false);
 
         HealthBar health = Add<HealthBar>("HealthFill", gui.m_HealthBar, typeof(Image));
         health.m_Bar = health.GetComponent<Image>();

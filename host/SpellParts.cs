@@ -75,10 +75,12 @@ public class PointerEnter : MonoBehaviour
 }
 
 // On the auto: prints what a player would see spells do: enemies and obstacles going down ahead of
-// the auto, its health going up or down, and hits the shielded auto shrugs off.
+// the auto, its health going up or down, and hits the shielded auto shrugs off; and, as they change,
+// the sprite of a damage-state object and where an enemy's path has taken it.
 public class EffectLog : MonoBehaviour
 {
     Dictionary<Component, bool> m_Down = new Dictionary<Component, bool>();
+    Dictionary<Component, string> m_Said = new Dictionary<Component, string>();
     int m_Health = -1;
 
     void LateUpdate()
@@ -96,6 +98,18 @@ public class EffectLog : MonoBehaviour
                 Note(c, c is Enemy e ? e.m_Dead : c is Obstacle o ? o.m_Destroyed : ((Breaker)c).m_Broken, v, on);
             }
         }
+        foreach (DamageStateObject d in FindObjectsOfType<DamageStateObject>())
+        {
+            Say(d, d.name + " shows " + (d.m_Image.enabled ? d.m_Image.sprite.name : "nothing: destroyed"));
+        }
+        foreach (Enemy e in FindObjectsOfType<Enemy>())
+        {
+            if (e.GetComponentInParent<CurveDefinition>() is CurveDefinition c)
+            {
+                Vector3 p = c.transform.position;
+                Say(e, e.name + " rides its " + c.m_CurveType + " path, at (" + p.x.ToString("0") + ", " + p.y.ToString("0") + ")");
+            }
+        }
         if (m_Health != -1 && v.m_Health != m_Health)
         {
             Debug.Log("[host] health " + m_Health + " -> " + v.m_Health + on);
@@ -111,6 +125,14 @@ public class EffectLog : MonoBehaviour
             Debug.Log("[host] " + c.name + (ahead > 3f ? " killed " + ahead.ToString("0.0") + " ahead of the auto" : " ran into the auto") + on);
         }
         m_Down[c] = down;
+    }
+
+    void Say(Component c, string s)
+    {
+        if (m_Said.GetValueOrDefault(c) != s)
+        {
+            Debug.Log("[host] " + (m_Said[c] = s));
+        }
     }
 
     void OnTriggerEnter2D(Collider2D other)

@@ -335,7 +335,7 @@ public class Game : MonoBehaviour
         {
             m_GameFailed = true;
             LivesManager.TakeOneLife();
-            GUIController.Instance.HealthBorderFail();
+            AutoExplosionEffect.Instance.Explode();
 
             if (AnalyticsManager.Instance != null)
             {

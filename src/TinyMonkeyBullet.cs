@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class TinyMonkeyBullet : EnemyBullet
 {
-    public float m_Force = 6.0f;
+    public float m_Force = 15.5f;
     public float m_Spin = 360.0f;
 
     private Rigidbody2D m_RigidBody;

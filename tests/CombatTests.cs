@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Analytics;
@@ -77,7 +78,9 @@ public class CombatTests : Played
         BossActivator activator = Object.FindObjectOfType<BossActivator>();
         Monkey monkey = (Monkey)activator.m_Boss;
         monkey.m_Health = 300;
-        game.m_PlayerVehicle.Restart(30f);
+        Vehicle auto = game.m_PlayerVehicle;
+        auto.m_MaxHealth = auto.m_Health = 1000;
+        auto.Restart(30f);
         Run(8f);
 
         Assert.True(monkey.m_Active);
@@ -86,6 +89,12 @@ public class CombatTests : Played
         Assert.True(game.m_PlayerVehicle.m_StopMovement);
         Assert.False(GUIController.Instance.m_LevelProgressBar.gameObject.activeSelf);
         Assert.Null(DynamicLoader.Instance.ObjectHit(DynamicLoader.Instance.GetComponentInChildren<ObjectSpawner>(), false));
+
+        // Its bananas (4 on City) reach the halted vehicle, and below 70% health its machine's bombs (22) too.
+        monkey.TakeDamage(100);
+        List<(DynamicLoader.eObjectName id, int damage)> hits = Hits(auto, 2f);
+        Assert.All(hits, h => Assert.Equal(DynamicLoader.eObjectName.O_BOSS_MONKEY, h.id));
+        Assert.Equal(new[] { 4, 22 }, hits.Select(h => h.damage).Distinct().OrderBy(d => d));
 
         Hold(300f);
         Run(8f);
@@ -107,6 +116,8 @@ public class CombatTests : Played
         Vector3 cap = bin.m_Cap.transform.localPosition;
         bin.m_Active = true;
         bin.Hit();
+        // Still scattering: not free until its LateDestroy hides it.
+        Assert.NotSame(first, loader.SpawnObject(DynamicLoader.eObjectName.O_CLAPPER, new Vector3(160f, 0f, 0f), Quaternion.identity, Vector3.one, 0, loader.transform, 0f, false));
         Run(2.5f);
         Assert.False(bin.gameObject.activeSelf);
         Assert.NotEqual(cap, bin.m_Cap.transform.localPosition);
@@ -136,6 +147,9 @@ public class CombatTests : Played
         Game.Instance.CollidedWithPlayer(100, DynamicLoader.eObjectName.O_RAT);
         Assert.Equal(35, auto.m_Health);
         Assert.Equal(3, auto.m_CurrentDamageState);
+        // The back glow reddens with the damage (green 0.2 x health ratio).
+        Engine.Step();
+        Assert.Equal(0.07f, auto.m_BackGlow.color.g, 3);
     }
 
     [Fact]
@@ -151,6 +165,7 @@ public class CombatTests : Played
         Assert.True(game.m_PlayerVehicle.m_Destroyed);
         Assert.Equal(DynamicLoader.eObjectName.O_RAT, game.m_PlayerVehicle.m_LastDamager);
         Assert.True(game.m_GameOver && game.m_GameFailed);
+        Assert.True(AutoExplosionEffect.Instance.m_RedGradient.gameObject.activeSelf);
         Assert.Equal(lives - 1, LivesManager.GetLives());
         Assert.Single(Analytics.Events, e => e.Key == "Level Failed");
         Assert.DoesNotContain(Analytics.Events, e => e.Key == "Boss Failed");
@@ -185,6 +200,8 @@ public class CombatTests : Played
         }
         Assert.Equal(2, streak.iKillStreak);
         Assert.Equal("4x", streak.m_KillStreakBadge.m_XText.text);
+        Run(1.1f);
+        Assert.Equal(Vector3.one, streak.m_KillStreakBadge.transform.localScale);
     }
 
     [Fact]

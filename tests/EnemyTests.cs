@@ -57,6 +57,28 @@ public class EnemyTests : Played
     }
 
     [Fact]
+    public void ShotsStepTheSpikeTrapsDamageStatesAndTheTenthBreaksIt()
+    {
+        Open(LevelSelect.eLevels.LEVEL_FOREST, 1);
+        DamageStateObject frame = Spawn<DamageStateObject>(Id.O_FOREST_SPIKE_TRAP, new Vector3(25f, 1f, 0f));
+        Hold(300f);
+        Run(3.5f);
+        Assert.Equal("TrapBroken", frame.m_Image.sprite.name);
+        Assert.False(frame.m_Image.enabled || frame.GetComponent<Collider2D>().enabled);
+    }
+
+    [Fact]
+    public void TheMosquitoRidesItsWavePathFromWhereItAppears()
+    {
+        Open(LevelSelect.eLevels.LEVEL_SKY, 2);
+        Mosquito mosquito = Spawn<Mosquito>(Id.O_CITY_MOSQUITO, new Vector3(30f, 3f, 0f));
+        float x = mosquito.transform.position.x;
+        Run(0.5f);
+        Assert.Equal(Curves.eCurves.CURVE_WAVE, mosquito.GetComponentInParent<CurveDefinition>().m_CurveType);
+        Assert.True(mosquito.transform.position.x < x - 1f);
+    }
+
+    [Fact]
     public void SpikesHurtOnContactAndEverySixthStayWhenContinuousAndAReleasedTrapRisesClearAndIsFreeAgain()
     {
         Vehicle auto = Open(LevelSelect.eLevels.LEVEL_FOREST, 1).m_PlayerVehicle;

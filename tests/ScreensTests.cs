@@ -151,6 +151,7 @@ public class ScreensTests : Played
         Complete(game);
         Assert.Equal(1, PlayerPrefs.GetInt((SpellManager.eSpells)0 + "_UNLOCKED"));
         Assert.Equal(LivesManager.START_LIVES + 1, LivesManager.GetLives());
+        Assert.Equal((LivesManager.START_LIVES + 1).ToString(), done.m_LivesWidget.m_LivesText.text);
         Assert.Equal(Color.white, done.m_LevelIndexImages[1].color);
         Assert.Equal(Color.gray, done.m_LevelIndexImages[2].color);
         Assert.True(Sent("Level Complete"));

@@ -133,6 +133,11 @@ public class SpellTests : Played, System.IDisposable
         Assert.Equal((int)Spell.SPELL_CHAKRA, PlayerPrefs.GetInt("SLOT_0"));
         Assert.Equal(shield.transform, shield.m_SpellIcon.parent);
 
+        // A spell in a slot is not offered again: touched and let go, then dragged to a free slot, it stays in its own.
+        Drag(Spell.SPELL_CHAKRA, null);
+        Drag(Spell.SPELL_CHAKRA, "Slot2");
+        Assert.Equal(-1, PlayerPrefs.GetInt("SLOT_1", -1));
+
         // A tap on a full slot empties it and gives its spell back.
         Click("Slot1");
         Assert.Equal(-1, PlayerPrefs.GetInt("SLOT_0"));
