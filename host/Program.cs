@@ -7,11 +7,7 @@ using System.Reflection;
 using System.Xml.Linq;
 using UnityEngine;
 
-// Does Unity's part: loads scene 0, runs frames, and feeds the timed input lines of a file
-// ("1.5 click PlayButton", "2 down 640 200", "2.1 move 640 320", "2.4 up", "3 key Escape", "4 state",
-// "0 pref KEY 1" sets a saved int, "5 show Name..." prints those objects' button/image/audio state,
-// "2.2 hover Slot1" points at that object, as a scene EventTrigger's PointerEnter would report,
-// "12 menu DynamicLoader Load Scene" runs that context-menu item on the active component of that type).
+// Does Unity's part: loads scene 0, runs frames, and feeds the timed input lines of a file (README lists them).
 // Usage: dotnet run --project host -- [seconds=60] [input file]
 public static class Program
 {
@@ -144,7 +140,8 @@ public static class Program
                 break;
             case "state":
                 Debug.Log("[host] state screen=" + (ScreenTransitionController.Instance != null ? ScreenTransitionController.Instance.m_CurrentScreen.ToString() : "-")
-                    + " timeScale=" + Time.timeScale + " lives=" + LivesManager.GetLives() + " gears=" + PlayerPrefs.GetInt("GEARS", 0));
+                    + " timeScale=" + Time.timeScale + " lives=" + LivesManager.GetLives() + " gears=" + PlayerPrefs.GetInt("GEARS", 0)
+                    + " slots=" + string.Join(",", Enumerable.Range(0, 3).Select(n => PlayerPrefs.GetInt("SLOT_" + n, -1))));
                 break;
             case "pref":
                 if (Array.IndexOf(s_PurchaseKeys, e[2]) >= 0)
@@ -178,9 +175,12 @@ public static class Program
                         UnityEngine.UI.Selectable s = t.GetComponent<UnityEngine.UI.Selectable>();
                         UnityEngine.UI.Image i = t.GetComponent<UnityEngine.UI.Image>();
                         AudioSource a = t.GetComponent<AudioSource>();
-                        Debug.Log("[host] show " + t.name + (s != null ? " interactable=" + s.interactable : "")
+                        UnityEngine.UI.Text x = t.GetComponent<UnityEngine.UI.Text>();
+                        SpriteRenderer r = t.GetComponent<SpriteRenderer>();
+                        Debug.Log("[host] show " + t.name + " scale=" + t.localScale + (s != null ? " interactable=" + s.interactable : "")
                             + (i != null ? " color=" + i.color + " sprite=" + (i.sprite != null ? i.sprite.name : "-") : "")
-                            + (a != null ? " clip=" + (a.clip != null ? a.clip.name : "-") + " volume=" + a.volume.ToString("0.00") : ""));
+                            + (a != null ? " clip=" + (a.clip != null ? a.clip.name : "-") + " volume=" + a.volume.ToString("0.00") : "")
+                            + (x != null ? " text=" + x.text : "") + (r != null ? " color=" + r.color : ""));
                     }
                 }
                 break;
