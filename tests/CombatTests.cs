@@ -19,33 +19,23 @@ public class CombatTests : Played
     [Fact]
     public void HeldFireOnTownOneKillsEnemiesAndFiveDestroyedObstaclesRaiseTheStreak()
     {
-        int kills = 0;
-        Enemy.EnemyDeath count = () => kills++;
-        Enemy.OnEnemyDead += count;
-        try
-        {
-            Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 0);
-            Run(2f);
-            Hold(300f);
-            Run(1f);
-            Hold(400f);
-            Run(1f);
-            GunConnector gun = GunConnector.Instance;
-            Assert.True(gun.m_CurrentProgressAngle > 1f);
-            Assert.Equal(gun.m_CurrentProgressAngle, gun.transform.eulerAngles.z, 1);
-            Hold(300f);
-            Run(6f);
+        Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 0);
+        Run(2f);
+        Hold(300f);
+        Run(1f);
+        Hold(400f);
+        Run(1f);
+        GunConnector gun = GunConnector.Instance;
+        Assert.True(gun.m_CurrentProgressAngle > 1f);
+        Assert.Equal(gun.m_CurrentProgressAngle, gun.transform.eulerAngles.z, 1);
+        Hold(300f);
+        Run(6f);
 
-            Assert.Equal(2, kills);
-            Assert.Equal(0, KillStreak.Instance.iKillStreak);
-            Assert.Equal("2x", KillStreak.Instance.m_KillStreakBadge.m_XText.text);
-            Assert.Equal(100, game.m_PlayerVehicle.m_Health);
-            Assert.Empty(Engine.Exceptions);
-        }
-        finally
-        {
-            Enemy.OnEnemyDead -= count;
-        }
+        Assert.Equal(2, m_Kills);
+        Assert.Equal(0, KillStreak.Instance.iKillStreak);
+        Assert.Equal("2x", KillStreak.Instance.m_KillStreakBadge.m_XText.text);
+        Assert.Equal(100, game.m_PlayerVehicle.m_Health);
+        Assert.Empty(Engine.Exceptions);
     }
 
     [Fact]

@@ -18,7 +18,7 @@ public abstract class Fresh : IDisposable
         Engine.Reset();
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         Engine.Reset();
     }
@@ -36,9 +36,24 @@ public abstract class Fresh : IDisposable
 /// </summary>
 public abstract class Played : Fresh
 {
+    // Enemies killed (Enemy.OnEnemyDead) since the test began.
+    protected int m_Kills;
+
     protected Played()
     {
         Scenes.RegisterAll();
+        Enemy.OnEnemyDead += Killed;
+    }
+
+    public override void Dispose()
+    {
+        Enemy.OnEnemyDead -= Killed;
+        base.Dispose();
+    }
+
+    void Killed()
+    {
+        m_Kills++;
     }
 
     protected static Game Open(LevelSelect.eLevels world, int stage)

@@ -17,31 +17,21 @@ public class SkyTests : Played
     [Fact]
     public void CityAndSkyEnemiesAndHazardsActAndHurtTheVehicle()
     {
-        int kills = 0;
-        Enemy.EnemyDeath count = () => kills++;
-        Enemy.OnEnemyDead += count;
-        try
-        {
-            // Stage 2 (index 1): the bulb device, the balloon mine, the carrot's pieces and both dragons hurt the
-            // unshot auto; the one kill is the floating bomb's, stuck to the first dragon.
-            Vehicle auto = Sturdy(1);
-            Bomb bomb = Object.FindObjectOfType<Bomb>();
-            List<Id> sky = Hits(auto, 22f).ConvertAll(h => h.id);
-            Assert.Superset(new HashSet<Id> { Id.O_CITY_BULB, Id.O_SKY_BALLOON, Id.O_BOSS_RABBIT, Id.O_SKY_DRAGON }, sky.ToHashSet());
-            Assert.Equal(2, sky.Count(h => h == Id.O_SKY_DRAGON));
-            Assert.Equal(1, kills);
-            Assert.True(bomb == null && bomb.m_AttachedEnemy is Dragon);
+        // Stage 2 (index 1): the bulb device, the balloon mine, the carrot's pieces and both dragons hurt the
+        // unshot auto; the one kill is the floating bomb's, stuck to the first dragon.
+        Vehicle auto = Sturdy(1);
+        Bomb bomb = Object.FindObjectOfType<Bomb>();
+        List<Id> sky = Hits(auto, 22f).ConvertAll(h => h.id);
+        Assert.Superset(new HashSet<Id> { Id.O_CITY_BULB, Id.O_SKY_BALLOON, Id.O_BOSS_RABBIT, Id.O_SKY_DRAGON }, sky.ToHashSet());
+        Assert.Equal(2, sky.Count(h => h == Id.O_SKY_DRAGON));
+        Assert.Equal(1, m_Kills);
+        Assert.True(bomb == null && bomb.m_AttachedEnemy is Dragon);
 
-            // Stage 3 (index 2): City's mosquito, crane box, drone bullets and double monkey.
-            auto = Sturdy(2);
-            List<Id> city = Hits(auto, 22f).ConvertAll(h => h.id);
-            Assert.Superset(new HashSet<Id> { Id.O_CITY_MOSQUITO, Id.O_CITY_CRANE, Id.O_CITY_DRONES, Id.O_CITY_DOUBLE_MONKEY }, city.ToHashSet());
-            Assert.Empty(Engine.Exceptions);
-        }
-        finally
-        {
-            Enemy.OnEnemyDead -= count;
-        }
+        // Stage 3 (index 2): City's mosquito, crane box, drone bullets and double monkey.
+        auto = Sturdy(2);
+        List<Id> city = Hits(auto, 22f).ConvertAll(h => h.id);
+        Assert.Superset(new HashSet<Id> { Id.O_CITY_MOSQUITO, Id.O_CITY_CRANE, Id.O_CITY_DRONES, Id.O_CITY_DOUBLE_MONKEY }, city.ToHashSet());
+        Assert.Empty(Engine.Exceptions);
     }
 
     static int Flying(string name)

@@ -4,26 +4,17 @@ using UnityEngine.Analytics;
 using Xunit;
 using Spell = SpellManager.eSpells;
 
-public class SpellTests : Played, System.IDisposable
+public class SpellTests : Played
 {
-    int m_Kills;
-
     public SpellTests()
     {
         CraftingLab.m_UnlockAllSpells = false;
-        Enemy.OnEnemyDead += Killed;
     }
 
-    public new void Dispose()
+    public override void Dispose()
     {
-        Enemy.OnEnemyDead -= Killed;
         CraftingLab.m_UnlockAllSpells = false;
         base.Dispose();
-    }
-
-    void Killed()
-    {
-        m_Kills++;
     }
 
     static T Find<T>(string name) where T : Component
