@@ -64,12 +64,11 @@ public class CombatTests : Played
     [Fact]
     public void OnTheCityBossStageTheVehicleHaltsBeforeTheMonkeyAndShootingItDownCompletesTheWorld()
     {
-        Game game = Open(LevelSelect.eLevels.LEVEL_CITY, 7);
+        Vehicle auto = Sturdy(LevelSelect.eLevels.LEVEL_CITY, 7);
+        Game game = Game.Instance;
         BossActivator activator = Object.FindObjectOfType<BossActivator>();
         Monkey monkey = (Monkey)activator.m_Boss;
         monkey.m_Health = 300;
-        Vehicle auto = game.m_PlayerVehicle;
-        auto.m_MaxHealth = auto.m_Health = 1000;
         auto.Restart(30f);
         Run(8f);
 

@@ -65,6 +65,14 @@ public abstract class Played : Fresh
         return Game.Instance;
     }
 
+    // The stage's vehicle, made hard to wreck so a long fight can be watched.
+    protected static Vehicle Sturdy(LevelSelect.eLevels world, int stage)
+    {
+        Vehicle auto = Open(world, stage).m_PlayerVehicle;
+        auto.m_MaxHealth = auto.m_Health = 1000;
+        return auto;
+    }
+
     // Frames of 50 ms keep the long runs short.
     protected static void Run(float seconds)
     {

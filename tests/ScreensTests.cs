@@ -11,8 +11,6 @@ public class ScreensTests : Played
 {
     public ScreensTests()
     {
-        Advertisement.Ready = false;
-        Advertisement.NextResult = ShowResult.Failed;
         Analytics.Events.Clear();
     }
 

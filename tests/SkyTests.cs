@@ -7,19 +7,12 @@ using Id = DynamicLoader.eObjectName;
 public class SkyTests : Played
 {
     // Opens a Sky stage with an auto sturdy enough to drive it through unshot.
-    static Vehicle Sturdy(int stage)
-    {
-        Vehicle auto = Open(LevelSelect.eLevels.LEVEL_SKY, stage).m_PlayerVehicle;
-        auto.m_MaxHealth = auto.m_Health = 1000;
-        return auto;
-    }
-
     [Fact]
     public void CityAndSkyEnemiesAndHazardsActAndHurtTheVehicle()
     {
         // Stage 2 (index 1): the bulb device, the balloon mine, the carrot's pieces and both dragons hurt the
         // unshot auto; the one kill is the floating bomb's, stuck to the first dragon.
-        Vehicle auto = Sturdy(1);
+        Vehicle auto = Sturdy(LevelSelect.eLevels.LEVEL_SKY, 1);
         Bomb bomb = Object.FindObjectOfType<Bomb>();
         List<Id> sky = Hits(auto, 22f).ConvertAll(h => h.id);
         Assert.Superset(new HashSet<Id> { Id.O_CITY_BULB, Id.O_SKY_BALLOON, Id.O_BOSS_RABBIT, Id.O_SKY_DRAGON }, sky.ToHashSet());
@@ -28,7 +21,7 @@ public class SkyTests : Played
         Assert.True(bomb == null && bomb.m_AttachedEnemy is Dragon);
 
         // Stage 3 (index 2): City's mosquito, crane box, drone bullets and double monkey.
-        auto = Sturdy(2);
+        auto = Sturdy(LevelSelect.eLevels.LEVEL_SKY, 2);
         List<Id> city = Hits(auto, 22f).ConvertAll(h => h.id);
         Assert.Superset(new HashSet<Id> { Id.O_CITY_MOSQUITO, Id.O_CITY_CRANE, Id.O_CITY_DRONES, Id.O_CITY_DOUBLE_MONKEY }, city.ToHashSet());
         Assert.Empty(Engine.Exceptions);
@@ -42,10 +35,9 @@ public class SkyTests : Played
     [Fact]
     public void OsaFightsInPhasesAndShootingItDownCompletesTheSkyWorld()
     {
-        Game game = Open(LevelSelect.eLevels.LEVEL_SKY, 7);
+        Vehicle auto = Sturdy(LevelSelect.eLevels.LEVEL_SKY, 7);
+        Game game = Game.Instance;
         Osa osa = (Osa)Object.FindObjectOfType<BossActivator>().m_Boss;
-        Vehicle auto = game.m_PlayerVehicle;
-        auto.m_MaxHealth = auto.m_Health = 1000;
         auto.Restart(30f);
         Run(7f);
         Assert.True(osa.m_Active);
