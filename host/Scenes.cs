@@ -635,7 +635,6 @@ public static class Scenes
         gun.m_RunFireSpawnPosition.localPosition = new Vector3(1.5f, 0f, 0f);
         gun.m_MuzzleFlash = Particles("MuzzleFlash", gun.transform, false);
         gun.m_BulletPrefab = s_Bullet.GetComponent<Bullet>();
-        gun.m_BulletAutoDestroy = false;
         return v;
     }
 

@@ -12,13 +12,18 @@ public class AnalyticsManager : MonoBehaviour
 		SpellManager.OnSpellAdd += new SpellManager.SpellAdd(HandleOnSpellAdd);
 	}
 
+	void OnDisable()
+	{
+		SpellManager.OnSpellAdd -= new SpellManager.SpellAdd(HandleOnSpellAdd);
+	}
+
 	void HandleOnSpellAdd (SpellManager.eSpells spell)
 	{
 		SpellUsed(spell.ToString());
 	}
 
 	/// <summary>
-	/// The first manager to wake becomes Instance; later ones leave it unchanged.
+	/// The first manager to wake becomes Instance; later ones remove themselves.
 	/// </summary>
 	void Awake()
 	{
@@ -28,6 +33,11 @@ public class AnalyticsManager : MonoBehaviour
 			// Store current instance as singleton and return
 			Instance = this;
 		}
+		else
+		{
+			Destroy(this);
+			return;
+		}
 
 		// Make it persist through scenes
 		DontDestroyOnLoad( this.transform.gameObject );
@@ -35,7 +45,8 @@ public class AnalyticsManager : MonoBehaviour
 
 	void OnDestroy()
 	{ 
-		Instance = null;
+		if (Instance == this)
+			Instance = null;
 	}
 
 	// Use this for initialization

@@ -47,19 +47,18 @@ public class BomberGun : MonoBehaviour {
 			
 			direction = direction.normalized;
 			
-			float angle = Vector2.Angle(transform.right, direction);
-			float cross = Vector3.Cross(transform.right, direction).z;
+			float angle = Vector2.Angle(Vector3.right, direction);
+			float cross = Vector3.Cross(Vector3.right, direction).z;
 			
-			// The cross product sign turns the unsigned angle into a signed one, counter-clockwise
-			// positive.
+			// The target's angle from the world's right; the cross product sign makes it signed,
+			// counter-clockwise positive.
 			angle = cross > 0 ? angle : -angle;
 			
 			float currentAngle = transform.rotation.eulerAngles.z;
 			
-			// Meant to map a negative angle into 0..360 to compare with eulerAngles.z; 360 - angle
-			// gives e.g. 390 for -30.
+			// Maps a negative angle into 0..360 to compare with eulerAngles.z, e.g. -30 gives 330.
 			if(angle < 0)
-				angle = 360 - angle;
+				angle = 360 + angle;
 			
 			
 			if(Mathf.Abs(currentAngle  - angle) < 0.1f)

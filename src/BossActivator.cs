@@ -40,7 +40,8 @@ public class BossActivator : MonoBehaviour
 			m_Boss.gameObject.SetActive(true);
             m_Boss.Activate();
 
-            Game.Instance.BossActivate();
+            if (Game.Instance != null)
+                Game.Instance.BossActivate();
 
 			// Reparented under DynamicLoader, then placed at the spawn point with no rotation.
 			m_Boss.transform.parent = DynamicLoader.Instance.gameObject.transform;

@@ -162,13 +162,13 @@ public class Bullet : MonoBehaviour     //bullet that will be fired by this play
       {
         Enemy e = other.GetComponent<Enemy>();           
         if (e == null) return;
-        e.TakeDamage(122);
-        SpawnExplosion(0);
+        e.TakeDamage(m_Damage);
+        SpawnExplosion(other.gameObject.layer);
         Die();
       }
       else if (other.CompareTag("Ground"))
       {
-        SpawnExplosion(0);
+        SpawnExplosion(other.gameObject.layer);
         Die();
       }
       else if (other.CompareTag("Obstacles"))
@@ -192,7 +192,7 @@ public class Bullet : MonoBehaviour     //bullet that will be fired by this play
         if (dso != null)
           dso.Hit();
 
-        SpawnExplosion(0);
+        SpawnExplosion(other.gameObject.layer);
         Die();
       }
       else if (other.CompareTag("Breaker"))
@@ -202,7 +202,7 @@ public class Bullet : MonoBehaviour     //bullet that will be fired by this play
         if (b != null)
         {          
           b.Break();
-          SpawnExplosion(0);
+          SpawnExplosion(other.gameObject.layer);
           Die();
         }
       }
@@ -210,7 +210,7 @@ public class Bullet : MonoBehaviour     //bullet that will be fired by this play
       {
         EnemyBullet eb = other.GetComponent<EnemyBullet>();
         eb.TakeDamage(100);
-        SpawnExplosion(0);
+        SpawnExplosion(other.gameObject.layer);
         Die();
       }
       else if (other.CompareTag("Boss"))
@@ -220,7 +220,7 @@ public class Bullet : MonoBehaviour     //bullet that will be fired by this play
         if (b != null)
         {
           b.TakeDamage(25);
-          SpawnExplosion(0);
+          SpawnExplosion(other.gameObject.layer);
           Die();
         }
         GlowSpots gs = other.GetComponentInChildren<GlowSpots>();

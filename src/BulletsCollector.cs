@@ -44,8 +44,8 @@ public class BulletsCollector : MonoBehaviour
   }
   void OnDestroy()
   {
-    // Clears Instance even when this object was not the registered one.
-    Instance = null;
+    if (Instance == this)
+      Instance = null;
   }
   
 

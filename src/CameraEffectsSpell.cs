@@ -25,7 +25,8 @@ public class CameraEffectsSpell : MonoBehaviour
 
 	void OnDestroy()
 	{
-		Instance = null;
+		if (Instance == this)
+			Instance = null;
 	}
 
 	// Use this for initialization
@@ -54,6 +55,8 @@ public class CameraEffectsSpell : MonoBehaviour
 		}
 
 		Camera.main.transform.parent = null;
+		// The magnet's and triple fire's sways are killed mid-swing, so the tilt is undone.
+		Camera.main.transform.localRotation = Quaternion.identity;
 		
 		// Only spells that paused AspectRatioFixer or started an iTween need extra undo. Spells
 		// not listed are covered by the kills above.

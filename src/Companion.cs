@@ -80,7 +80,9 @@ public class Companion : Spells {
 	override public void PackUp()
 	{
 		base.PackUp ();
-		// Tweens on the parts are not killed here; they are only killed in OnDestroy.
+		// The intro and the gun's looping tweens end here too, so a packed-up companion stays hidden.
+		StopCoroutine ("StartAnimation");
+		m_Gun.transform.DOKill (false);
 		StopCoroutine ("Fire");
 		m_FallBody.SetActive(false);
 		m_Body.SetActive(false);

@@ -58,6 +58,7 @@ public class Dragon : Enemy
         // straight flight along the spawn point's up axis.
         mDTransformObjects.transform.DOKill();
         mDTransformObjects.transform.DOMove(mDTransformObjects.transform.position + m_BulletSpawnPosition.up * 10, 0.5f).SetEase(Ease.Linear);
+        mDTransformObjects.Fire(m_BulletSpawnPosition.up);
 
     }
 

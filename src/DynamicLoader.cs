@@ -302,7 +302,8 @@ public class DynamicLoader : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		DynamicLoader.Instance = null;
+		if (DynamicLoader.Instance == this)
+			DynamicLoader.Instance = null;
 	}
 	
 	public void WriteXML(ObjectIDCard objectIDCard, XmlNode elmRoot)
@@ -316,15 +317,14 @@ public class DynamicLoader : MonoBehaviour
 		IDElement.InnerText = ((int) (objectIDCard.m_ObjectID)).ToString();
 		
 		XmlElement PositionElement = m_XmlDocument.CreateElement("position");
-		// Unity's ToString gives "(x, y, z)" rounded to its default precision. getVector3 parses
-		// this form.
-		PositionElement.InnerText = objectIDCard.transform.localPosition.ToString();
+		// Unity's ToString gives "(x, y, z)", here with five decimals. getVector3 parses this form.
+		PositionElement.InnerText = objectIDCard.transform.localPosition.ToString("F5");
 		
 		XmlElement RotationElement = m_XmlDocument.CreateElement("rotation");
-		RotationElement.InnerText = objectIDCard.transform.localRotation.ToString();
+		RotationElement.InnerText = objectIDCard.transform.localRotation.ToString("F5");
 		
 		XmlElement ScaleElement = m_XmlDocument.CreateElement("scale");
-		ScaleElement.InnerText = objectIDCard.transform.localScale.ToString();
+		ScaleElement.InnerText = objectIDCard.transform.localScale.ToString("F5");
 		
 		// -1 marks a non-enemy, the same default as ObjectIDInfo.
 		int level = -1;
@@ -576,11 +576,14 @@ public class DynamicLoader : MonoBehaviour
 						return instance;
 				}
 				
-				// When no instance is free, the pool grows by one. A name with no directory entry
-				// returns null.
+				// When no instance is free, the pool grows by one. A name with no directory entry, or
+				// an entry with no prefab, returns null.
 				instance = m_ObjectDirectory[i].FillOne();
-				instance.SetActive ( true );
-				CheckObject(instance);
+				if (instance != null)
+				{
+					instance.SetActive ( true );
+					CheckObject(instance);
+				}
 				break;
 			}
 		}
@@ -617,6 +620,10 @@ public class DynamicLoader : MonoBehaviour
 			if( objectPrefab != null)
 			{
 				spawnInstance = Instantiate( objectPrefab ) as GameObject;
+			}
+			else
+			{
+				return null;
 			}
 		}
 

@@ -153,7 +153,7 @@ public class Enemy : MonoBehaviour
         // Named so SuckingComplete, Respawn and Die can stop just this tween; ignores time scale
         // so it runs while the game is slowed.
         iTween.MoveTo(gameObject, iTween.Hash("position", position, "time", time, "easetype", iTween.EaseType.easeOutExpo, "ignoretimescale", true  , "name", "SuckingMovement"));
-        iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(0.1f, 0.1f, 0.1f), "time", time + 0.1f, "easetype", iTween.EaseType.easeOutSine, "islocal", true, "ignoretimescale", true, "oncomplete", "SuckingComplete" ));
+        iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(0.1f, 0.1f, 0.1f), "time", time + 0.1f, "easetype", iTween.EaseType.easeOutSine, "islocal", true, "ignoretimescale", true, "oncomplete", "SuckingComplete", "name", "SuckingScale"));
         
     }
 

@@ -42,11 +42,10 @@ public class Fox : Enemy
         Vector3 ppos = Game.Instance.m_PlayerVehicle.transform.position;
         Vector3 tdir = (ppos - transform.position).normalized;
 
-        // Vector2.Angle is unsigned (0 to 180), so the tilt has the same sign whether the player
-        // is to the left or the right.
+        // Vector2.Angle is unsigned (0 to 180); the side the player is on gives the tilt its sign.
         float angle = Vector2.Angle(-Vector2.up, tdir);
 
-        transform.rotation = Quaternion.Euler(0, 0, -angle);
+        transform.rotation = Quaternion.Euler(0, 0, angle * Mathf.Sign(tdir.x));
 
 
         Vector3 pos = transform.position;

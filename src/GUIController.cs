@@ -229,7 +229,8 @@ public class GUIController : MonoBehaviour
     }
     private void OnDestroy()
     {
-        GUIController.Instance = null;
+        if (GUIController.Instance == this)
+            GUIController.Instance = null;
     }
     public void SetLevelText()
     {

@@ -13,7 +13,7 @@ public class Gun : MonoBehaviour
 
 	public Bullet[] m_BulletPool;
 
-	public bool m_BulletAutoDestroy = true;
+	public bool m_BulletAutoDestroy = false;
 
 	public float m_FireDelay = 0.2f;
 
@@ -50,7 +50,7 @@ public class Gun : MonoBehaviour
 		{
 			if (m_BulletPool[i] == null)
 			{
-				print(m_BulletPool[i].name);
+				print("Bullet " + i + " is missing");
 			}
 			else
 			{

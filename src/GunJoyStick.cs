@@ -56,7 +56,8 @@ public class GunJoyStick : MonoBehaviour
 			m_MinAngle = -10f;
 			m_MaxAngle = 70f;
 		}
-		m_Sensitivity = 0.05f * (Screen.dpi / 260f);
+		// A screen whose dpi is unknown reports 0 and is taken as 260.
+		m_Sensitivity = 0.05f * ((Screen.dpi > 0f ? Screen.dpi : 260f) / 260f);
 	}
 
 	private float GetAngle(Vector2 position)

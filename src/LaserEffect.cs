@@ -70,11 +70,10 @@ public class LaserEffect : MonoBehaviour
 
     private void FadeUpdate()
     {
-        // Time.deltaTime is the frame time, not the 0.05 s interval, so fade speed depends on
-        // frame rate.
-        m_Time += Time.deltaTime;
+        // Runs every 0.05 s, so time advances by that interval.
+        m_Time += 0.05f;
         m_Alpha = m_BeginTintAlpha - m_FadeSpeed * m_Time;
-        m_LaserSize = m_EnlargeSpeed * Time.deltaTime + m_LaserSize;
+        m_LaserSize = m_EnlargeSpeed * 0.05f + m_LaserSize;
         m_Laser.SetWidth(m_LaserSize, m_LaserSize);
         m_Laser.GetComponent<Renderer>().material.SetColor("_TintColor", new Color(m_MyColor.r, m_MyColor.g, m_MyColor.b, m_Alpha));
     }

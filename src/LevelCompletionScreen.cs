@@ -319,9 +319,6 @@ public class LevelCompletionScreen : Screens
 		int LevelCompleteAdCounter = PlayerPrefs.GetInt ("LevelCompleteAdCounter", 0);
 		bool Ads = PlayerPrefs.GetInt ("DISABLED_ADS", 0) == 0;
 
-		// For debug
-		Ads = false;
-
 		// The counter counts down one per completed level; an ad is due when it reaches 0, and it
 		// is then reset to the configured interval.
 		if (LevelCompleteAdCounter == 0 && Ads) 

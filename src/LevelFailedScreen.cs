@@ -126,9 +126,6 @@ public class LevelFailedScreen : Screens
 	{
 		bool Ads = PlayerPrefs.GetInt ("DISABLED_ADS", 0) == 0;
 
-		// For debug
-		Ads = false;
-
 		// Check for ads on retry forever.
 		if (Ads) 
 		{

@@ -198,31 +198,30 @@ public class PauseMenu : Screens {
 		}
 		m_LevelText[(int)Game.Instance.m_Level - 1].OnEnable();
 
-		// The red glow is moved only once per menu instance, because the reparenting below is not
+		// Each marker fades in to white, or to grey while locked, in place of the fade above. The
+		// red glow is moved only once per menu instance, because the reparenting below is not
 		// undone.
-		if (!m_RedGlowSet)
+		for (int index = 0; index < 8; index++)
 		{
-			for (int index = 0; index < 8; index++)
+			Image indexImage = m_LevelIndexImages[index];
+
+			indexImage.DOKill();
+			if (isLevelUnlocked(m_CurrentLevel, index))
+				indexImage.DOColor(Color.white, 1f).SetEase(Ease.InOutQuad).SetUpdate(true);
+			else
+				indexImage.DOColor(new Color(0.6f, 0.6f, 0.6f, 0.6f), 1f).SetEase(Ease.InOutQuad).SetUpdate(true);
+
+			if (!m_RedGlowSet && index == m_CurrentLevelIndex)
 			{
-				Image indexImage = m_LevelIndexImages[index];
-
-				if (isLevelUnlocked(m_CurrentLevel, index))
-					indexImage.color = Color.white;
-				else
-					indexImage.color = new Color(0.6f, 0.6f, 0.6f, 0.6f);
-
-				if (index == m_CurrentLevelIndex)
-				{
-					// Places the glow on the current marker, then swaps parents so the glow sits
-					// behind the marker it wraps.
-					m_RedGlow.transform.SetParent(indexImage.transform);
-					m_RedGlow.transform.localPosition = Vector3.zero;
-					m_RedGlow.transform.SetParent(indexImage.transform.parent);
-					indexImage.transform.SetParent(m_RedGlow.transform);
-				}
+				// Places the glow on the current marker, then swaps parents so the glow sits
+				// behind the marker it wraps.
+				m_RedGlow.transform.SetParent(indexImage.transform);
+				m_RedGlow.transform.localPosition = Vector3.zero;
+				m_RedGlow.transform.SetParent(indexImage.transform.parent);
+				indexImage.transform.SetParent(m_RedGlow.transform);
 			}
-			m_RedGlowSet = true;
 		}
+		m_RedGlowSet = true;
 
 		if (LivesManager.isChargeUnlimited())
 		{
@@ -231,9 +230,10 @@ public class PauseMenu : Screens {
 		}
 		else
 		{
-			// Without unlimited charge, the life-cost text is shown only after a failed game.
-			m_AreYouSureWithoutChargeText.gameObject.SetActive(!Game.Instance.m_GameFailed);
-			m_AreYouSureText.gameObject.SetActive(Game.Instance.m_GameFailed);
+			// Without unlimited charge, leaving mid-game costs a life, so its text is shown; a failed
+			// game has already taken one.
+			m_AreYouSureWithoutChargeText.gameObject.SetActive(Game.Instance.m_GameFailed);
+			m_AreYouSureText.gameObject.SetActive(!Game.Instance.m_GameFailed);
 		}
 	}
 

@@ -21,8 +21,7 @@ public class PlaneFlight : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		Vector3 pos = transform.localPosition;
-		// Uses fixedDeltaTime inside Update, so the speed depends on frame rate.
-		pos += (transform.right * m_MoveSpeed * m_Dir * Time.fixedDeltaTime);
+		pos += (transform.right * m_MoveSpeed * m_Dir * Time.deltaTime);
 		transform.localPosition = pos;
 
 		if(Mathf.Abs(transform.localPosition.x - m_DestinationX) < 1.0f)

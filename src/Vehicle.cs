@@ -757,7 +757,7 @@ public class Vehicle : MonoBehaviour
         CheckHealthAndDie();
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if(Input.GetKeyUp(KeyCode.B))
         {

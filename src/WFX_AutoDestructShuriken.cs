@@ -16,11 +16,12 @@ public class WFX_AutoDestructShuriken : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(0.5f);
-            // IsAlive(true) also counts child systems. With OnlyDeactivate set, the object is left
-            // as is and polling ends.
+            // IsAlive(true) also counts child systems. With OnlyDeactivate set, the object is only
+            // deactivated.
             if (!GetComponent<ParticleSystem>().IsAlive(true))
             {
-                if (!OnlyDeactivate) { GameObject.Destroy(this.gameObject); }
+                if (OnlyDeactivate) { this.gameObject.SetActive(false); }
+                else { GameObject.Destroy(this.gameObject); }
                 break;
             }
         }

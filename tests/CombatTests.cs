@@ -39,6 +39,18 @@ public class CombatTests : Played
     }
 
     [Fact]
+    public void TheGunStillFiresAfterTenSecondsAndPastAMissingBullet()
+    {
+        Sturdy(LevelSelect.eLevels.LEVEL_TOWN, 0);
+        Run(11f);
+        Gun gun = GunConnector.Instance.m_AttachedGun;
+        gun.m_BulletPool[0] = null;
+        gun.FireBullet();
+        Assert.Contains(gun.m_BulletPool, b => b != null && !b.m_Done);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void CityOneUnshotWrecksTheVehicleAndLevelFailedShowsWhatHitLast()
     {
         Game game = Open(LevelSelect.eLevels.LEVEL_CITY, 0);

@@ -31,6 +31,32 @@ public class EnemyTests : Played
     }
 
     [Fact]
+    public void AnEnemyRespawnedWhilePulledInIsNotKilledByThePull()
+    {
+        Open(LevelSelect.eLevels.LEVEL_OCEAN, 1);
+        Piranha fish = Spawn<Piranha>(Id.O_PIRANHA, new Vector3(20f, 2.2f, 0f));
+        fish.Suck(fish.transform.position, 0.4f);
+        Run(0.2f);
+        fish.Respawn();
+        Run(0.5f);
+        Assert.False(fish.isDead());
+    }
+
+    [Fact]
+    public void ABomberGunTurnsToATargetBelowItAndFires()
+    {
+        Open(LevelSelect.eLevels.LEVEL_TOWN, 0);
+        Plant plant = Spawn<Plant>(Id.O_PLANT, new Vector3(20f, 0f, 0f));
+        BomberGun gun = new GameObject("BomberGun").AddComponent<BomberGun>();
+        gun.transform.position = plant.transform.position + new Vector3(-4f, 3f, 0f);
+        gun.m_BombPrefab = new GameObject("Bomb", typeof(Rigidbody2D)).AddComponent<Bomb>();
+        gun.AttackEnemy(plant);
+        Engine.Step(3);
+        Assert.True(gun.m_Free);
+        Assert.Equal(323.13f, gun.transform.eulerAngles.z, 1);
+    }
+
+    [Fact]
     public void APiranhaLaysEggsThatHatchIntoTwoBabiesOneSwimmingAtTheVehicle()
     {
         Vehicle auto = Open(LevelSelect.eLevels.LEVEL_OCEAN, 1).m_PlayerVehicle;

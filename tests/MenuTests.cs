@@ -179,9 +179,10 @@ public class MenuTests : Fresh
             Directory.CreateDirectory(Resources.Root);
             DynamicLoader loader = DynamicLoader.Instance;
             loader.m_MapName = "Edited";
-            loader.SpawnObject(DynamicLoader.eObjectName.O_PLANT, new Vector3(1030.5f, 1.5f, 0f), Quaternion.Euler(0f, 0f, 180f), new Vector3(2f, 2f, 1f), 3, loader.transform, 0f, true);
-            loader.SpawnObject(DynamicLoader.eObjectName.O_BREAKABLE_CRATE, new Vector3(1150.2f, -0.5f, 0f), Quaternion.identity, Vector3.one, -1, loader.transform, 0f, true);
+            loader.SpawnObject(DynamicLoader.eObjectName.O_PLANT, new Vector3(1030.25f, 1.75f, 0f), Quaternion.Euler(0f, 0f, 180f), new Vector3(2f, 2f, 1f), 3, loader.transform, 0f, true);
+            loader.SpawnObject(DynamicLoader.eObjectName.O_BREAKABLE_CRATE, new Vector3(1150.2f, -0.5f, 0f), Quaternion.Euler(0f, 0f, 30f), Vector3.one, -1, loader.transform, 0f, true);
             loader.SpawnObject(DynamicLoader.eObjectName.O_RAT, new Vector3(30f, 0f, 0f), Quaternion.identity, Vector3.one, 0, loader.transform, 0f, true);
+            Assert.Null(loader.SpawnObject(DynamicLoader.eObjectName.O_BOSS_OSA, Vector3.zero, Quaternion.identity, Vector3.one, 0, loader.transform, 0f, true));
 
             Program.Menu(loader, "Save Scene");
             Assert.True(File.Exists(Path.Combine(Resources.Root, "Edited.xml")));
@@ -193,13 +194,13 @@ public class MenuTests : Fresh
             ObjectIDCard[] cards = loader.GetComponentsInChildren<ObjectIDCard>();
             Assert.Equal(new[] { DynamicLoader.eObjectName.O_PLANT, DynamicLoader.eObjectName.O_BREAKABLE_CRATE }, cards.Select(c => c.m_ObjectID));
             Transform plant = cards[0].transform, crate = cards[1].transform;
-            Assert.Equal(new Vector3(130.5f, 1.5f, 0f), plant.localPosition);
+            Assert.Equal(new Vector3(130.25f, 1.75f, 0f), plant.localPosition);
             Assert.Equal(180f, plant.localEulerAngles.z, 2);
             Assert.Equal(new Vector3(2f, 2f, 1f), plant.localScale);
             Assert.Equal(3, plant.GetComponent<Enemy>().m_CurrentLevel);
             Assert.Equal(250.2f, crate.localPosition.x, 3);
             Assert.Equal(-0.5f, crate.localPosition.y, 3);
-            Assert.Equal(Quaternion.identity, crate.localRotation);
+            Assert.Equal(30f, crate.localEulerAngles.z, 2);
         }
         finally
         {
@@ -325,7 +326,7 @@ public class MenuTests : Fresh
         Assert.True(cfx == null);
         Assert.False(cfxKeep.gameObject.activeSelf);
         Assert.True(wfx == null);
-        Assert.True(wfxKeep.gameObject.activeSelf);
+        Assert.False(wfxKeep.gameObject.activeSelf);
         Assert.NotSame(quad, particles.mesh);
         Assert.Equal(quad.vertices, particles.mesh.vertices);
 

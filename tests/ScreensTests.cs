@@ -41,11 +41,15 @@ public class ScreensTests : Played
     [Fact]
     public void PauseStopsTheStageAndHomeCostsALife()
     {
+        PlayerPrefs.SetInt("LEVEL_TOWN_0_UNLOCKED", 1);
         Game game = Open(LevelSelect.eLevels.LEVEL_TOWN, 1);
         Click("PauseButton");
         Assert.True(game.m_Paused);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(Screen.PAUSE_MENU, Current);
+        Engine.Run(1.5f);
+        Assert.Equal(Color.white, PauseMenu.Instance.m_LevelIndexImages[0].color);
+        Assert.Equal(new Color(0.6f, 0.6f, 0.6f, 0.6f), PauseMenu.Instance.m_LevelIndexImages[2].color);
 
         Click("SettingsButton");
         Assert.Equal(Screen.SETTINGS, Current);
@@ -57,6 +61,8 @@ public class ScreensTests : Played
 
         Click("RetryButton");
         Assert.True(PauseMenu.Instance.m_AreYouSure.activeSelf);
+        Assert.True(PauseMenu.Instance.m_AreYouSureText.gameObject.activeSelf);
+        Assert.False(PauseMenu.Instance.m_AreYouSureWithoutChargeText.gameObject.activeSelf);
         Click("NoButton");
         Assert.False(PauseMenu.Instance.m_AreYouSure.activeSelf);
 
@@ -67,6 +73,8 @@ public class ScreensTests : Played
         Assert.Equal(1f, Time.timeScale);
 
         Click("PauseButton");
+        Engine.Run(1.5f);
+        Assert.Equal(new Color(0.6f, 0.6f, 0.6f, 0.6f), PauseMenu.Instance.m_LevelIndexImages[2].color);
         Click("HomeButton");
         Click("YesButton");
         Engine.Step();
@@ -111,6 +119,7 @@ public class ScreensTests : Played
         Assert.True(Sent("Level Failed"));
 
         Click("RetryButton");
+        Assert.Equal(3, PlayerPrefs.GetInt("LevelCompleteAdCounter"));
         Assert.Same(game, Game.Instance);
         Engine.Run(0.6f);
         Assert.NotSame(game, Game.Instance);

@@ -12,7 +12,9 @@ public class SkyTests : Played
     {
         // Stage 2 (index 1): the bulb device, the balloon mine, the carrot's pieces and both dragons hurt the
         // unshot auto; the one kill is the floating bomb's, stuck to the first dragon.
+        // The scenery's bell seeds Random from the clock; a fixed seed makes the stages' draws repeatable.
         Vehicle auto = Sturdy(LevelSelect.eLevels.LEVEL_SKY, 1);
+        Random.seed = 1;
         Bomb bomb = Object.FindObjectOfType<Bomb>();
         List<Id> sky = Hits(auto, 22f).ConvertAll(h => h.id);
         Assert.Superset(new HashSet<Id> { Id.O_CITY_BULB, Id.O_SKY_BALLOON, Id.O_BOSS_RABBIT, Id.O_SKY_DRAGON }, sky.ToHashSet());
@@ -22,6 +24,7 @@ public class SkyTests : Played
 
         // Stage 3 (index 2): City's mosquito, crane box, drone bullets and double monkey.
         auto = Sturdy(LevelSelect.eLevels.LEVEL_SKY, 2);
+        Random.seed = 1;
         List<Id> city = Hits(auto, 22f).ConvertAll(h => h.id);
         Assert.Superset(new HashSet<Id> { Id.O_CITY_MOSQUITO, Id.O_CITY_CRANE, Id.O_CITY_DRONES, Id.O_CITY_DOUBLE_MONKEY }, city.ToHashSet());
         Assert.Empty(Engine.Exceptions);

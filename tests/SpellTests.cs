@@ -219,6 +219,23 @@ public class SpellTests : Played
         Assert.True(m_Kills > 0);
         Assert.True(SpellManager.Instance.isSpellOn(spell));
         Assert.Empty(Engine.Exceptions);
+
+        Object.FindObjectsOfType<Spells>().First(s => s.m_SpellType == spell).PackUp();
+        Assert.Equal(0f, Camera.main.transform.eulerAngles.z);
+    }
+
+    [Fact]
+    public void ACompanionPackedUpDuringItsDropStaysHidden()
+    {
+        PlayerPrefs.SetInt("SLOT_0", (int)Spell.SPELL_COMPANION);
+        Open(LevelSelect.eLevels.LEVEL_TOWN, 0);
+        SpellManager.Instance.AddSpell(Spell.SPELL_COMPANION);
+        Companion companion = Object.FindObjectOfType<Companion>();
+        companion.m_Destroy = false;
+        Engine.Run(0.6f);
+        companion.PackUp();
+        Engine.Run(1.5f);
+        Assert.False(companion.m_Body.activeSelf || companion.m_Gun.activeSelf);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Analytics;
 using UnityEngine.UI;
 using Xunit;
 
@@ -152,6 +153,25 @@ public class StartTests : Played
         Assert.Equal(new[] { 100.5f, 250f }, spawners.Select(s => s.m_Position.x));
         Assert.All(spawners, s => Assert.Equal(DynamicLoader.eObjectName.O_PLANT, s.m_Object));
         Assert.All(spawners, s => Assert.Equal(2f, s.transform.position.y));
+    }
+
+    [Fact]
+    public void CopiesOfTheHudBulletsAndAnalyticsFromASceneLoadedAgainLeaveTheFirstInCharge()
+    {
+        PlayerPrefs.SetInt("SLOT_0", (int)SpellManager.eSpells.SPELL_SHIELD);
+        Open(LevelSelect.eLevels.LEVEL_TOWN, 0);
+        GUIController gui = GUIController.Instance;
+        BulletsCollector bullets = BulletsCollector.Instance;
+        Object.Destroy(Object.Instantiate(gui.gameObject));
+        Object.Destroy(Object.Instantiate(bullets.gameObject));
+        Object.Instantiate(AnalyticsManager.Instance.gameObject);
+        Engine.Step();
+        Assert.Same(gui, GUIController.Instance);
+        Assert.Same(bullets, BulletsCollector.Instance);
+
+        Analytics.Events.Clear();
+        SpellManager.Instance.AddSpell(SpellManager.eSpells.SPELL_SHIELD);
+        Assert.Single(Analytics.Events, e => e.Key == "Spell Used");
     }
 
     [Fact]

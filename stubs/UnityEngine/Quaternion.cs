@@ -110,5 +110,7 @@ public struct Quaternion : IEquatable<Quaternion>
     public bool Equals(Quaternion o) => x == o.x && y == o.y && z == o.z && w == o.w;
     public override bool Equals(object o) => o is Quaternion q && Equals(q);
     public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
+    public override string ToString() => ToString("F1");
+
+    public string ToString(string format) => string.Format(CultureInfo.InvariantCulture, "({0:" + format + "}, {1:" + format + "}, {2:" + format + "}, {3:" + format + "})", x, y, z, w);
 }

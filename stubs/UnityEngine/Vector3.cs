@@ -40,5 +40,7 @@ public struct Vector3 : IEquatable<Vector3>
     public bool Equals(Vector3 o) => x == o.x && y == o.y && z == o.z;
     public override bool Equals(object o) => o is Vector3 v && Equals(v);
     public override int GetHashCode() => HashCode.Combine(x, y, z);
-    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
+    public override string ToString() => ToString("F1");
+
+    public string ToString(string format) => string.Format(CultureInfo.InvariantCulture, "({0:" + format + "}, {1:" + format + "}, {2:" + format + "})", x, y, z);
 }
