@@ -292,8 +292,8 @@ public static class Scenes
         pipe.GetComponent<Pipe>().m_Damage0 = pipe.GetComponent<Pipe>().m_Damage1 = s_Blank;
 
         s_Templates = new[] { plant, rat, crate, blockade, dustbin, pipe };
-        s_Templates = [.. s_Templates, .. EnemiesA.Templates()];
-        s_Templates = [.. s_Templates, .. EnemiesB.Templates()];
+        s_Templates = [.. s_Templates, .. OceanForestEnemies.Templates()];
+        s_Templates = [.. s_Templates, .. CitySkyEnemies.Templates()];
         foreach (GameObject go in new[] { dustbin, pipe })
         {
             go.GetComponent<Rigidbody2D>().isKinematic = true;
@@ -546,8 +546,8 @@ public static class Scenes
         {
             new BulletsCollector.BulletCollection { m_BulletType = EnemyBullet.eBulletType.BULLET_PLANT_BOMB, m_BulletPrefab = s_PlantBullet.GetComponent<EnemyBullet>() },
         };
-        bullets.m_BulletCollections = [.. bullets.m_BulletCollections, .. EnemiesA.Bullets()];
-        EnemiesB.Level(world, bullets);
+        bullets.m_BulletCollections = [.. bullets.m_BulletCollections, .. OceanForestEnemies.Bullets()];
+        CitySkyEnemies.Level(world, bullets);
         bullets.m_ExplosionEffectCollections = Array.ConvertAll(s_Explosions, e => new BulletsCollector.ExplosionEffectCollection
         {
             m_ExplosionType = (ExplosionEffect.eExplosionEffect)Array.IndexOf(s_Explosions, e),

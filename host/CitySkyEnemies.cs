@@ -8,7 +8,7 @@ using Shot = EnemyBullet.eBulletType;
 // City's and Sky's enemies and hazards and Sky's boss Osa as their prefabs and the Sky scene hold them:
 // pool templates under their map ids, the shots they take from BulletsCollector, and the devices the
 // Sky scene places with the triggers that start them (FunctionCallTrigger; ClipEvent for a clip's event).
-public static class EnemiesB
+public static class CitySkyEnemies
 {
     // (pool type, none for Osa's own missile pool; name, class, owner the hit is put down to, damage).
     static readonly (Shot?, string, Type, Id, int)[] s_Shots =

@@ -6,7 +6,7 @@ using Shot = EnemyBullet.eBulletType;
 // The Ocean and Forest enemies and hazards the maps place, as their prefabs would be: the type's class
 // on a pooled root (ID card, 2x2 box, kinematic body), a child part for each transform, sprite or
 // object field its file declares (named after the field), and the shots they take from BulletsCollector.
-public static class EnemiesA
+public static class OceanForestEnemies
 {
     // (name, map id, class). The enum names no fox: it stands under the forest creature's id.
     static readonly (string, Id, Type)[] s_Enemies =
