@@ -128,7 +128,7 @@ public class CraftingLab : Screens
 		m_PickedRedGlow.gameObject.SetActive(false);
 
 		for (int i = 0; i < m_Slots.Length; i++)
-			m_Slots[i].Blonk();
+			m_Slots[i].StopBlink();
 
 		StoreItem item = GetStoreItem(m_CurrentSelectedSpell);
 
@@ -188,10 +188,10 @@ public class CraftingLab : Screens
 	        
 	        // Absolute vertical travel; more than 10 px on a selected spell turns the swipe into a
 	        // drag, anything less drops the selection.
-	        float dir = gesture.startPosition.y - gesture.position.y;
-	        dir = dir > 0 ? dir : -dir;
+	        float swipeDistance = gesture.startPosition.y - gesture.position.y;
+	        swipeDistance = swipeDistance > 0 ? swipeDistance : -swipeDistance;
 
-	        if (dir > 10f && m_CurrentSelectedSpell != SpellManager.eSpells.SPELL_TOTAL)
+	        if (swipeDistance > 10f && m_CurrentSelectedSpell != SpellManager.eSpells.SPELL_TOTAL)
 	        {
 	        	DecidePick();
 	        }
@@ -244,8 +244,7 @@ public class CraftingLab : Screens
 
 			// The stored int is cast straight to the enum, so reordering eSpells would remap saved
 			// loadouts.
-			SpellManager.eSpells currentSpell = (SpellManager.eSpells)slot;
-			m_CurrentSelectedSpell = currentSpell;
+			m_CurrentSelectedSpell = (SpellManager.eSpells)slot;
 
 			// Select
 			m_SelectedSlot = i;

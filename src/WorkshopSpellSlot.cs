@@ -73,7 +73,7 @@ public class WorkshopSpellSlot : MonoBehaviour
         m_Highlight.DOFade(1f, 0.3f).SetEase(Ease.InOutQuad).SetLoops(-1, LoopType.Yoyo);
     }
 
-    public void Blonk()
+    public void StopBlink()
     {
         m_Highlight.DOKill();
         Color color = m_Highlight.color;
