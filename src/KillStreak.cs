@@ -93,13 +93,12 @@ public class KillStreak : MonoBehaviour
                 "easetype", iTween.EaseType.easeOutBounce,
                 "islocal", true));
 
-            ScoreText score = Instantiate(m_ScoreTextPrefab, m_KillStreakBadge.transform.position, Quaternion.identity) as ScoreText;
+            ScoreText score = Instantiate(m_ScoreTextPrefab, m_KillStreakBadge.transform.position, Quaternion.identity);
             score.transform.parent = transform;
             string killText = "Kills!";
             killText = (m_CurrentKillStreak + 1) * 5 + "  " + killText;
             score.SetText(killText);
-            // The badge reads level + 2, so level 0 shows "2x" and level 2 shows "3x"... wait,
-            // level 2 shows "4x".
+            // The badge reads level + 2, so level 0 shows "2x" and level 2 shows "4x".
             m_KillStreakBadge.SetText((m_CurrentKillStreak + 2).ToString() + "x");
             m_CurrentDeathCount = 0;
         }
