@@ -27,11 +27,11 @@ public class AnimatedTextureExtendedUV : MonoBehaviour
 		// Repeat when exhausting all cells
 		index=index%totalCells;
 
-		float colCond = 1.0f/(float)colCount;
-		float rowCond = 1.0f/(float)rowCount;
+		float sizeX = 1.0f/colCount;
+		float sizeY = 1.0f/rowCount;
 
 		// Size of a single cell
-		Vector2 size = new Vector2(colCond,rowCond);
+		Vector2 size = new Vector2(sizeX,sizeY);
 
 		// Split into horizontal and vertical index
 		// v coordinate is the bottom of the image in opengl so we need to invert.
@@ -40,7 +40,7 @@ public class AnimatedTextureExtendedUV : MonoBehaviour
 		int vIndex = index/colCount; 
 
 		// Build offset
-		float offsetX = (float)(uIndex + colNumber)*size.x;
+		float offsetX = (uIndex + colNumber)*size.x;
 		// Rows count down from the top: one cell 0.25 high at row 1 gives 1 - 0.25 - 0.25 = 0.5.
 		float offsetY = 1.0f - size.y - (vIndex + rowNumber)*size.y;
 

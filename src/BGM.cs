@@ -14,10 +14,9 @@ public class BGM : MonoBehaviour
     void ChangeTrack()
     {
         // An empty array gives Range(0, 0) = 0 and the index throws.
-        int count = m_BGMS.Length;
-        int rand = Random.Range(0, count);
+        int track = Random.Range(0, m_BGMS.Length);
 
-        m_AudioSource.clip = m_BGMS[rand];
+        m_AudioSource.clip = m_BGMS[track];
 
         m_AudioSource.DOKill();
         m_AudioSource.DOFade(0.7f, 0.5f);

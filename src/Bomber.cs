@@ -26,7 +26,7 @@ public class Bomber : Spells {
 
 			yield return new WaitForSeconds(0.3f);
 
-			GameObject wave = (GameObject)Instantiate(m_WavePrefab);
+			GameObject wave = Instantiate(m_WavePrefab);
 			wave.transform.parent = transform;
 			iTween.MoveBy(wave.gameObject, iTween.Hash("x",25.0f, "time",1.0f,"easetype", iTween.EaseType.linear,"islocal",true));
 			// The position is set after MoveBy starts; iTween takes the start point on its own

@@ -32,7 +32,7 @@ public class BomberGun : MonoBehaviour {
 
 	void Fire(Vector3 direction)
 	{
-        Bomb bomb = (Bomb)Instantiate(m_BombPrefab);
+        Bomb bomb = Instantiate(m_BombPrefab);
 
         bomb.transform.position = transform.position;
 		bomb.GetComponent<Rigidbody2D>().AddForce(direction * 2000f);

@@ -71,7 +71,7 @@ public class Boss : MonoBehaviour
     /// </summary>
     public float GetHealthPercentage()
     {
-        return Mathf.Clamp01((float)m_Health / (float)m_StartHealth);
+        return Mathf.Clamp01((float)m_Health / m_StartHealth);
     }
 
     public void Unpause()

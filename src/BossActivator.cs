@@ -45,8 +45,7 @@ public class BossActivator : MonoBehaviour
 
 			// Reparented under DynamicLoader, then placed at the spawn point with no rotation.
 			m_Boss.transform.parent = DynamicLoader.Instance.gameObject.transform;
-			Vector3 pos = m_SpawnPosition.position;
-			m_Boss.transform.position = pos;
+			m_Boss.transform.position = m_SpawnPosition.position;
 
 			m_Boss.transform.rotation = Quaternion.identity;
         }

@@ -13,7 +13,7 @@ public class BossBombMachine : MonoBehaviour
 
     public void Action()
     {
-		BossBomb bomb = (BossBomb)Instantiate(m_BossBombPrefab);
+		BossBomb bomb = Instantiate(m_BossBombPrefab);
         // Tags the bomb with the boss's ID card as its owner.
         bomb.m_ParentIDCard = m_BossIDCard;
 		bomb.transform.position = m_BombSpawnPosition.transform.position;

@@ -16,7 +16,7 @@ public class BossBulletsCollector : MonoBehaviour
 
         for (int i = 0; i < m_Count; i++)
         {
-            m_Bullets[i] = (EnemyBullet)Instantiate(m_BulletPrefab);
+            m_Bullets[i] = Instantiate(m_BulletPrefab);
             m_Bullets[i].InitBullet();
             m_Bullets[i].Destroy();
         }

@@ -25,7 +25,7 @@ public class BulletsCollector : MonoBehaviour
       }
     public EnemyBullet FillOneBullet(Transform parent)
     {
-      EnemyBullet b = (EnemyBullet)Instantiate(m_BulletPrefab);
+      EnemyBullet b = Instantiate(m_BulletPrefab);
       b.InitBullet();
       // The bullet starts out in its destroyed state, so GetBullet treats it as free.
       b.Destroy();

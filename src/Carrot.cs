@@ -23,7 +23,7 @@ public class Carrot : MonoBehaviour
 		
         for(int i = 0; i < 3; i++)
         {
-			GameObject carrot = Instantiate(m_MiniCarrotPrefab) as GameObject;
+			GameObject carrot = Instantiate(m_MiniCarrotPrefab);
 			// Random offset inside a ±0.6 square. z stays 0 because the field is reused and only x
 			// and y are set.
 			m_CarrotSpawnPosition.x = Random.Range(-0.6f, 0.6f);

@@ -102,7 +102,7 @@ public class Companion : Spells {
 		if(m_GunFireBulletPrefab == null)
 			return;
 
-		Bullet bullet = (Bullet)Instantiate (m_GunFireBulletPrefab);
+		Bullet bullet = Instantiate (m_GunFireBulletPrefab);
 		// Each bullet lives at most 2 seconds.
 		Destroy(bullet.gameObject, 2);
 		

@@ -33,7 +33,7 @@ public class Crane : LockReleaseObject
         iTween.Stop(m_Pin.gameObject);
         
         // Pin slides 5 units locally at a random speed, taking 2 to 4 s.
-        iTween.MoveBy(m_Pin.transform.gameObject, iTween.Hash("x", 5f, "islocal", true, "time", Random.Range(2f, 4f), "easetype", iTween.EaseType.linear));
+        iTween.MoveBy(m_Pin, iTween.Hash("x", 5f, "islocal", true, "time", Random.Range(2f, 4f), "easetype", iTween.EaseType.linear));
         m_Fired = false;
     }
 

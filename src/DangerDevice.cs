@@ -25,7 +25,7 @@ public class DangerDevice : MonoBehaviour
 
     private void SpawnExplosion()
     {
-        GameObject obj = Instantiate(m_ExplosionEffect);
-        obj.transform.position = transform.position + m_Offset;
+        GameObject explosion = Instantiate(m_ExplosionEffect);
+        explosion.transform.position = transform.position + m_Offset;
     }
 }

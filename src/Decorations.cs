@@ -25,13 +25,13 @@ public class Decorations : MonoBehaviour
 
         for (int i = 0; i < idsLength; i++)
         {
-            DecorationSpawnTrigger obj = Instantiate(m_DecorationSpawnerPrefab);
-            obj.transform.parent = transform;
+            DecorationSpawnTrigger spawnTrigger = Instantiate(m_DecorationSpawnerPrefab);
+            spawnTrigger.transform.parent = transform;
             // Local positions are copied as-is, which assumes decorations share this object's
             // parent space.
-            obj.m_SpawnPosition = IDs[i].transform.localPosition;
-            obj.m_CurrentDecoration = IDs[i].m_CurrentDecoration;
-            obj.transform.localPosition = IDs[i].transform.localPosition - new Vector3(10, 0, 0);
+            spawnTrigger.m_SpawnPosition = IDs[i].transform.localPosition;
+            spawnTrigger.m_CurrentDecoration = IDs[i].m_CurrentDecoration;
+            spawnTrigger.transform.localPosition = IDs[i].transform.localPosition - new Vector3(10, 0, 0);
 
             if (!IDs[i].m_Main)
                 Destroy(IDs[i].gameObject);

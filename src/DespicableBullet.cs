@@ -47,7 +47,7 @@ public class DespicableBullet : Bullet
 
     private void SpawnExplosion()
     {
-        ParticleSystem explosion = (ParticleSystem)Instantiate(m_PoofEffect);
+        ParticleSystem explosion = Instantiate(m_PoofEffect);
         Destroy(explosion.gameObject, 2);
         explosion.transform.parent = DynamicLoader.Instance.transform;
         explosion.transform.position = transform.position;

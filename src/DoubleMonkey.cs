@@ -16,7 +16,7 @@ public class DoubleMonkey : Enemy
     /// Resting height of the piston, restored on each activation so a recoil tween left over from a
     /// previous life doesn't carry over.
     /// </summary>
-    Vector3 m_PistopTopSpawnPosition = new Vector3(0, 2.3f , 0);
+    Vector3 m_PistonTopSpawnPosition = new Vector3(0, 2.3f , 0);
 
     /// <summary>
     /// Allows only one shot per activation; reset in Activate.
@@ -30,7 +30,7 @@ public class DoubleMonkey : Enemy
         base.Activate();
         m_Fired = false;
         m_MuzzleFire.Hideme();
-        m_PistonTop.transform.localPosition = m_PistopTopSpawnPosition;
+        m_PistonTop.transform.localPosition = m_PistonTopSpawnPosition;
         m_TopMonkey.gameObject.SetActive(true);
         MoveForward();
     }
@@ -45,14 +45,14 @@ public class DoubleMonkey : Enemy
     {
         // The bullet is parented to the muzzle only to copy its pose, then detached at once so it
         // flies independently of the enemy's movement.
-        EnemyBullet mDTransformObjects = (EnemyBullet)BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_DOUBLE_MONKEY_BULLET_TOP);
-        mDTransformObjects.m_Damage = 30;
-        mDTransformObjects.transform.parent = m_BulletPosition;
-        mDTransformObjects.transform.localPosition = Vector3.zero;
-        mDTransformObjects.transform.localRotation = Quaternion.identity;
+        EnemyBullet bullet = BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_DOUBLE_MONKEY_BULLET_TOP);
+        bullet.m_Damage = 30;
+        bullet.transform.parent = m_BulletPosition;
+        bullet.transform.localPosition = Vector3.zero;
+        bullet.transform.localRotation = Quaternion.identity;
 
-        mDTransformObjects.transform.parent = null;
-        mDTransformObjects.Fire(mDTransformObjects.transform.right);
+        bullet.transform.parent = null;
+        bullet.Fire(bullet.transform.right);
         m_MuzzleFire.Muzzle();
 
         PlaySound(m_FireSound);

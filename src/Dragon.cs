@@ -48,17 +48,17 @@ public class Dragon : Enemy
     {
         m_FireEffect.Play();
         SoundManager.Instance.PlayClip(m_FireSound);
-        EnemyBullet mDTransformObjects = (EnemyBullet)BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_DRAGON_FIRE_BULLET);
+        EnemyBullet bullet = BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_DRAGON_FIRE_BULLET);
         
-        mDTransformObjects.Respawn();
-        mDTransformObjects.transform.position = m_BulletSpawnPosition.position;
-        mDTransformObjects.transform.rotation = m_BulletSpawnPosition.rotation;
+        bullet.Respawn();
+        bullet.transform.position = m_BulletSpawnPosition.position;
+        bullet.transform.rotation = m_BulletSpawnPosition.rotation;
 
         // Kills any tween still running on a pooled bullet before starting the new 10-unit, 0.5 s
         // straight flight along the spawn point's up axis.
-        mDTransformObjects.transform.DOKill();
-        mDTransformObjects.transform.DOMove(mDTransformObjects.transform.position + m_BulletSpawnPosition.up * 10, 0.5f).SetEase(Ease.Linear);
-        mDTransformObjects.Fire(m_BulletSpawnPosition.up);
+        bullet.transform.DOKill();
+        bullet.transform.DOMove(bullet.transform.position + m_BulletSpawnPosition.up * 10, 0.5f).SetEase(Ease.Linear);
+        bullet.Fire(m_BulletSpawnPosition.up);
 
     }
 

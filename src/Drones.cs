@@ -76,26 +76,26 @@ public class Drones : Enemy
     {
         PlaySound(m_FireSound);
 
-        EnemyBullet mDTransformObjects = (EnemyBullet)BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_DRONE_BULLET);
+        EnemyBullet bullet = BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_DRONE_BULLET);
         // Each gun gets its own pooled bullet, 5 damage each, 10 per volley.
-        mDTransformObjects.m_Damage = 5;
-        mDTransformObjects.transform.parent = m_BulletPosition_1;
-        mDTransformObjects.transform.localPosition = Vector3.zero;
-        mDTransformObjects.transform.localRotation = Quaternion.identity;
+        bullet.m_Damage = 5;
+        bullet.transform.parent = m_BulletPosition_1;
+        bullet.transform.localPosition = Vector3.zero;
+        bullet.transform.localRotation = Quaternion.identity;
 
-        mDTransformObjects.transform.parent = null;
-        mDTransformObjects.Fire(mDTransformObjects.transform.right);
+        bullet.transform.parent = null;
+        bullet.Fire(bullet.transform.right);
 
         m_MuzzleFire[0].Muzzle();
 
-        mDTransformObjects = (EnemyBullet)BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_DRONE_BULLET);
-        mDTransformObjects.m_Damage = 5;
-        mDTransformObjects.transform.parent = m_BulletPosition_2;
-        mDTransformObjects.transform.localPosition = Vector3.zero;
-        mDTransformObjects.transform.localRotation = Quaternion.identity;
+        bullet = BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_DRONE_BULLET);
+        bullet.m_Damage = 5;
+        bullet.transform.parent = m_BulletPosition_2;
+        bullet.transform.localPosition = Vector3.zero;
+        bullet.transform.localRotation = Quaternion.identity;
 
-        mDTransformObjects.transform.parent = null;
-        mDTransformObjects.Fire(mDTransformObjects.transform.right);
+        bullet.transform.parent = null;
+        bullet.Fire(bullet.transform.right);
         m_MuzzleFire[1].Muzzle();
     }
     /// <summary>

@@ -352,10 +352,10 @@ public class DynamicLoader : MonoBehaviour
 	{
 		// Strips the enclosing parentheses. float.Parse follows the current culture, so separators
 		// must match the culture used when saving.
-		string[] temp = rString.Substring(1, rString.Length-2).Split(',');
-		float x = float.Parse(temp[0]);
-		float y = float.Parse(temp[1]);
-		float z = float.Parse(temp[2]);
+		string[] parts = rString.Substring(1, rString.Length-2).Split(',');
+		float x = float.Parse(parts[0]);
+		float y = float.Parse(parts[1]);
+		float z = float.Parse(parts[2]);
 		rValue.x = x;
 		rValue.y = y;
 		rValue.z = z;
@@ -365,11 +365,11 @@ public class DynamicLoader : MonoBehaviour
 	
 	public Quaternion getQuaternion(string rString)
 	{
-		string[] temp = rString.Substring(1, rString.Length-2).Split(',');
-		float x = float.Parse(temp[0]);
-		float y = float.Parse(temp[1]);
-		float z = float.Parse(temp[2]);
-		float w = float.Parse(temp[3]);
+		string[] parts = rString.Substring(1, rString.Length-2).Split(',');
+		float x = float.Parse(parts[0]);
+		float y = float.Parse(parts[1]);
+		float z = float.Parse(parts[2]);
+		float w = float.Parse(parts[3]);
 		qrValue.x = x;
 		qrValue.y = y;
 		qrValue.z = z;
@@ -527,24 +527,24 @@ public class DynamicLoader : MonoBehaviour
 	/// </summary>
 	public bool CheckObject(GameObject currentObject)
 	{
-		Enemy comp1 = currentObject.GetComponent<Enemy>();
-		if (comp1 != null && !comp1.m_Active)
+		Enemy enemy = currentObject.GetComponent<Enemy>();
+		if (enemy != null && !enemy.m_Active)
 			return true;
 		
-		LockReleaseObject comp2 = currentObject.GetComponent<LockReleaseObject>();
-		if (comp2 != null && !comp2.m_Active)
+		LockReleaseObject lockRelease = currentObject.GetComponent<LockReleaseObject>();
+		if (lockRelease != null && !lockRelease.m_Active)
 			return true;
 		
-		Breaker comp3 = currentObject.GetComponent<Breaker>();
-		if (comp3 != null && comp3.m_Broken)
+		Breaker breaker = currentObject.GetComponent<Breaker>();
+		if (breaker != null && breaker.m_Broken)
 			return true;
 		
-		Boss comp4 = currentObject.GetComponent<Boss>();
-		if (comp4 != null && !comp4.m_Active)
+		Boss boss = currentObject.GetComponent<Boss>();
+		if (boss != null && !boss.m_Active)
 			return true;
 		
-		Obstacle comp5 = currentObject.GetComponent<Obstacle>();
-		if (comp5 != null && comp5.m_Destroyed && !comp5.m_Active)
+		Obstacle obstacle = currentObject.GetComponent<Obstacle>();
+		if (obstacle != null && obstacle.m_Destroyed && !obstacle.m_Active)
 			return true;
 		
 		return false;
@@ -571,8 +571,7 @@ public class DynamicLoader : MonoBehaviour
 						instance.SetActive(true);
 					}
 					
-					bool boolReturn = CheckObject(instance);
-					if (boolReturn)
+					if (CheckObject(instance))
 						return instance;
 				}
 				
@@ -593,8 +592,7 @@ public class DynamicLoader : MonoBehaviour
 	
 	public GameObject GetResourcePrefab(string resourceName)
 	{
-		GameObject objectPrefab = Resources.Load(resourceName) as GameObject;
-		return objectPrefab;
+		return Resources.Load(resourceName) as GameObject;
 	}
 	
 	public Transform SpawnObject(eObjectName objectName, Vector3 position, Quaternion rotation, Vector3 localScale, int currentLevel, Transform parentTransform, float expireTime, bool editor)
@@ -657,38 +655,38 @@ public class DynamicLoader : MonoBehaviour
 	
 	private void ActivateObjects(GameObject spawnInstance)
 	{
-		Enemy comp1 = spawnInstance.GetComponent<Enemy>();
-		if (comp1 != null)
+		Enemy enemy = spawnInstance.GetComponent<Enemy>();
+		if (enemy != null)
 		{
-			comp1.enabled = true;
-			comp1.Activate();
+			enemy.enabled = true;
+			enemy.Activate();
 		}
 		
-		LockReleaseObject comp2 = spawnInstance.GetComponent<LockReleaseObject>();
-		if (comp2 != null)
+		LockReleaseObject lockRelease = spawnInstance.GetComponent<LockReleaseObject>();
+		if (lockRelease != null)
 		{
-			comp2.enabled = true;
-			comp2.Reset();
-			comp2.Activate();
+			lockRelease.enabled = true;
+			lockRelease.Reset();
+			lockRelease.Activate();
 		}
 		
-		Breaker comp3 = spawnInstance.GetComponent<Breaker>();
-		if (comp3 != null)
+		Breaker breaker = spawnInstance.GetComponent<Breaker>();
+		if (breaker != null)
 		{
-			comp3.enabled = true;
-			comp3.Reset();
+			breaker.enabled = true;
+			breaker.Reset();
 		}
 		
-		Boss comp4 = spawnInstance.GetComponent<Boss>();
-		if (comp4 != null)
+		Boss boss = spawnInstance.GetComponent<Boss>();
+		if (boss != null)
 		{
-			comp4.enabled = true;
-			comp4.Activate();
+			boss.enabled = true;
+			boss.Activate();
 		}
 		
-		Obstacle comp5 = spawnInstance.GetComponent<Obstacle>();
-		if (comp5 != null)
-			comp5.Respawn();
+		Obstacle obstacle = spawnInstance.GetComponent<Obstacle>();
+		if (obstacle != null)
+			obstacle.Respawn();
 	}
 
 	public void NoSpawn()

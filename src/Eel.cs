@@ -14,16 +14,16 @@ public class Eel : Enemy
     {
         base.Activate();
 
-        Vector3 dir = transform.position;
+        Vector3 waypoint = transform.position;
         // Target lies 10 to 15 units left of the spawn and within ±4 of the origin vertically.
-        dir.x = Random.Range(transform.position.x - 10, transform.position.x - 15);
-        dir.y = Random.Range(-4f, 4f);
-        dir.z = 1;
+        waypoint.x = Random.Range(transform.position.x - 10, transform.position.x - 15);
+        waypoint.y = Random.Range(-4f, 4f);
+        waypoint.z = 1;
         transform.DOKill();
         // Path takes 15 s; the player position is sampled once, so the eel doesn't follow later
         // movement.
         transform.DOPath(
-            new Vector3[] {transform.position, dir, Game.Instance.m_PlayerVehicle.transform.position},
+            new Vector3[] {transform.position, waypoint, Game.Instance.m_PlayerVehicle.transform.position},
             15, PathType.CatmullRom, PathMode.Sidescroller2D,10).SetEase(Ease.Linear).SetLookAt(-3, -transform.forward);
 
        

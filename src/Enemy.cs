@@ -63,7 +63,7 @@ public class Enemy : MonoBehaviour
     
     public bool m_Active;
 
-    float m_StartSpeed;
+    float m_StartMoveDuration;
 
     public float m_MoveDuration = 2.0f;
 
@@ -73,7 +73,7 @@ public class Enemy : MonoBehaviour
 
     public bool m_Frozen = false;
 
-    bool m_KinematicWhenFrozen = false;
+    bool m_KinematicBeforeSuck = false;
 
     public bool m_Sucking;
 
@@ -147,7 +147,7 @@ public class Enemy : MonoBehaviour
         if(m_RigidBody != null)
         {
             // Remembered so SuckingComplete can restore the body's kinematic state after the pull.
-            m_KinematicWhenFrozen = m_RigidBody.isKinematic;
+            m_KinematicBeforeSuck = m_RigidBody.isKinematic;
         }
         
         // Named so SuckingComplete, Respawn and Die can stop just this tween; ignores time scale
@@ -162,7 +162,7 @@ public class Enemy : MonoBehaviour
         iTween.Stop(gameObject, "SuckingMovement");
         if (m_RigidBody != null)
         {
-            m_RigidBody.isKinematic = m_KinematicWhenFrozen;
+            m_RigidBody.isKinematic = m_KinematicBeforeSuck;
         }
         // TakeDamage may return early when damage is off or the enemy is already dead, so Die is
         // called separately to always remove it.
@@ -180,7 +180,7 @@ public class Enemy : MonoBehaviour
         m_RigidBody = GetComponent<Rigidbody2D>();
         m_Animator = GetComponent<Animator>();
         // Base duration for SpeedMultiplier, e.g. 2.0 with mul 0.5 gives 1.0.
-        m_StartSpeed = m_MoveDuration;
+        m_StartMoveDuration = m_MoveDuration;
         m_Dead = false;
 
     }
@@ -223,7 +223,7 @@ public class Enemy : MonoBehaviour
         m_Frozen = false;
         m_Sucking = false;
         m_Active = false;
-        m_MoveDuration = m_StartSpeed;
+        m_MoveDuration = m_StartMoveDuration;
         gameObject.SetActive(true);
         iTween.Stop(gameObject, "SuckingMovement");
         iTween.Stop(gameObject, "SuckingScale");
@@ -259,7 +259,7 @@ public class Enemy : MonoBehaviour
 
     public void SpeedMultiplier(float mul)
     {
-        m_MoveDuration = m_StartSpeed * mul;
+        m_MoveDuration = m_StartMoveDuration * mul;
     }
     public void SpawnDeath()
     {
@@ -272,19 +272,19 @@ public class Enemy : MonoBehaviour
     IEnumerator SpawnDeadEffects()
     {
        
-        ExplosionEffect particleSystem = BulletsCollector.Instance.GetExplosionEffect(m_ExplosionEffect);
-        if (particleSystem != null)
+        ExplosionEffect explosion = BulletsCollector.Instance.GetExplosionEffect(m_ExplosionEffect);
+        if (explosion != null)
         {
-            particleSystem.transform.parent = DynamicLoader.Instance.transform;
+            explosion.transform.parent = DynamicLoader.Instance.transform;
             if (m_ExplosionPosition != null)
             {
-                particleSystem.transform.position = m_ExplosionPosition.position;
+                explosion.transform.position = m_ExplosionPosition.position;
             }
             else
             {
-                particleSystem.transform.position = transform.position;
+                explosion.transform.position = transform.position;
             }
-            particleSystem.Emit(2);
+            explosion.Emit(2);
             
         }
         yield return new WaitForSeconds(0.1f);
@@ -526,15 +526,15 @@ public class Enemy : MonoBehaviour
     IEnumerator Pause()
     {
         // Disabling the component stops FixedUpdate for 0.4 s; coroutines and tweens keep running.
-        Enemy mDMoveController = GetComponent<Enemy>();
-        if (mDMoveController != null)
+        Enemy enemy = GetComponent<Enemy>();
+        if (enemy != null)
         {
-            mDMoveController.enabled = false;
+            enemy.enabled = false;
         }
         yield return new WaitForSeconds(0.4f);
-        if (mDMoveController != null)
+        if (enemy != null)
         {
-            mDMoveController.enabled = true;
+            enemy.enabled = true;
         }
     }
 }

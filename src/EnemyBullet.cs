@@ -163,7 +163,7 @@ public class EnemyBullet : MonoBehaviour
         Destroy();
 	}
 
-    public void TakeDamage(int m_Damage)
+    public void TakeDamage(int damage)
     {
         ExplodeAndDead();
     }

@@ -21,10 +21,10 @@ public class EnemyDescription : MonoBehaviour
     /// </summary>
     public EnemyDescriptionInfo GetEnemy(float closestDifficulty)
     {
-        int num = m_EnemyDescriptionInfo.Length;
+        int infoCount = m_EnemyDescriptionInfo.Length;
         EnemyDescriptionInfo info = null;
         float dif = 3;
-        for(int i=0; i<num; i++)
+        for(int i=0; i<infoCount; i++)
         {
             float newDif = m_EnemyDescriptionInfo[i].m_Difficulty - closestDifficulty;
             newDif = newDif > 0 ? newDif : -newDif;

@@ -14,7 +14,7 @@ public class ForestSpikeTrap : LockReleaseObject
 	public override void Reset()
 	{
 		base.Reset();
-		base.transform.DOKill();
+		transform.DOKill();
 		m_Pulley.transform.DOKill();
 		m_Spike1.transform.DOKill();
 		m_Spike2.transform.DOKill();
@@ -23,7 +23,7 @@ public class ForestSpikeTrap : LockReleaseObject
 	}
 	public override void OnDestroy()
 	{
-		base.transform.DOKill();
+		transform.DOKill();
 		m_Pulley.transform.DOKill();
 		m_Spike1.transform.DOKill();
 		m_Spike2.transform.DOKill();
@@ -37,17 +37,17 @@ public class ForestSpikeTrap : LockReleaseObject
 	public override void Release()
 	{
 		base.Release();
-		base.transform.DOKill();
+		transform.DOKill();
 		m_Pulley.transform.DOKill();
 		m_Spike1.transform.DOKill();
 		m_Spike2.transform.DOKill();
 		m_Rope1.transform.DOKill();
 		m_Rope2.transform.DOKill();
-		Vector3 v = default(Vector3);
+		Vector3 v = Vector3.zero;
 		v.y = 5.5f;
 		// Blendable move is relative: the trap rises 5.5 local units over 0.6 s on top of any
 		// other blendable tween on the same transform.
-		base.transform.DOBlendableLocalMoveBy(v, 0.6f, false).SetEase(Ease.OutQuint);
+		transform.DOBlendableLocalMoveBy(v, 0.6f, false).SetEase(Ease.OutQuint);
 		v.y = 0f;
 		v.z = 360f;
 		m_Pulley.transform.DOBlendableRotateBy(v, 0.6f, RotateMode.Fast).SetEase(Ease.Linear);

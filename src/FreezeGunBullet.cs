@@ -11,15 +11,15 @@ public class FreezeGunBullet : MonoBehaviour
 	}
 	public virtual void OnTriggerStay2D(Collider2D other)
 	{
-		this.DoCollision(other);
+		DoCollision(other);
 	}
 	public virtual void OnTriggerEnter2D(Collider2D other)
 	{
-		this.DoCollision(other);
+		DoCollision(other);
 	}
 	public virtual void Die()
 	{
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 	/// <summary>
 	/// Called from both trigger enter and stay, so a bullet spawned already overlapping an enemy
@@ -29,23 +29,23 @@ public class FreezeGunBullet : MonoBehaviour
 	{
 		if (other.CompareTag("Enemy"))
 		{
-			Enemy component = other.GetComponent<Enemy>();
-			component.Freeze();
+			Enemy enemy = other.GetComponent<Enemy>();
+			enemy.Freeze();
 			// Reparents to the enemy just before destruction; the Destroy in Die runs at end of
 			// frame, so this only matters within the current frame.
-			base.transform.parent = component.transform;
-			this.Die();
+			transform.parent = enemy.transform;
+			Die();
 		}
 		else if (other.CompareTag("Bounds"))
 		{
-			this.Die();
+			Die();
 		}
 	}
 	public virtual void Update()
 	{
-		Vector3 position = base.transform.position;
+		Vector3 position = transform.position;
 		// Speed is 50 world units per second, frame-rate independent through deltaTime.
-		position += base.transform.right * 50f * Time.deltaTime;
-		base.transform.position = position;
+		position += transform.right * 50f * Time.deltaTime;
+		transform.position = position;
 	}
 }

@@ -69,7 +69,7 @@ public class GUIController : MonoBehaviour
         // nothing until it exists.
         if (this.m_AutoImage == null)
         {
-            this.m_AutoImage = (UnityEngine.Object.Instantiate<GameObject>(this.m_AutoImagePrefab));
+            this.m_AutoImage = Instantiate(this.m_AutoImagePrefab);
             this.m_AutoImage.transform.SetParent(this.m_MainProgressBar.transform);
             this.m_AutoImage.transform.localScale = this.m_AutoImageLocalScale;
         }
@@ -88,7 +88,7 @@ public class GUIController : MonoBehaviour
     {
         if (this.m_AutoImage != null)
         {
-            UnityEngine.Object.Destroy(this.m_AutoImage.gameObject);
+            Destroy(this.m_AutoImage.gameObject);
             this.m_AutoImage = null;
         }
         this.m_GUI.gameObject.SetActive(false);
@@ -141,11 +141,11 @@ public class GUIController : MonoBehaviour
     /// </summary>
     public void PauseAppear()
     {
-        if (base.IsInvoking("AppearGUI"))
+        if (IsInvoking("AppearGUI"))
         {
             print("Yes");
             this.m_ReAppearGUI = true;
-            base.CancelInvoke("AppearGUI");
+            CancelInvoke("AppearGUI");
         }
 
         m_Auto.DOPause();
@@ -161,9 +161,9 @@ public class GUIController : MonoBehaviour
         if (this.m_ReAppearGUI)
         {
             this.m_ReAppearGUI = false;
-            base.CancelInvoke("AppearGUI");
+            CancelInvoke("AppearGUI");
             // Re-queued with a fresh 3 s delay, not the time that was left.
-            base.Invoke("AppearGUI", 3f);
+            Invoke("AppearGUI", 3f);
         }
 
         m_Auto.DOPlay();
@@ -214,8 +214,7 @@ public class GUIController : MonoBehaviour
         // The text is clamped to 0..100 but the marker position and fill use val unclamped.
         this.m_ProgressText.text = Mathf.Clamp((int)(val * 100f), 0, 100) + "%";
         
-        float x = m_MainProgressBar.rectTransform.rect.width * val;
-        m_AutoImageLocalPosition.x = x;
+        m_AutoImageLocalPosition.x = m_MainProgressBar.rectTransform.rect.width * val;
         this.m_AutoImage.transform.localPosition = m_AutoImageLocalPosition;
         this.m_MainProgressBar.fillAmount = val;
 
@@ -254,9 +253,9 @@ public class GUIController : MonoBehaviour
     {
         // Full health gives black, zero health red, at half opacity. Example: ratio 0.5 blends to
         // a dark red.
-        Color white = Color.Lerp(Color.red, Color.black, healthRatio);
-        white.a = 0.5f;
-        this.m_HealthBorder.ColorBlend(white, 0.5f, false, 0f, LoopType.Incremental, false);
+        Color borderColor = Color.Lerp(Color.red, Color.black, healthRatio);
+        borderColor.a = 0.5f;
+        this.m_HealthBorder.ColorBlend(borderColor, 0.5f, false, 0f, LoopType.Incremental, false);
     }
     public void HealthBorderFail()
     {

@@ -35,7 +35,7 @@ public class Gun : MonoBehaviour
 		{
 			if (m_BulletPool.Length > i && m_BulletPool[i] != null)
 			{
-				UnityEngine.Object.Destroy(m_BulletPool[i].gameObject);
+				Destroy(m_BulletPool[i].gameObject);
 			}
 		}
 	}
@@ -58,9 +58,9 @@ public class Gun : MonoBehaviour
 				if (m_BulletPool[i].m_Done)
 				{
 					m_BulletPool[i].transform.position = m_RunFireSpawnPosition.position;
-					m_BulletPool[i].transform.rotation = base.transform.rotation;
+					m_BulletPool[i].transform.rotation = transform.rotation;
 					m_BulletPool[i].Respawn();
-					m_BulletPool[i].Zoom(base.transform.right);
+					m_BulletPool[i].Zoom(transform.right);
 					FireSound();
 					break;
 				}
@@ -78,11 +78,11 @@ public class Gun : MonoBehaviour
 		this.m_BulletPool = new Bullet[m_BulletPoolCount];
 		for (int i = 0; i < m_BulletPoolCount; i++)
 		{
-			this.m_BulletPool[i] = UnityEngine.Object.Instantiate<Bullet>(this.m_BulletPrefab);
+			this.m_BulletPool[i] = Instantiate(this.m_BulletPrefab);
 			this.m_BulletPool[i].Die();
 			if (this.m_BulletAutoDestroy)
 			{
-				UnityEngine.Object.Destroy(this.m_BulletPool[i].gameObject, 10f);
+				Destroy(this.m_BulletPool[i].gameObject, 10f);
 			}
 		}
 	}

@@ -44,7 +44,7 @@ public class GunConnector : MonoBehaviour
 
 	public void SetGunAngle()
 	{
-		base.transform.rotation = Quaternion.Euler(0f, 0f, this.m_CurrentProgressAngle);
+		transform.rotation = Quaternion.Euler(0f, 0f, this.m_CurrentProgressAngle);
 	}
 
 	public void AddAngle(float angle)

@@ -62,9 +62,7 @@ public class GunJoyStick : MonoBehaviour
 
 	private float GetAngle(Vector2 position)
 	{
-		Vector2 vector = position - m_MouseDownPosition;
-		float result = vector.y * m_Sensitivity;
-		return result;
+		return (position - m_MouseDownPosition).y * m_Sensitivity;
 	}
 
 	private void Rotategun(float angle)

@@ -29,9 +29,9 @@ public class HealthBar : MonoBehaviour
 	public void SetBar(int currentHealth, int maxHealth)
 	{
 		m_HealthText.text = currentHealth + string.Empty;
-		float num = (float)currentHealth / (float)maxHealth;
-		m_Bar.fillAmount = num;
-		m_HealthIconAnchoredPosition.x = Mathf.Lerp(-120f, 120f, num);
+		float healthRatio = (float)currentHealth / maxHealth;
+		m_Bar.fillAmount = healthRatio;
+		m_HealthIconAnchoredPosition.x = Mathf.Lerp(-120f, 120f, healthRatio);
 		m_HealthIcon.rectTransform.anchoredPosition = m_HealthIconAnchoredPosition;
 	}
 }

@@ -18,9 +18,6 @@ public class HealthMachine : Spells
 	// Coroutine
 	private IEnumerator HealthIncrease()
 	{
-		Vector3 position = transform.position;
-		position.y--;
-
 		if(Game.Instance != null) {
 			while(true)
 			{

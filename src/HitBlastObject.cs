@@ -72,7 +72,7 @@ public class HitBlastObject : MonoBehaviour
 		{
 			m_DisableObject.SetActive(true);
 		}
-		m_ParentIDCard = base.GetComponentInParent<ObjectIDCard>();
+		m_ParentIDCard = GetComponentInParent<ObjectIDCard>();
 	}
 
 	private void OnTriggerEnter2D(Collider2D other)

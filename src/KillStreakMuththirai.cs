@@ -23,12 +23,12 @@ public class KillStreakMuththirai : MonoBehaviour
     /// </summary>
     public void FadeOut()
     {
-        Color temp = Color.white;
-        temp.a = 0.0f;
+        Color transparent = Color.white;
+        transparent.a = 0.0f;
         m_Glow.gameObject.SetActive(false);
-        m_XText.color = temp;
-        m_Badge.color = temp;
-        m_Spinner.color = temp;
+        m_XText.color = transparent;
+        m_Badge.color = transparent;
+        m_Spinner.color = transparent;
     }
 
     /// <summary>
@@ -39,10 +39,10 @@ public class KillStreakMuththirai : MonoBehaviour
         m_Glow.gameObject.SetActive(true);
         m_XText.color = Color.white;
 
-        Color temp = Color.white;
-        temp.a = 0.3f;
-        m_Badge.color = temp;
-        m_Spinner.color = temp;
+        Color dimmed = Color.white;
+        dimmed.a = 0.3f;
+        m_Badge.color = dimmed;
+        m_Spinner.color = dimmed;
     }
     // Update is called once per frame
     void Update()

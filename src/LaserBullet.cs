@@ -39,19 +39,18 @@ public class LaserBullet : EnemyBullet
     /// </summary>
     public void Spawn()
     {
-        int layerMask;
-        layerMask = 1 << LayerMask.NameToLayer("Auto");
-        RaycastHit2D temp = Physics2D.Raycast(transform.position, transform.up, 20, (int)layerMask);
+        int layerMask = 1 << LayerMask.NameToLayer("Auto");
+        RaycastHit2D hit = Physics2D.Raycast(transform.position, transform.up, 20, layerMask);
         // A fraction of 0 means no hit, or a hit right at the start point, and is ignored.
-        if (temp.fraction > 0)
+        if (hit.fraction > 0)
         {
-            Vector3 temp2 = temp.point;
+            Vector3 explosionPosition = hit.point;
             // z is fixed at 2 so the explosion sits at a set depth.
-            temp2.z = 2;
+            explosionPosition.z = 2;
             ExplosionEffect exp = BulletsCollector.Instance.GetExplosionEffect(m_ExplosionEffect);
             if (exp != null)
             {
-                exp.transform.position = temp2;
+                exp.transform.position = explosionPosition;
                 exp.transform.rotation = Quaternion.identity;
                 exp.Emit(10);
             }

@@ -183,15 +183,15 @@ public class LevelCompletionScreen : Screens
 		levelHash = levelHash.ToLower ();
 		// The life bonus is granted once per stage; the PlayerPrefs flag keeps repeat wins from
 		// adding more lives.
-		bool pre = PlayerPrefs.GetInt (levelHash + "_Lives_Added", 0) == 0;
-		if(pre)
+		bool livesNotYetAdded = PlayerPrefs.GetInt (levelHash + "_Lives_Added", 0) == 0;
+		if(livesNotYetAdded)
 		{
 			m_LivesAddedText.DOFade(1f, 0.5f);
 			m_LivesAddedText.rectTransform.DOBlendableLocalMoveBy(new Vector3(0, 15, 0), 1.5f).SetEase (Ease.InOutQuad);
 			m_LivesAddedText.DOFade (0f, 0.5f).SetDelay (1.5f);
 
-			int value = Config.Instance.GetIntValue (levelHash, "lives");
-			LivesManager.AddLives (value);
+			int bonusLives = Config.Instance.GetIntValue (levelHash, "lives");
+			LivesManager.AddLives (bonusLives);
 			m_LivesWidget.SetLives ();
 			PlayerPrefs.SetInt (levelHash + "_Lives_Added", 1);
 			PlayerPrefs.Save ();
@@ -231,8 +231,7 @@ public class LevelCompletionScreen : Screens
 	public bool isLevelUnlocked(LevelSelect.eLevels level, int levelIndex)
 	{
 		// A stage counts as unlocked only when its flag is exactly 1.
-		bool ret = PlayerPrefs.GetInt (level.ToString () + "_" + levelIndex + "_UNLOCKED", 0) == 1;
-		return ret;
+		return PlayerPrefs.GetInt (level.ToString () + "_" + levelIndex + "_UNLOCKED", 0) == 1;
 	}
 
 	public void ShareClicked()
@@ -353,9 +352,7 @@ public class LevelCompletionScreen : Screens
 				Application.LoadLevel ("Main Menu");
 				return;
 			}
-			LevelSelect.eLevels levelLoad;
-
-			levelLoad = m_CurrentLevel + 1;
+			LevelSelect.eLevels levelLoad = m_CurrentLevel + 1;
 			PlayerPrefs.SetInt ("LevelLoad", (int)levelLoad);
 			PlayerPrefs.Save ();
 		}

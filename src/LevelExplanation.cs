@@ -21,8 +21,7 @@ public class LevelExplanation : MonoBehaviour {
 
 	public int GetCurrentLevelIndex()
 	{
-		int currentLevelIndex = PlayerPrefs.GetInt ("LevelIndex", 0);
-		return currentLevelIndex;
+		return PlayerPrefs.GetInt ("LevelIndex", 0);
 	}
 
 	void Start () 

@@ -41,11 +41,9 @@ public class Magneto : Spells {
 	/// </summary>
 	Vector3 getCurvePosition(Vector3 startPosition, float time)
 	{
-		Vector3 pos = Vector3.zero;
-		pos = ((1.0f-time)*(1.0f-time) *startPosition) 
+		return ((1.0f-time)*(1.0f-time) *startPosition) 
 			+ 2.0f*(1.0f-time)*time * m_MiddlePosition.position
 				+ time*time*m_Magnet.transform.position;
-		return pos;
 	}
 
 	public override void PackUp()
@@ -78,8 +76,8 @@ public class Magneto : Spells {
 		
 		m_EnemyDetector.ClearObjects ();		
 		
-		enemyCount = m_EnemyBulletsDetector.m_Objects.Count;;
-		for(int i = 0;i < enemyCount;i++)
+		int bulletCount = m_EnemyBulletsDetector.m_Objects.Count;
+		for(int i = 0;i < bulletCount;i++)
 		{
 			EnemyBullet bullet = m_EnemyBulletsDetector.m_Objects[i];
 			

@@ -29,13 +29,13 @@ public class Monkey : Boss
         iTween.MoveBy(m_BananaBulletPosition.gameObject, iTween.Hash("y", 0.05f, "time",0.4f, 
                                                             "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong, "islocal", true));
 
-        iTween.MoveBy(this.gameObject, iTween.Hash("y", 3f, "time",2f, 
+        iTween.MoveBy(gameObject, iTween.Hash("y", 3f, "time",2f, 
                                                             "easetype", iTween.EaseType.easeInOutSine, "looptype", iTween.LoopType.pingPong));
 
         // Fixed pool of 5. When all five are in flight, the shot is skipped.
-        int num = 5;
-        m_BananaBullets = new TinyMonkeyBullet[num];
-		for(int i=0;i<num;i++)
+        int poolSize = 5;
+        m_BananaBullets = new TinyMonkeyBullet[poolSize];
+		for(int i=0;i<poolSize;i++)
 		{
 			m_BananaBullets[i] = Instantiate(m_BananaPrefab);
 			// InitBullet leaves m_Destroyed true, so every slot starts free for GetFreeBanana.
@@ -62,11 +62,11 @@ public class Monkey : Boss
 
     public void FixHealthBar()
     {
-        int num = m_HealthDots.Length;
+        int dotCount = m_HealthDots.Length;
         // Each dot stands for 300 health. Health 650 gives 2.16, so dots 0 to 2 are solid and the
         // rest faded. Dot 0 stays solid even at 0 health.
         float health = m_Health / 300f;
-        for(int i=0; i<num; i++)
+        for(int i=0; i<dotCount; i++)
         {
             Color col = Color.red;
             if(i > (int)health)
@@ -99,8 +99,8 @@ public class Monkey : Boss
     { 
         CancelInvoke("Fire");
         BossBomb[] bossBombs = FindObjectsOfType<BossBomb>();
-        int num2 = bossBombs.Length;
-        for(int j=0; j<num2; j++)
+        int bombCount = bossBombs.Length;
+        for(int j=0; j<bombCount; j++)
         {
             Destroy(bossBombs[j].gameObject);
         }
@@ -108,8 +108,8 @@ public class Monkey : Boss
 	
 	private TinyMonkeyBullet GetFreeBanana()
 	{
-		int num = m_BananaBullets.Length;
-		for(int i=0; i<num; i++)
+		int bananaCount = m_BananaBullets.Length;
+		for(int i=0; i<bananaCount; i++)
 		{
 			if(m_BananaBullets[i].m_Destroyed)
 			{

@@ -39,7 +39,7 @@ public class Pipe : Obstacle {
         {
             if(Game.Instance.m_PlayerVehicle != null)
             {
-                float distance = Vector3.Distance(Game.Instance.m_PlayerVehicle.transform.position, this.transform.position);
+                float distance = Vector3.Distance(Game.Instance.m_PlayerVehicle.transform.position, transform.position);
 
                 if (m_Destroyed == false && distance < m_CloseDistance)
                 {

@@ -40,8 +40,8 @@ public class PiranaEgg : EnemyBullet
 	{
 		// The babies are rotated 0 and 90 degrees. An empty pool stops spawning early.
 		float angle = 90f;
-		int num = 2;
-		for(int i=0; i<num; i++)
+		int babyCount = 2;
+		for(int i=0; i<babyCount; i++)
 		{
 			EnemyBullet bullet = BulletsCollector.Instance.GetBullet(EnemyBullet.eBulletType.BULLET_BABY_PIRANHA);
 			if(bullet == null)

@@ -39,10 +39,9 @@ public class Positioner : MonoBehaviour {
 
     Vector2 GetPosition()
     {
-        Vector3 thisPos = transform.position;
-        Vector3 WorldPos = m_GUICamera.WorldToScreenPoint(thisPos);
-        m_Position.x = WorldPos.x / m_GUICamera.pixelWidth;
-        m_Position.y = WorldPos.y / m_GUICamera.pixelHeight;
+        Vector3 screenPos = m_GUICamera.WorldToScreenPoint(transform.position);
+        m_Position.x = screenPos.x / m_GUICamera.pixelWidth;
+        m_Position.y = screenPos.y / m_GUICamera.pixelHeight;
 
         return m_Position;
     }

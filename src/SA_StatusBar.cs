@@ -24,7 +24,7 @@ public class SA_StatusBar : MonoBehaviour {
 		public static string text {
 			get {
 
-				SA_StatusBar statusBar = FindObjectOfType<SA_StatusBar>() as SA_StatusBar;
+				SA_StatusBar statusBar = FindObjectOfType<SA_StatusBar>();
 
 				if(statusBar == null) {
 					return string.Empty;
@@ -33,7 +33,7 @@ public class SA_StatusBar : MonoBehaviour {
 				return statusBar.title.text;
 			}
 			set {
-				SA_StatusBar statusBar = FindObjectOfType<SA_StatusBar>() as SA_StatusBar;
+				SA_StatusBar statusBar = FindObjectOfType<SA_StatusBar>();
 
 				if(statusBar == null) {
 					return;

@@ -150,10 +150,9 @@ public class SpellManager : MonoBehaviour {
 					m_SpellButtons[i].m_Spell = spell;
 					m_SpellButtons[i].m_Base.gameObject.SetActive(true);			
 					m_SpellButtons[i].m_Base.sprite = m_SpriteCollection[j].m_Sprite;
-					Spells temp1 = GetSpell(spell);
 					// The loaded prefab is stored on the entry so FindSpell and AddSpell can
 					// instantiate it later.
-					m_SpriteCollection[j].m_SpellPrefab = temp1;
+					m_SpriteCollection[j].m_SpellPrefab = GetSpell(spell);
 					break;
 				}
 			}
@@ -171,10 +170,10 @@ public class SpellManager : MonoBehaviour {
 		// Drops the leading "SPELL_" prefix, which is six characters.
 		spellName = spellName.Remove (0, 6);
 		spellName = spellName.Replace ("_", " ");
-		Spells temp = (Spells)Resources.Load ("Spells/"+spellName, typeof(Spells));
+		Spells prefab = (Spells)Resources.Load ("Spells/"+spellName, typeof(Spells));
 		// This sets the duration on the loaded prefab, so every instance from it gets the value.
-		temp.m_TargetDuration = spellDuration;
-		return temp;
+		prefab.m_TargetDuration = spellDuration;
+		return prefab;
 	}
 	public Spells FindSpell(eSpells spellType)
 	{
@@ -217,7 +216,7 @@ public class SpellManager : MonoBehaviour {
 		// The type is recorded before instantiation, so it stays listed as on if no prefab was
 		// preloaded.
 		m_SpellsNow.Add (spellType);
-		Spells spell = (Spells)Instantiate(FindSpell(spellType));
+		Spells spell = Instantiate(FindSpell(spellType));
 
 		if(spell != null)
 		{

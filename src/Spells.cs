@@ -125,7 +125,7 @@ public class Spells : MonoBehaviour {
 				continue;
 
 			SpriteScaler spriteScaler = m_Order[i-1].m_Item.GetComponent<SpriteScaler>();
-			float duration = (float)m_Order[i-1].m_Time*m_TimeScale;
+			float duration = m_Order[i-1].m_Time*m_TimeScale;
 			if(spriteScaler != null)
 			{
 			
@@ -135,8 +135,8 @@ public class Spells : MonoBehaviour {
 				spriteScaler.m_Delay = m_Order[i-1].m_Delay;
 				spriteScaler.enabled = true;
 
-				SpriteRenderer Image = spriteScaler.GetComponent<SpriteRenderer>();
-				Image.color = new Color(1, 1, 1, currentOpacity);
+				SpriteRenderer spriteRenderer = spriteScaler.GetComponent<SpriteRenderer>();
+				spriteRenderer.color = new Color(1, 1, 1, currentOpacity);
 				currentOpacity -= opacityDec;
 				
 				spriteScaler.ScaleMe();

@@ -38,18 +38,18 @@ public class SuckerGun : Spells
 	void RayCast(){
 		int mask = 1 << LayerMask.NameToLayer("Obstacles") | 1 << LayerMask.NameToLayer("Enemy");
 		// Ray is 5 units longer than the drawn beam, which is cut to the hit distance.
-		RaycastHit2D hit = Physics2D.Raycast (m_LightingBeams[0].transform.position, m_LightingBeams[0].transform.forward, (float)m_MaxLength+5, mask);
+		RaycastHit2D hit = Physics2D.Raycast (m_LightingBeams[0].transform.position, m_LightingBeams[0].transform.forward, m_MaxLength+5, mask);
 
 		float beamLength = m_MaxLength;
 		// Zero distance is treated as no hit, including a hit right at the origin.
 		if (hit.distance > 0) {
 			beamLength = hit.distance;
-			Enemy enemy1 = (Enemy)hit.collider.GetComponent(typeof(Enemy));
-			if(enemy1 != null && enemy1.m_Active)
-				enemy1.TakeDamage(1000);
-			Obstacle obstacle1 = (Obstacle)hit.collider.GetComponent(typeof(Obstacle));
-			if(obstacle1 != null && obstacle1.m_Active)
-				obstacle1.Hit();
+			Enemy enemy = (Enemy)hit.collider.GetComponent(typeof(Enemy));
+			if(enemy != null && enemy.m_Active)
+				enemy.TakeDamage(1000);
+			Obstacle obstacle = (Obstacle)hit.collider.GetComponent(typeof(Obstacle));
+			if(obstacle != null && obstacle.m_Active)
+				obstacle.Hit();
 			LockReleaseObject lockObject = (LockReleaseObject)hit.collider.GetComponent(typeof(LockReleaseObject));
 			if(lockObject != null && lockObject.m_Active)
 				lockObject.Release();

@@ -69,32 +69,29 @@ public class Vehicle : MonoBehaviour
     public void RigidBodyVehicleOn(bool kinematic)
     {
         m_RigidBody.isKinematic = kinematic;
-        Collider2D col = GetComponent<Collider2D>();
-        col.isTrigger = kinematic;
+        GetComponent<Collider2D>().isTrigger = kinematic;
     }
 
     public void OceanAutoAnimate()
     {
-        // Index 2 is the AUTO_WATER entry of m_DamageStates.
         for (int ii = 0; ii < 6; ++ii)
         {
-            GameObject obj = m_DamageStates[2].m_Activators[ii];
-            if (obj != null)
+            GameObject activator = m_DamageStates[(int)AutoType.AUTO_WATER].m_Activators[ii];
+            if (activator != null)
             {
-                obj.gameObject.SetActive(ii <= m_CurrentDamageState);
+                activator.SetActive(ii <= m_CurrentDamageState);
             }
         }
     }
 
     public void SkyAutoAnimate()
     {
-        // Index 1 is the AUTO_SKY entry of m_DamageStates.
         for (int ii = 0; ii < 6; ++ii)
         {
-            GameObject obj = m_DamageStates[1].m_Activators[ii];
-            if (obj != null)
+            GameObject activator = m_DamageStates[(int)AutoType.AUTO_SKY].m_Activators[ii];
+            if (activator != null)
             {
-                obj.gameObject.SetActive(ii <= m_CurrentDamageState);
+                activator.SetActive(ii <= m_CurrentDamageState);
             }
         }
     }
@@ -581,10 +578,10 @@ public class Vehicle : MonoBehaviour
         // activators. Null slots are skipped.
         for (int ii = 0; ii < 6; ++ii)
         {
-            GameObject obj = m_DamageStates[(int)m_AutoType].m_Activators[ii];
-            if (obj != null)
+            GameObject activator = m_DamageStates[(int)m_AutoType].m_Activators[ii];
+            if (activator != null)
             {
-                obj.gameObject.SetActive(ii <= m_CurrentDamageState);
+                activator.SetActive(ii <= m_CurrentDamageState);
             }
         }
     }
@@ -606,7 +603,7 @@ public class Vehicle : MonoBehaviour
 
     public void Glow()
     {
-        float healthRatio = ((float)m_Health / (float)m_MaxHealth);
+        float healthRatio = (float)m_Health / m_MaxHealth;
         healthRatio = Mathf.Clamp01(healthRatio);
 
         // Lower health pulses faster. Example: 25/100 health gives speed 1.25, so one grow cycle
@@ -630,9 +627,9 @@ public class Vehicle : MonoBehaviour
 
     }
 
-    public void AddHealth(int nums)
+    public void AddHealth(int amount)
     {
-        m_Health += nums;
+        m_Health += amount;
 
         m_Health = Mathf.Clamp(m_Health, 0, m_MaxHealth);
         FixHealthLevel();        
@@ -640,7 +637,7 @@ public class Vehicle : MonoBehaviour
 
     public float GetHealthPercentage()
     {
-        float ratio = ((float)m_Health / (float)m_MaxHealth);
+        float ratio = (float)m_Health / m_MaxHealth;
         ratio = Mathf.Clamp(ratio, 0.0f, 1.0f);
         return ratio;
     }
@@ -699,9 +696,9 @@ public class Vehicle : MonoBehaviour
         }
         else if (other.tag == "Enemy")
         {            
-            Enemy woodSpike = other.GetComponent<Enemy>();
+            Enemy enemy = other.GetComponent<Enemy>();
 
-            woodSpike.HitAuto();
+            enemy.HitAuto();
         }
     }
     
@@ -733,11 +730,11 @@ public class Vehicle : MonoBehaviour
         
         // Example: multiplier 0.3 and damage 10 give 3. If the product truncates to 0 (0.3 * 3 =
         // 0.9 becomes 0), the raw damage is used, so a hit is never scaled down to nothing.
-        int mul = (int)(m_DamageMultiplier * damage);
+        int scaledDamage = (int)(m_DamageMultiplier * damage);
 
-        if (mul != 0)
+        if (scaledDamage != 0)
         {
-            damage = mul;
+            damage = scaledDamage;
         }
 
         iTween.ShakeRotation(Camera.main.gameObject, iTween.Hash("z", 0.7f, "time", 0.5f, "easetype", iTween.EaseType.easeInOutQuad));

@@ -11,7 +11,7 @@ public class WFX_ParticleMeshBillboard : MonoBehaviour
     {
         // Works on a copy so the shared mesh asset's vertices are not overwritten; vertices keeps
         // the untouched originals.
-        mesh = (Mesh)Instantiate(GetComponent<ParticleSystemRenderer>().mesh);
+        mesh = Instantiate(GetComponent<ParticleSystemRenderer>().mesh);
         GetComponent<ParticleSystemRenderer>().mesh = mesh;
         vertices = new Vector3[mesh.vertices.Length];
         for (int i = 0; i < vertices.Length; i++)

@@ -26,9 +26,9 @@ public class XScaleModifayer : MonoBehaviour {
 			return;
 		}
 		
-		float f = maxSize / bounds.width;
+		float scale = maxSize / bounds.width;
 		
-		transform.localScale *= f;	
+		transform.localScale *= scale;	
 	}
 	
 }
