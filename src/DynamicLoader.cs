@@ -170,7 +170,7 @@ public class DynamicLoader : MonoBehaviour
 		{
 			if (m_ObjectPrefab == null)	return null;
 			
-			GameObject instance = Instantiate( m_ObjectPrefab ) as GameObject;
+			GameObject instance = Instantiate( m_ObjectPrefab );
 			instance.SendMessage("InitObstacle", SendMessageOptions.DontRequireReceiver);
 			instance.transform.position = m_InitialSpawnPosition;
 			instance.SetActive( false );
@@ -437,7 +437,7 @@ public class DynamicLoader : MonoBehaviour
 
 					if (bAdd)
 					{
-						ObjectSpawner spawnInstance = Instantiate(m_ObjectSpawnerPrefab) as ObjectSpawner;
+						ObjectSpawner spawnInstance = Instantiate(m_ObjectSpawnerPrefab);
 						spawnInstance.transform.parent = transform;
 						spawnInstance.SetObjectSpawner(m_SpawnDistance, objectID.m_Object, objectID.m_Position, objectID.m_Rotation, objectID.m_Scale, objectID.m_CurrentLevel);
 						
@@ -617,7 +617,7 @@ public class DynamicLoader : MonoBehaviour
 			
 			if( objectPrefab != null)
 			{
-				spawnInstance = Instantiate( objectPrefab ) as GameObject;
+				spawnInstance = Instantiate( objectPrefab );
 			}
 			else
 			{

@@ -415,7 +415,7 @@ public class Enemy : MonoBehaviour
             return;
         }
         // m_CurrentLevel must index m_MovePatterns; an empty array means no path movement.
-        GameObject tempPath = (GameObject)Instantiate(Curves.Instance.GetPath(m_MovePatterns[m_CurrentLevel].m_MoveCurve),transform.position , Quaternion.identity);
+        GameObject tempPath = Instantiate(Curves.Instance.GetPath(m_MovePatterns[m_CurrentLevel].m_MoveCurve),transform.position , Quaternion.identity);
         tempPath.gameObject.SetActive(true);
         // The enemy rides the path object as its child, so the path tween moves it.
         transform.parent = tempPath.transform;
